@@ -1,0 +1,103 @@
+using UnityEngine;
+using EasyMobile;
+using Assets.Classes.Core;
+using Assets.Classes.Game.External.Ads;
+using Assets.Classes.Game.External.Ads.Telbetor;
+using Assets.Classes.Core.Events;
+
+
+
+namespace Assets.Classes.Game.External.Ads
+{
+	/// <summary>
+	/// Routes standard ads to Easy Mobile AdManager and cross-promotion to TelbetorAdsController.
+	/// </summary>
+	public class DeviceAdsProvider : IAdsProvider
+	{
+
+		public void ShowBanner ()
+		{
+			AdManager.ShowBannerAd(BannerAdPosition.Bottom);
+		}
+		public void HideBanner ()
+		{
+			AdManager.HideBannerAd();
+		}
+		public void ShowInterstital ()
+		{
+			AdManager.ShowInterstitialAd();
+		}
+		public bool IsInterstitalAvailable ()
+		{
+			return AdManager.IsInterstitialAdReady();
+		}
+		public void SetInterstitalCompletedCallback(System.Action callback)
+		{
+			// Each call subscribes one more handler and none is removed, so every callback passed
+			// so far runs on each completion.
+			AdManager.InterstitialAdCompleted += delegate (InterstitialAdNetwork network, AdLocation location) {
+				// The null check happens at completion time; passing null still adds a handler
+				// that does nothing.
+				if (callback != null)
+					callback();
+			};
+		}
+
+		public void ShowCrossPromotionInterstital ()
+		{
+			SingletonEntity<TelbetorAdsController>.Instance.RequestAndShowInterstitiel();
+		}
+		public void SetCrossPromotionInterstitialCompletedCallback(System.Action callback)
+		{
+			// Unlike the AdManager events, this assignment replaces the previous callback.
+			SingletonEntity<TelbetorAdsController>.Instance.InterstitielClosedCallback = callback;
+		}
+		public void SetCrossPromotionLoadedCallback(System.Action callback)
+		{
+			SingletonEntity<TelbetorAdsController>.Instance.InterstitielLoadedCallback = callback;
+		}
+		public void RequestCrossPromotionSquareAd() {
+			SingletonEntity<TelbetorAdsController>.Instance.RequestSquareAd();
+		}
+		public void ShowCrossPromotionSquareAd(float x, float y)
+		{
+			SingletonEntity<TelbetorAdsController>.Instance.ShowSquareAd(x,y);
+		}
+		public void HideCrossPromotionSquareAd()
+		{
+			SingletonEntity<TelbetorAdsController>.Instance.HideSquareAd();
+		}
+		public bool IsCrossPromotionSquareAdAvailable ()
+		{
+			return SingletonEntity<TelbetorAdsController>.Instance.IsSquareAdLoaded;
+		}
+
+
+		public void ShowRewardedVideo ()
+		{
+			AdManager.ShowRewardedAd();
+		}
+		public bool IsRewardedVideoAvailable ()
+		{
+			return AdManager.IsRewardedAdReady();
+		}
+		public void SetRewardedVideoCompletedCallback(System.Action callback)
+		{
+			// Handlers pile up the same way as for interstitials.
+			AdManager.RewardedAdCompleted += delegate (RewardedAdNetwork network, AdLocation location) {
+				if (callback != null)
+					callback();
+			};
+		}
+
+		public void RemoveAds ()
+		{
+			AdManager.RemoveAds();
+		}
+		public bool IsAdsRemoved ()
+		{
+			return AdManager.IsAdRemoved();
+		}
+
+	}
+}
