@@ -34,5 +34,10 @@ namespace Assets.Classes.Core
             Sessions = new GameSessions();
             Sessions.Initialize();
         }
+
+        protected virtual void Update()
+        {
+            Sessions.OnSessionTick(Time.unscaledDeltaTime);
+        }
     }
 }

@@ -19,6 +19,7 @@ namespace Assets.Classes.Core.Sessions
             IGameDatabase db = RoseGame.Instance.Database;
 
             bool isFirstSession = !db.ContainsKey("SessionStartDate");
+            CurrentSessionVersion = UnityEngine.Application.version;
             CurrentSessionStartTime = DateTime.Now;
             lastSessionDurationCommit = DateTime.Now;
 

@@ -4,7 +4,6 @@ using Assets.Classes.Core.States;
 using Assets.Classes.Game.GameStates;
 using Assets.Classes.Game.Grid;
 using Assets.Classes.Game.Units;
-using Assets.Classes.Utils.Debug;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -241,7 +240,20 @@ namespace Assets.Classes.Game.CollisionDetection
 
         private bool CheckUnitSuicide(Unit u, Circle c, UnitTrail t)
         {
-            return false;
+            if (u.IsDeath || !t.IsTrailEnabled)
+                return false;
+
+            // The oldest circle lies at the trail's start, by the own ground, and the newest ones
+            // that a straight run keeps under the head are skipped: circles come at least
+            // sqrt(1.7) radii apart.
+            float trailRadius = t.Collider.CirclesSequence.CircleRadius;
+            int recentCircles = Mathf.FloorToInt((c.Radius + trailRadius) / (trailRadius * Mathf.Sqrt(1.7f))) + 1;
+
+            if (!t.Collider.IsIntersectsWithCircle(c, 1, recentCircles))
+                return false;
+
+            u.OnGameCollision(new GameCollision(GameCollisionType.UnitWithOwnTrail, u, u));
+            return true;
         }
 
         private void CheckCollsiionWithPowerUps(Unit u, Circle uc)

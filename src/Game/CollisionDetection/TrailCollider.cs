@@ -1,5 +1,4 @@
 using Assets.Classes.Game.Units;
-using Assets.Classes.Utils.Gizmos;
 using UnityEngine;
 
 namespace Assets.Classes.Game.CollisionDetection

@@ -234,8 +234,6 @@ namespace Assets.Classes.Game.GameStates
         private void ProcessNewEmojiOffer(List<UIGameOverOfferType> offers)
         {
 
-            // NewSkill is never added by GetOffsersToShowInThisGameOver, so in this sequence only
-            // SquareAd can block the emoji offer here.
             if (offers.Contains(UIGameOverOfferType.NewSkill)) return;
             if (offers.Contains(UIGameOverOfferType.SquareAd)) return;
             EmojiData data = SingletonEntity<EmojiDatabase>.Instance.GetRandomLockedEmoji(true);
@@ -289,6 +287,7 @@ namespace Assets.Classes.Game.GameStates
 
             ProcessRWOffer(offsers);
             ProcessSquareAdOffer(offsers);
+            ProcessNewSkillOffer(offsers);
             ProcessNewEmojiOffer(offsers);
             ProcessFreeGemsOffer(offsers);
             ProcessMiscOffer(offsers);

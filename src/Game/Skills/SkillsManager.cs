@@ -1,10 +1,11 @@
 using Assets.Classes.Core;
-using Assets.Classes.Core.Extensions;
+using Assets.Classes.Core.Events;
 using Assets.Classes.Core.States;
 using Assets.Classes.Game.External.Analytics;
 using Assets.Classes.Game.GameStates;
 using Assets.Classes.Game.IOMain;
 using Assets.Classes.Game.UI.GameplayUI;
+using EasyMobile;
 using UnityEngine;
 
 namespace Assets.Classes.Game.Skills
@@ -120,9 +121,7 @@ namespace Assets.Classes.Game.Skills
                 }
             }
             
-            // The UI notification is sent only when noNotification is true; with the default false
-            // no UI call is made.
-            if (noNotification) UIGameplayStats.Instance.OnSkillUnlcoked(s);
+            if (!noNotification) UIGameplayStats.Instance.OnSkillUnlcoked(s);
         }
 
         public float GetPlayerSpeedMultiplier()
@@ -206,8 +205,18 @@ namespace Assets.Classes.Game.Skills
             ResetTerritorySkill();
         }
 
+        private void OnIAPSuccessfull(IAPProduct product)
+        {
+            if (product.Name != "AllSkills") return;
+
+            UnlockSkill(SkillType.IncreaseSpeed);
+            UnlockSkill(SkillType.IncreaseInvTime);
+            UnlockSkill(SkillType.DoubleGems);
+        }
+
         private void Awake()
         {
+            GameMessenger.AddListener<IAPProduct>("IAPSuccessfullEN", OnIAPSuccessfull);
         }
 
     }

@@ -31,6 +31,8 @@ namespace Assets.Classes.Game.Units
 
         Tween currentPlayerScaleTween;
 
+        public float NameMaximizeTime = 0.3f;
+
         public void CheckPlayerDefaultName()
         {
 
@@ -188,7 +190,7 @@ namespace Assets.Classes.Game.Units
                 }
             }
 
-            Unit.Player.MaximizeNameAnimated();
+            Unit.Player.MaximizeNameAnimated(NameMaximizeTime);
 
             if (SingletonEntity<UIStartBonus>.Instance.IsBonusApplied)
             {

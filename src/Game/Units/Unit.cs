@@ -6,12 +6,8 @@ using Assets.Classes.Core;
 using Assets.Classes.Core.Effects;
 using Assets.Classes.Core.Events;
 using Assets.Classes.Core.States;
-using Assets.Classes.Core.Utils;
-using Assets.Classes.Extensions;
-using Assets.Classes.Game.Environment;
 using Assets.Classes.Game.Grid;
 using Assets.Classes.Game.Effects;
-using Assets.Classes.Game.Customization;
 using Assets.Classes.Game.CollisionDetection;
 using Assets.Classes.Game.Customization.Emoji;
 using Assets.Classes.Game.Customization.Names;
@@ -1202,13 +1198,12 @@ namespace Assets.Classes.Game.Units
 		/// <summary>
 		/// The order matters. The controller must be known before the id, colour, name and emoji
 		/// can be chosen. Colour must come before outline. Trail must come before alpha, which
-		/// collects it as a handler. Note that InitializeId reads IsControlledByPlayer before
-		/// InitializeController sets it.
+		/// collects it as a handler.
 		/// </summary>
 		void Awake()
 		{
-			InitializeId();
 			InitializeController();
+			InitializeId();
 			InitializeColor();
 			InitializeName();
 			InitializeEmoji();

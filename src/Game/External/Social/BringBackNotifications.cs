@@ -1,6 +1,5 @@
 using System.Collections;
 using Assets.Classes.Core;
-using Assets.Classes.Core.Purchasing;
 using Assets.Classes.Game.IOMain;
 using UnityEngine;
 using UnityEngine.UI;

@@ -8,7 +8,6 @@ using Assets.Classes.Core;
 using Assets.Classes.Foundation.Extensions;
 using Assets.Classes.Game.External.Analytics;
 using Assets.Classes.Game.IOMain;
-using Assets.Classes.Game.GameMain;
 
 
 

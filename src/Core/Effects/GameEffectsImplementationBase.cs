@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace Assets.Classes.Core.Effects
+{
+    /// <summary>
+    /// Base of the game's effects object; ImplementationInstance resolves the scene's T once and
+    /// keeps it.
+    /// </summary>
+    public abstract class GameEffectsImplementationBase<T> : MonoBehaviour where T : GameEffectsImplementationBase<T>
+    {
+        private static T implementationInstance;
+
+        public static T ImplementationInstance
+        {
+            get
+            {
+                T result = implementationInstance;
+                // ReferenceEquals skips Unity's null override, so a destroyed instance stays cached.
+                if (ReferenceEquals(result, null))
+                {
+                    result = SingletonEntity<T>.Instance;
+                    implementationInstance = result;
+                }
+
+                return result;
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Assets.Classes.Core.Sessions
+{
+    public interface IGameSessions
+    {
+        void Initialize();
+        void OnSessionTick(float delta);
+
+        bool IsFirstSession { get; }
+        bool IsFirstSessionOnThisVersion { get; }
+        int CurrentSessionNumber { get; }
+        string CurrentSessionVersion { get; }
+        string LastSessionVersion { get; }
+        DateTime CurrentSessionStartTime { get; }
+        float CurrentSessionDuration { get; }
+        float TotalPlayedTime { get; }
+        DateTime LastSessionStartTime { get; }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Assets.Classes.Foundation.Extensions
+{
+    public static class ColorExtensions
+    {
+        public static Color WithAlpha(this Color color, float alpha)
+        {
+            return new Color(color.r, color.g, color.b, alpha);
+        }
+    }
+}

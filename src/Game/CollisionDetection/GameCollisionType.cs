@@ -1,0 +1,9 @@
+namespace Assets.Classes.Game.CollisionDetection
+{
+    public enum GameCollisionType
+    {
+        UnitWithTrail,
+        UnitWithUnit,
+        UnitWithOwnTrail
+    }
+}

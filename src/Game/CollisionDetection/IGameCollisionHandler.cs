@@ -1,0 +1,7 @@
+namespace Assets.Classes.Game.CollisionDetection
+{
+    public interface IGameCollisionHandler
+    {
+        void OnGameCollision(GameCollision collision);
+    }
+}

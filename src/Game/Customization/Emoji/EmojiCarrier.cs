@@ -1,0 +1,8 @@
+namespace Assets.Classes.Game.Customization.Emoji
+{
+    public enum EmojiCarrier
+    {
+        Bot,
+        Player
+    }
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using Assets.Classes.Core;
+using Assets.Classes.Game.Units;
+using UnityEngine;
+
+namespace Assets.Classes.Game.Customization.Names
+{
+    /// <summary>
+    /// The player's name is kept in the game database; bots draw theirs from BotNames.
+    /// </summary>
+    public class GameNames : SingletonEntity<GameNames>
+    {
+        private const string PlayerNameKey = "PlayerName";
+
+        public string DefaultPlayerName = "Player";
+        public List<string> BotNames = new List<string>();
+
+        public string PlayerName
+        {
+            get
+            {
+                var db = RoseGame.Instance.Database;
+                return db.ContainsKey(PlayerNameKey) ? db.GetString(PlayerNameKey) : DefaultPlayerName;
+            }
+            set
+            {
+                RoseGame.Instance.Database.SetString(PlayerNameKey, value);
+            }
+        }
+
+        public bool ShouldDisplayPlayerName
+        {
+            get { return !string.IsNullOrEmpty(PlayerName); }
+        }
+
+        public string GetNameForUnit(Unit unit)
+        {
+            if (unit.IsControlledByPlayer)
+            {
+                return PlayerName;
+            }
+
+            return BotNames[Random.Range(0, BotNames.Count)];
+        }
+    }
+}

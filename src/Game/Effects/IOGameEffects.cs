@@ -1,0 +1,54 @@
+using Assets.Classes.Core;
+using Assets.Classes.Core.Effects;
+using Assets.Classes.Game.Sound;
+using Assets.Classes.Game.Units;
+
+namespace Assets.Classes.Game.Effects
+{
+    /// <summary>
+    /// The game's sound and screen effects for deaths, captures and the game over screen.
+    /// </summary>
+    public class IOGameEffects : GameEffectsImplementationBase<IOGameEffects>
+    {
+        public SoundFx PlayerDieSfx;
+        public SoundFx TerritoryCapturedSfx;
+        public SoundFx GameOverEnterSfx;
+        public SoundFx GameOverWinSfx;
+        public SoundFx GameOverPlayShowSfx;
+        public BlinkEffect Blink;
+
+        public void PlayerDieEffect(UnitDieReason reason)
+        {
+            SingletonEntity<SoundManager>.Instance.PlaySfx(PlayerDieSfx);
+        }
+
+        /// <summary>
+        /// Bigger captures sound higher, up to twice the normal pitch at 200 cells.
+        /// </summary>
+        public void TerritoryCapturedEffect(int capturedCount)
+        {
+            float pitch = 1f + UnityEngine.Mathf.Clamp01(capturedCount / 200f);
+            SingletonEntity<SoundManager>.Instance.PlaySfx(TerritoryCapturedSfx, 1, pitch);
+        }
+
+        public void GameOverEnterEffect()
+        {
+            SingletonEntity<SoundManager>.Instance.PlaySfx(GameOverEnterSfx);
+        }
+
+        public void GameOverWinEffect()
+        {
+            SingletonEntity<SoundManager>.Instance.PlaySfx(GameOverWinSfx, 2);
+        }
+
+        public void GameOverPlayShowEffect()
+        {
+            SingletonEntity<SoundManager>.Instance.PlaySfx(GameOverPlayShowSfx, 1);
+        }
+
+        public BlinkEffect GameOverToMainMenuTranslationEffect(float inTime)
+        {
+            return Blink.Play(inTime);
+        }
+    }
+}

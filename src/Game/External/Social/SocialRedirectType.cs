@@ -1,0 +1,9 @@
+namespace Assets.Classes.Game.External.Social
+{
+    public enum SocialRedirectType
+    {
+        Facebook,
+        Twitter,
+        RatingPage
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Classes.Game.Grid
+{
+    public enum GridElementType
+    {
+        UnitTerritory,
+        UnitSemiTerritory,
+        Blocker
+    }
+}

@@ -1,0 +1,18 @@
+using Assets.Classes.Core;
+using UnityEngine;
+
+namespace Assets.Classes.Game.Grid.UtilClasses
+{
+    public static class GridUnitUtils
+    {
+        /// <summary>
+        /// A random cell at least border cells away from the field's edges.
+        /// </summary>
+        public static Vector3 GetRandomSpawnPositionForUnit(int border)
+        {
+            int size = SingletonEntity<GameGrid>.Instance.GridSize;
+
+            return new Vector3(Random.Range(border, size - border), Random.Range(border, size - border), 0);
+        }
+    }
+}

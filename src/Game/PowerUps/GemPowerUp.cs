@@ -1,0 +1,38 @@
+using Assets.Classes.Core;
+using Assets.Classes.Game.Skills;
+using Assets.Classes.Game.Units;
+
+namespace Assets.Classes.Game.PowerUps
+{
+    /// <summary>
+    /// The player's gems are kept in the game database; the DoubleGems skill doubles a pick-up.
+    /// </summary>
+    public class GemPowerUp : PowerUpBase
+    {
+        private const string GemsKey = "Gems";
+
+        public int Gems = 1;
+
+        public static int StoredGems
+        {
+            get
+            {
+                var db = RoseGame.Instance.Database;
+                return db.ContainsKey(GemsKey) ? db.GetInt(GemsKey) : 0;
+            }
+            set { RoseGame.Instance.Database.SetInt(GemsKey, value); }
+        }
+
+        public override void Collect(Unit unit)
+        {
+            base.Collect(unit);
+            unit.StartDiamondCollectScale();
+
+            if (unit.IsControlledByPlayer)
+            {
+                bool doubled = SingletonEntity<SkillsManager>.Instance.IsSkillUnlocked(SkillType.DoubleGems);
+                StoredGems += doubled ? Gems * 2 : Gems;
+            }
+        }
+    }
+}

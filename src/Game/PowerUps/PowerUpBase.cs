@@ -1,0 +1,45 @@
+using Assets.Classes.Core.Events;
+using Assets.Classes.Game.CollisionDetection;
+using Assets.Classes.Game.Units;
+using UnityEngine;
+
+namespace Assets.Classes.Game.PowerUps
+{
+    /// <summary>
+    /// A pick-up on the field. Collecting it applies its kind to the unit and despawns it; the
+    /// despawn is broadcast from OnDestroy, after the collision pass is over.
+    /// </summary>
+    public class PowerUpBase : MonoBehaviour
+    {
+        public const string PowerUpDespawnedEN = "PowerUpDespawned";
+
+        public float CollisionRadius = 0.2f;
+
+        public bool IsCollected { get; private set; }
+
+        public bool CanCollect
+        {
+            get { return !IsCollected; }
+        }
+
+        public Circle CollisionCircle
+        {
+            get
+            {
+                Vector3 position = transform.position;
+                return new Circle(position.x, position.y, CollisionRadius);
+            }
+        }
+
+        public virtual void Collect(Unit unit)
+        {
+            IsCollected = true;
+            Destroy(gameObject);
+        }
+
+        private void OnDestroy()
+        {
+            GameMessenger.Broadcast(PowerUpDespawnedEN, this);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using Assets.Classes.Core;
+using DG.Tweening;
+using UnityEngine;
+
+namespace Assets.Classes.Game.PowerUps
+{
+    /// <summary>
+    /// Plays the power-up music for a power-up's time and fades it out at the end.
+    /// </summary>
+    public class PowerUpMusicManager : SingletonEntity<PowerUpMusicManager>
+    {
+        public AudioSource Source;
+        public float Volume = 1f;
+        public float FadeOutTime = 0.5f;
+
+        private Tween fadeTween;
+
+        public void StartMusic(float duration)
+        {
+            KillFade();
+            CancelInvoke("StopMusicWithFade");
+
+            Source.volume = Volume;
+            Source.Play();
+
+            Invoke("StopMusicWithFade", duration);
+        }
+
+        public void StopMusicWithFade()
+        {
+            CancelInvoke("StopMusicWithFade");
+
+            if (!Source.isPlaying || fadeTween != null) return;
+
+            fadeTween = DOTween.To(() => Source.volume, value => Source.volume = value, 0f, FadeOutTime)
+                .OnComplete(() =>
+                {
+                    fadeTween = null;
+                    Source.Stop();
+                });
+        }
+
+        private void KillFade()
+        {
+            if (fadeTween != null)
+            {
+                fadeTween.Kill(false);
+                fadeTween = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Classes.Game.Skills
+{
+    public enum SkillType
+    {
+        IncreaseSpeed,
+        IncreaseInvTime,
+        DoubleGems
+    }
+}

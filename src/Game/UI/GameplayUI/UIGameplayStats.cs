@@ -1,0 +1,31 @@
+using Assets.Classes.Core;
+using Assets.Classes.Game.Skills;
+using UnityEngine.UI;
+
+namespace Assets.Classes.Game.UI.GameplayUI
+{
+    /// <summary>
+    /// Gameplay overlay; shows a skill's unlock notice in the skill's colour for ShowTime.
+    /// </summary>
+    public class UIGameplayStats : SingletonEntity<UIGameplayStats>
+    {
+        public Text SkillUnlockedText;
+        public string SkillUnlockedFormat = "New skill: {0}";
+        public float ShowTime = 2f;
+
+        public void OnSkillUnlcoked(SkillType skill)
+        {
+            SkillUnlockedText.text = string.Format(SkillUnlockedFormat, skill);
+            SkillUnlockedText.color = SingletonEntity<SkillsManager>.Instance.GetSkillColor(skill);
+            SkillUnlockedText.enabled = true;
+
+            CancelInvoke("HideSkillUnlocked");
+            Invoke("HideSkillUnlocked", ShowTime);
+        }
+
+        private void HideSkillUnlocked()
+        {
+            SkillUnlockedText.enabled = false;
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using Assets.Classes.Core;
+using Assets.Classes.Core.States;
+using Assets.Classes.Game.External.Ads;
+using Assets.Classes.Game.GameStates;
+
+namespace Assets.Classes.Game.UI.UIGameOver
+{
+    /// <summary>
+    /// Plays the rewarded video; when it completes, the player is revived on the territory stored
+    /// at its death and the run goes on.
+    /// </summary>
+    public class UIGameOverRewardedVideoOffser : UIGameOverOffserBase
+    {
+        private bool isCompletedCallbackSet;
+        private bool isWaitingForVideo;
+
+        public void OnClick()
+        {
+            GameOver gameOver = GameState<GameOver>.Instance;
+            if (gameOver.IsInputLocked)
+            {
+                return;
+            }
+            gameOver.LockInput();
+
+            IAdsProvider provider = SingletonEntity<AdsController>.Instance.Provider;
+            // The provider adds a handler per call, so it is set once.
+            if (!isCompletedCallbackSet)
+            {
+                provider.SetRewardedVideoCompletedCallback(OnRewardedVideoCompleted);
+                isCompletedCallbackSet = true;
+            }
+            isWaitingForVideo = true;
+            provider.ShowRewardedVideo();
+        }
+
+        private void OnRewardedVideoCompleted()
+        {
+            if (!isWaitingForVideo)
+            {
+                return;
+            }
+            isWaitingForVideo = false;
+
+            // The menu deploys the player on its stored territory, then it is launched at once.
+            GameState<Gameplay>.Instance.IsRevivingInThisRun = true;
+            SingletonEntity<Assets.Classes.Core.States.GameStates>.Instance.EnableState<MainMenu>();
+            GameState<MainMenu>.Instance.OnPlayClick();
+        }
+    }
+}

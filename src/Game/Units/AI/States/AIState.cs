@@ -1,0 +1,9 @@
+namespace Assets.Classes.Game.Units.AI.States
+{
+    public enum AIState
+    {
+        None,
+        CaptureTerritory,
+        KillUnit,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Assets.Classes.Game.Units.AI.States
+{
+    public class AIStateDetails
+    {
+    }
+}

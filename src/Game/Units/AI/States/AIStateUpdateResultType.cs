@@ -1,0 +1,8 @@
+namespace Assets.Classes.Game.Units.AI.States
+{
+    public enum AIStateUpdateResultType
+    {
+        Successfull,
+        Failed,
+    }
+}

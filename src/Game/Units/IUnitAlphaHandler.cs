@@ -1,0 +1,9 @@
+namespace Assets.Classes.Game.Units
+{
+	public interface IUnitAlphaHandler
+	{
+		void SetAlpha(float a);
+		void OnAlphaAnimationStarted();
+		void OnAlphaAnimationCompleted();
+	}
+}

@@ -1,0 +1,8 @@
+namespace Assets.Classes.Game.Units
+{
+	public enum UnitType
+	{
+		Player,
+		AI
+	}
+}

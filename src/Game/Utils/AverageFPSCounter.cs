@@ -1,0 +1,45 @@
+using Assets.Classes.Core;
+using UnityEngine;
+
+namespace Assets.Classes.Game.Utils
+{
+    /// <summary>
+    /// Counts the frames of a run on the real clock.
+    /// </summary>
+    public class AverageFPSCounter : SingletonEntity<AverageFPSCounter>
+    {
+        private bool isCounting;
+        private int frames;
+        private float time;
+
+        public void StartCounter()
+        {
+            isCounting = true;
+            frames = 0;
+            time = 0f;
+        }
+
+        /// <summary>
+        /// 0 when no frame was counted.
+        /// </summary>
+        public int StopCounterAndGetAverageFPS()
+        {
+            isCounting = false;
+            if (time <= 0f)
+            {
+                return 0;
+            }
+            return Mathf.RoundToInt(frames / time);
+        }
+
+        private void Update()
+        {
+            if (!isCounting)
+            {
+                return;
+            }
+            frames++;
+            time += Time.unscaledDeltaTime;
+        }
+    }
+}

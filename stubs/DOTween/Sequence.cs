@@ -1,0 +1,94 @@
+// Stand-in for DOTween's DG.Tweening.Sequence: a tween that drives the tweens inserted into it (they are
+// no longer ticked on their own) on its own timeline; its duration is the latest end of its children and
+// intervals. No test hooks.
+using System;
+using System.Collections.Generic;
+
+namespace DG.Tweening
+{
+    public sealed class Sequence : Tween
+    {
+        readonly List<Tween> children = new List<Tween>();
+        float lastInsertPosition;
+
+        internal Sequence() : base(Ease.Linear)
+        {
+        }
+
+        public Sequence Insert(float atPosition, Tween t)
+        {
+            TweenRunner.Remove(t);
+            t.sequenceParent = this;
+            if (t.loops < 0)
+            {
+                t.loops = 1;
+            }
+            t.sequencedPosition = atPosition + t.delay;
+            children.Add(t);
+            lastInsertPosition = atPosition;
+            duration = Math.Max(duration, t.sequencedPosition + t.FullDuration);
+            return this;
+        }
+
+        public Sequence Append(Tween t)
+        {
+            return Insert(duration, t);
+        }
+
+        public Sequence Join(Tween t)
+        {
+            return Insert(lastInsertPosition, t);
+        }
+
+        public Sequence AppendInterval(float interval)
+        {
+            duration += interval;
+            return this;
+        }
+
+        internal override void Despawn(bool withCallback)
+        {
+            base.Despawn(withCallback);
+            foreach (Tween child in children)
+            {
+                child.Despawn(false);
+            }
+        }
+
+        internal override bool Startup()
+        {
+            return true;
+        }
+
+        internal override bool ApplyFraction(float fraction)
+        {
+            float time = EaseFunctions.Evaluate(ease, fraction) * duration;
+            foreach (Tween child in children)
+            {
+                if (!child.active)
+                {
+                    continue;
+                }
+
+                float local = time - child.sequencedPosition;
+                if (local < 0)
+                {
+                    // Rewinds a child already played when the sequence loops back before it.
+                    if (child.started && child.position > 0)
+                    {
+                        child.Goto(0);
+                    }
+                    continue;
+                }
+
+                float end = child.FullDuration;
+                if (child.complete && local >= end)
+                {
+                    continue;
+                }
+                child.Goto(Math.Min(local, end));
+            }
+            return true;
+        }
+    }
+}

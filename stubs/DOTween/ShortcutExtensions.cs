@@ -1,0 +1,72 @@
+// Stand-in for DOTween's shortcut tweens on Unity objects (ShortcutExtensions, DOTweenModuleUI,
+// DOTweenModuleSprite): DOScale, DOScaleY, DOAnchorPos, DOFade. Each tween has its object as target and
+// kills itself quietly once that object is destroyed. No test hooks.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DG.Tweening
+{
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
+        {
+            return new TweenerCore<Vector3>(() => target.localScale, value => target.localScale = value, endValue, duration, Lerp.Unclamped, target);
+        }
+
+        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        {
+            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
+        }
+
+        public static Tweener DOScaleY(this Transform target, float endValue, float duration)
+        {
+            return new TweenerCore<float>(() => target.localScale.y, value =>
+            {
+                Vector3 scale = target.localScale;
+                scale.y = value;
+                target.localScale = scale;
+            }, endValue, duration, Lerp.Unclamped, target);
+        }
+    }
+
+    public static class DOTweenModuleUI
+    {
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
+        {
+            return new TweenerCore<Vector2>(() => target.anchoredPosition, value => target.anchoredPosition = value, endValue, duration, Lerp.Unclamped, target);
+        }
+
+        public static Tweener DOFade(this Image target, float endValue, float duration)
+        {
+            return new TweenerCore<float>(() => target.color.a, value =>
+            {
+                Color color = target.color;
+                color.a = value;
+                target.color = color;
+            }, endValue, duration, Lerp.Unclamped, target);
+        }
+
+        public static Tweener DOFade(this Text target, float endValue, float duration)
+        {
+            return new TweenerCore<float>(() => target.color.a, value =>
+            {
+                Color color = target.color;
+                color.a = value;
+                target.color = color;
+            }, endValue, duration, Lerp.Unclamped, target);
+        }
+    }
+
+    public static class DOTweenModuleSprite
+    {
+        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
+        {
+            return new TweenerCore<float>(() => target.color.a, value =>
+            {
+                Color color = target.color;
+                color.a = value;
+                target.color = color;
+            }, endValue, duration, Lerp.Unclamped, target);
+        }
+    }
+}

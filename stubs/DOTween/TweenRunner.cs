@@ -1,0 +1,47 @@
+// Stand-in for DOTween's update loop: the engine stand-in calls Tick once a frame. Tweens created
+// during a tick wait for the next one; tweens nested in a sequence are driven by it only; SetUpdate(true)
+// tweens take the unscaled time. As DOTween's safe mode does, an error inside a tween is logged and kills
+// that tween. No test hooks.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    internal static class TweenRunner
+    {
+        static readonly List<Tween> tweens = new List<Tween>();
+
+        internal static void Add(Tween t)
+        {
+            tweens.Add(t);
+        }
+
+        internal static void Remove(Tween t)
+        {
+            tweens.Remove(t);
+        }
+
+        internal static void Tick(float deltaTime, float unscaledDeltaTime)
+        {
+            Tween[] running = tweens.ToArray();
+            foreach (Tween t in running)
+            {
+                if (!t.active || t.sequenceParent != null)
+                {
+                    continue;
+                }
+                try
+                {
+                    t.Update(t.isIndependentUpdate ? unscaledDeltaTime : deltaTime);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    t.Despawn(false);
+                }
+            }
+            tweens.RemoveAll(t => !t.active || t.sequenceParent != null);
+        }
+    }
+}

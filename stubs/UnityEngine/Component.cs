@@ -1,0 +1,102 @@
+// Stand-in for Unity's UnityEngine.Component and UnityEngine.Behaviour: the owner object, its transform,
+// component searches, and the enabled flag (OnEnable/OnDisable when it changes on an active object).
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        [NonSerialized] internal GameObject gameObjectRef;
+
+        public GameObject gameObject
+        {
+            get { return gameObjectRef; }
+        }
+
+        public Transform transform
+        {
+            get { return gameObjectRef == null ? null : gameObjectRef.transform; }
+        }
+
+        public override string name
+        {
+            get { return gameObjectRef == null ? base.name : gameObjectRef.name; }
+            set
+            {
+                if (gameObjectRef == null) base.name = value;
+                else gameObjectRef.name = value;
+            }
+        }
+
+        public T GetComponent<T>()
+        {
+            return gameObjectRef.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return gameObjectRef.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return gameObjectRef.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return gameObjectRef.GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return gameObjectRef.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return gameObjectRef.GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return gameObjectRef.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return gameObjectRef.GetComponentInParent<T>();
+        }
+
+        // Engine components' own reaction to being enabled or disabled on an active object.
+        internal virtual void OnEngineEnable()
+        {
+        }
+
+        internal virtual void OnEngineDisable()
+        {
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        [NonSerialized] internal bool enabledFlag = true;
+        [NonSerialized] internal bool enableDelivered;
+
+        public bool enabled
+        {
+            get { return enabledFlag; }
+            set
+            {
+                if (enabledFlag == value) return;
+                enabledFlag = value;
+                EngineHost.EnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return enableDelivered; }
+        }
+    }
+}

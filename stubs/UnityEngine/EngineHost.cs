@@ -1,0 +1,627 @@
+// Stand-in for the Unity engine's player loop (no Unity counterpart; the host API the example and the tests
+// drive). RunFrame runs one frame: time advance, input edges, Start, FixedUpdate steps (Time.fixedDeltaTime on
+// scaled time), Update, coroutines (yield null, WaitForSeconds, waits on other coroutines), Invokes, DOTween
+// tick, LateUpdate, audio and trail advance, WaitForEndOfFrame coroutines, deferred destroys, frameCount++.
+// Lifecycle messages are found by name on the script's type and its bases (any visibility), cached per type;
+// an exception in one is logged and the frame goes on, as in Unity. Prefabs (CreatePrefab) stay out of the
+// scene: no lifecycle, not found by Find*, until Object.Instantiate copies them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        internal enum Wait
+        {
+            NextFrame,
+            Seconds,
+            EndOfFrame,
+            Coroutine
+        }
+
+        private const double TimeEpsilon = 1e-6;
+
+        private sealed class Messages
+        {
+            internal MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate, OnEnable, OnDisable, OnDestroy, OnApplicationPause;
+        }
+
+        private sealed class InvokeEntry
+        {
+            internal MonoBehaviour owner;
+            internal string method;
+            internal double due;
+            internal float repeatRate;
+            internal bool cancelled;
+        }
+
+        private static readonly List<GameObject> gameObjects = new List<GameObject>();
+        private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        private static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
+        private static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+        private static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
+        private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> invokeCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        private static readonly object[] NoArgs = new object[0];
+        private static string playerPrefsPath;
+        private static bool registryDirty;
+
+        // Serial number of the frame being run (or of the last one, between frames).
+        internal static long frameSerial;
+        internal static bool inFrame;
+        private static bool atEndOfFrame;
+
+        public static string PlayerPrefsPath
+        {
+            get
+            {
+                if (playerPrefsPath == null)
+                {
+                    string fromEnvironment = Environment.GetEnvironmentVariable("PLAYERPREFS_PATH");
+                    playerPrefsPath = string.IsNullOrEmpty(fromEnvironment)
+                        ? Path.Combine(Path.GetTempPath(), "unity-playerprefs.txt")
+                        : fromEnvironment;
+                }
+
+                return playerPrefsPath;
+            }
+            set { playerPrefsPath = value; }
+        }
+
+        public static GameObject CreatePrefab(string name)
+        {
+            GameObject prefab = GameObject.CreateSuspended(name);
+            prefab.isPrefab = true;
+            prefab.suspended = false;
+            return prefab;
+        }
+
+        public static void PressKey(KeyCode key)
+        {
+            Input.held.Add(key);
+        }
+
+        public static void ReleaseKey(KeyCode key)
+        {
+            Input.held.Remove(key);
+        }
+
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                MethodInfo m = GetMessages(mb.GetType()).OnApplicationPause;
+                if (m != null && mb.gameObject.live && !mb.destroyed)
+                {
+                    Call(mb, m, m.GetParameters().Length == 1 ? new object[] { paused } : NoArgs);
+                }
+            }
+        }
+
+        public static void RunFrames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                RunFrame();
+            }
+        }
+
+        public static void RunFrame()
+        {
+            inFrame = true;
+            atEndOfFrame = false;
+            frameSerial++;
+            Time.Advance();
+            Input.BeginFrame();
+
+            bool startedAny = true;
+            while (startedAny)
+            {
+                startedAny = false;
+                foreach (MonoBehaviour mb in behaviours.ToArray())
+                {
+                    if (mb.enableDelivered && !mb.started && !mb.destroyed)
+                    {
+                        mb.started = true;
+                        startedAny = true;
+                        Call(mb, GetMessages(mb.GetType()).Start, NoArgs);
+                    }
+                }
+            }
+
+            while (Time.fixedTimeValue + Time.fixedDeltaTime <= Time.timeValue + TimeEpsilon)
+            {
+                Time.fixedTimeValue += Time.fixedDeltaTime;
+                Time.inFixedStep = true;
+                try
+                {
+                    SendToStarted(m => m.FixedUpdate);
+                    Rigidbody2D.ApplyMoves();
+                }
+                finally
+                {
+                    Time.inFixedStep = false;
+                }
+            }
+
+            SendToStarted(m => m.Update);
+            RunCoroutines(false);
+            RunInvokes();
+            DG.Tweening.TweenRunner.Tick(Time.deltaTime, Time.unscaledDeltaTime);
+            SendToStarted(m => m.LateUpdate);
+            AudioSource.AdvanceAll(Time.unscaledDeltaTime);
+            TrailRenderer.UpdateAll();
+            atEndOfFrame = true;
+            RunCoroutines(true);
+            ProcessDestroys();
+            Time.frameCount++;
+            atEndOfFrame = false;
+            inFrame = false;
+        }
+
+        private static void SendToStarted(Func<Messages, MethodInfo> select)
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                MethodInfo m = select(GetMessages(mb.GetType()));
+                if (m != null && mb.enableDelivered && mb.started && !mb.destroyed)
+                {
+                    Call(mb, m, NoArgs);
+                }
+            }
+        }
+
+        internal static void Register(GameObject go)
+        {
+            gameObjects.Add(go);
+        }
+
+        internal static IEnumerable<GameObject> LiveGameObjects()
+        {
+            for (int i = 0; i < gameObjects.Count; i++)
+            {
+                GameObject go = gameObjects[i];
+                if (go.live && !go.destroyed) yield return go;
+            }
+        }
+
+        internal static IEnumerable<Object> FindObjects(Type type)
+        {
+            foreach (GameObject go in LiveGameObjects())
+            {
+                if (type.IsInstanceOfType(go)) yield return go;
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
+                }
+            }
+        }
+
+        // Lifecycle
+
+        private static Messages GetMessages(Type type)
+        {
+            lock (messageCache)
+            {
+                if (messageCache.TryGetValue(type, out Messages cached)) return cached;
+                cached = new Messages
+                {
+                    Awake = FindMessage(type, "Awake", false),
+                    Start = FindMessage(type, "Start", false),
+                    Update = FindMessage(type, "Update", false),
+                    LateUpdate = FindMessage(type, "LateUpdate", false),
+                    FixedUpdate = FindMessage(type, "FixedUpdate", false),
+                    OnEnable = FindMessage(type, "OnEnable", false),
+                    OnDisable = FindMessage(type, "OnDisable", false),
+                    OnDestroy = FindMessage(type, "OnDestroy", false),
+                    OnApplicationPause = FindMessage(type, "OnApplicationPause", true),
+                };
+                messageCache[type] = cached;
+                return cached;
+            }
+        }
+
+        private static MethodInfo FindMessage(Type type, string name, bool boolArgument)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                MethodInfo m = (boolArgument ? t.GetMethod(name, flags, null, new[] { typeof(bool) }, null) : null)
+                    ?? t.GetMethod(name, flags, null, Type.EmptyTypes, null);
+                if (m != null) return m;
+            }
+
+            return null;
+        }
+
+        private static void Call(MonoBehaviour mb, MethodInfo method, object[] args)
+        {
+            if (method == null) return;
+            try
+            {
+                object result = method.Invoke(mb, args);
+                if (result is IEnumerator routine && method.Name == "Start")
+                {
+                    StartCoroutine(mb, routine);
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException ?? e);
+            }
+        }
+
+        internal static void RefreshActivation(GameObject go)
+        {
+            if (go.destroyed) return;
+            Transform parent = go.transform.parentRef;
+            bool parentLive = parent == null ? go.InScene : parent.gameObject.live;
+            RefreshTree(go, parentLive);
+        }
+
+        private static void RefreshTree(GameObject go, bool parentLive)
+        {
+            bool want = parentLive && go.activeSelfFlag && !go.destroyed && !go.suspended;
+            if (want == go.live) return;
+            go.live = want;
+            foreach (Component c in go.components.ToArray())
+            {
+                if (go.live != want) break;
+                if (want) Activate(c);
+                else Deactivate(c, true);
+            }
+
+            if (go.live != want) return;
+            foreach (Transform child in go.transform.children.ToArray())
+            {
+                RefreshTree(child.gameObject, go.live);
+            }
+        }
+
+        internal static void Activate(Component c)
+        {
+            if (c.destroyed || !c.gameObject.live) return;
+            var mb = c as MonoBehaviour;
+            if (mb != null && !mb.awoken)
+            {
+                mb.awoken = true;
+                behaviours.Add(mb);
+                Call(mb, GetMessages(mb.GetType()).Awake, NoArgs);
+                if (mb.destroyed || !mb.gameObject.live) return;
+            }
+
+            if (c is Behaviour b && b.enabledFlag && !b.enableDelivered)
+            {
+                b.enableDelivered = true;
+                if (mb != null) Call(mb, GetMessages(mb.GetType()).OnEnable, NoArgs);
+                else b.OnEngineEnable();
+            }
+        }
+
+        private static void Deactivate(Component c, bool objectDeactivated)
+        {
+            if (c is Behaviour b && b.enableDelivered)
+            {
+                b.enableDelivered = false;
+                if (b is MonoBehaviour mb) Call(mb, GetMessages(mb.GetType()).OnDisable, NoArgs);
+                else b.OnEngineDisable();
+            }
+
+            if (objectDeactivated && c is MonoBehaviour owner)
+            {
+                StopCoroutines(owner, x => true);
+            }
+        }
+
+        internal static void EnabledChanged(Behaviour b)
+        {
+            if (b.destroyed || b.gameObject == null || !b.gameObject.live) return;
+            if (b.enabledFlag) Activate(b);
+            else Deactivate(b, false);
+        }
+
+        // Destroy
+
+        internal static void ScheduleDestroy(Object obj, float delay)
+        {
+            pendingDestroys.Add(new KeyValuePair<Object, double>(obj, Time.timeValue + Math.Max(0f, delay)));
+        }
+
+        private static void ProcessDestroys()
+        {
+            bool any = true;
+            while (any)
+            {
+                any = false;
+                foreach (KeyValuePair<Object, double> pending in pendingDestroys.ToArray())
+                {
+                    if (pending.Value > Time.timeValue + TimeEpsilon) continue;
+                    pendingDestroys.Remove(pending);
+                    DestroyNow(pending.Key);
+                    any = true;
+                }
+            }
+
+            if (registryDirty)
+            {
+                registryDirty = false;
+                gameObjects.RemoveAll(go => go.destroyed);
+                behaviours.RemoveAll(mb => mb.destroyed);
+            }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj.destroyed) return;
+            registryDirty = true;
+            if (obj is GameObject go)
+            {
+                RefreshTree(go, false);
+                SendDestroy(go);
+                if (go.transform.parentRef != null) go.transform.AttachTo(null);
+                MarkDestroyed(go);
+            }
+            else if (obj is Component c)
+            {
+                if (c is Transform) return;
+                Deactivate(c, false);
+                if (c is MonoBehaviour mb && mb.awoken) Call(mb, GetMessages(mb.GetType()).OnDestroy, NoArgs);
+                c.gameObject.components.Remove(c);
+                ForgetComponent(c);
+            }
+            else
+            {
+                obj.destroyed = true;
+            }
+        }
+
+        private static void SendDestroy(GameObject go)
+        {
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed)
+                {
+                    Call(mb, GetMessages(mb.GetType()).OnDestroy, NoArgs);
+                }
+            }
+
+            foreach (Transform child in go.transform.children.ToArray())
+            {
+                SendDestroy(child.gameObject);
+            }
+        }
+
+        private static void MarkDestroyed(GameObject go)
+        {
+            go.destroyed = true;
+            go.live = false;
+            foreach (Component c in go.components)
+            {
+                ForgetComponent(c);
+            }
+
+            foreach (Transform child in go.transform.children)
+            {
+                MarkDestroyed(child.gameObject);
+            }
+        }
+
+        private static void ForgetComponent(Component c)
+        {
+            c.destroyed = true;
+            if (c is MonoBehaviour mb)
+            {
+                StopCoroutines(mb, x => true);
+                CancelInvokes(mb, null);
+            }
+        }
+
+        // Coroutines
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            if (owner.destroyed || !owner.gameObject.live)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+
+            var c = new Coroutine { owner = owner, root = routine };
+            c.stack.Push(routine);
+            coroutines.Add(c);
+            Step(c);
+            return c;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        {
+            foreach (Coroutine c in coroutines)
+            {
+                if (ReferenceEquals(c.owner, owner) && !c.done && match(c)) Finish(c);
+            }
+        }
+
+        private static void Finish(Coroutine c)
+        {
+            c.done = true;
+            c.stack.Clear();
+            c.waitFor = null;
+        }
+
+        private static void Step(Coroutine c)
+        {
+            while (!c.done)
+            {
+                if (c.stack.Count == 0)
+                {
+                    Finish(c);
+                    return;
+                }
+
+                IEnumerator top = c.stack.Peek();
+                bool moved;
+                try
+                {
+                    moved = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    Finish(c);
+                    return;
+                }
+
+                if (c.done) return;
+                if (!moved)
+                {
+                    c.stack.Pop();
+                    continue;
+                }
+
+                object yielded = top.Current;
+                if (yielded is WaitForSeconds seconds)
+                {
+                    c.wait = Wait.Seconds;
+                    c.resumeFrame = frameSerial + 1;
+                    c.resumeTime = Time.timeValue + seconds.seconds;
+                    return;
+                }
+
+                if (yielded is WaitForEndOfFrame)
+                {
+                    c.wait = Wait.EndOfFrame;
+                    c.resumeFrame = inFrame && !atEndOfFrame ? frameSerial : frameSerial + 1;
+                    return;
+                }
+
+                if (yielded is Coroutine other)
+                {
+                    if (other.done) continue;
+                    c.wait = Wait.Coroutine;
+                    c.waitFor = other;
+                    return;
+                }
+
+                if (yielded is IEnumerator nested)
+                {
+                    c.stack.Push(nested);
+                    continue;
+                }
+
+                c.wait = Wait.NextFrame;
+                c.resumeFrame = frameSerial + 1;
+                return;
+            }
+        }
+
+        private static void RunCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+            {
+                if (c.done) continue;
+                if (c.owner.destroyed || !c.owner.gameObject.live)
+                {
+                    Finish(c);
+                    continue;
+                }
+
+                bool ready;
+                if (endOfFrame)
+                {
+                    ready = c.wait == Wait.EndOfFrame && c.resumeFrame <= frameSerial;
+                }
+                else if (c.wait == Wait.NextFrame)
+                {
+                    ready = c.resumeFrame <= frameSerial;
+                }
+                else if (c.wait == Wait.Seconds)
+                {
+                    ready = c.resumeFrame <= frameSerial && Time.timeValue + TimeEpsilon >= c.resumeTime;
+                }
+                else
+                {
+                    ready = c.wait == Wait.Coroutine && c.waitFor.done;
+                }
+
+                if (ready) Step(c);
+            }
+
+            coroutines.RemoveAll(c => c.done);
+        }
+
+        // Invoke
+
+        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        {
+            invokes.Add(new InvokeEntry { owner = owner, method = methodName, due = Time.timeValue + time, repeatRate = repeatRate });
+        }
+
+        internal static void CancelInvokes(MonoBehaviour owner, string methodName)
+        {
+            foreach (InvokeEntry e in invokes)
+            {
+                if (ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName)) e.cancelled = true;
+            }
+
+            invokes.RemoveAll(e => e.cancelled);
+        }
+
+        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
+        {
+            foreach (InvokeEntry e in invokes)
+            {
+                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName)) return true;
+            }
+
+            return false;
+        }
+
+        private static void RunInvokes()
+        {
+            var due = new List<InvokeEntry>();
+            foreach (InvokeEntry e in invokes)
+            {
+                if (!e.cancelled && e.due <= Time.timeValue + TimeEpsilon) due.Add(e);
+            }
+
+            due.Sort((a, b) => a.due.CompareTo(b.due));
+            foreach (InvokeEntry e in due)
+            {
+                if (e.cancelled) continue;
+                if (e.owner.destroyed)
+                {
+                    e.cancelled = true;
+                    continue;
+                }
+
+                if (e.repeatRate > 0f) e.due += e.repeatRate;
+                else e.cancelled = true;
+
+                MethodInfo m = FindInvokeMethod(e.owner.GetType(), e.method);
+                if (m == null) Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
+                else Call(e.owner, m, NoArgs);
+            }
+
+            invokes.RemoveAll(e => e.cancelled);
+        }
+
+        private static MethodInfo FindInvokeMethod(Type type, string name)
+        {
+            var key = new KeyValuePair<Type, string>(type, name);
+            if (invokeCache.TryGetValue(key, out MethodInfo cached)) return cached;
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = type; t != null && cached == null; t = t.BaseType)
+            {
+                cached = t.GetMethod(name, flags, null, Type.EmptyTypes, null);
+            }
+
+            invokeCache[key] = cached;
+            return cached;
+        }
+    }
+}

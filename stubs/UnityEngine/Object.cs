@@ -1,0 +1,369 @@
+// Stand-in for Unity's UnityEngine.Object: identity, `== null` for destroyed objects, Destroy (deferred to the
+// end of the frame, or after a delay), Instantiate (copies a whole hierarchy; references inside it point at
+// the copies), FindObjectOfType(s) (active scene objects only) and DontDestroyOnLoad (a flag; there are no
+// scene loads here).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+#pragma warning disable SYSLIB0050
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int lastInstanceId;
+
+        [NonSerialized] private readonly int instanceId = ++lastInstanceId;
+        [NonSerialized] private string objectName = string.Empty;
+        [NonSerialized] internal bool destroyed;
+        [NonSerialized] internal bool dontDestroyOnLoad;
+
+        public virtual string name
+        {
+            get { return objectName; }
+            set { objectName = value; }
+        }
+
+        public int GetInstanceID()
+        {
+            return instanceId;
+        }
+
+        public override int GetHashCode()
+        {
+            return instanceId;
+        }
+
+        public override bool Equals(object other)
+        {
+            var otherObject = other as Object;
+            if (otherObject == null && other != null && !(other is Object)) return false;
+            return CompareObjects(this, otherObject);
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
+        private static bool CompareObjects(Object a, Object b)
+        {
+            bool aNull = ReferenceEquals(a, null);
+            bool bNull = ReferenceEquals(b, null);
+            if (aNull && bNull) return true;
+            if (bNull) return a.destroyed;
+            if (aNull) return b.destroyed;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator ==(Object x, Object y)
+        {
+            return CompareObjects(x, y);
+        }
+
+        public static bool operator !=(Object x, Object y)
+        {
+            return !CompareObjects(x, y);
+        }
+
+        public static implicit operator bool(Object exists)
+        {
+            return !CompareObjects(exists, null);
+        }
+
+        public static void Destroy(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
+        public static void Destroy(Object obj, float t)
+        {
+            if (ReferenceEquals(obj, null)) return;
+            if (obj is Transform)
+            {
+                Debug.LogError("Destroying the transform component is not allowed.");
+                return;
+            }
+
+            EngineHost.ScheduleDestroy(obj, t);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            if (ReferenceEquals(target, null)) return;
+            target.dontDestroyOnLoad = true;
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (Object o in EngineHost.FindObjects(type))
+            {
+                return o;
+            }
+
+            return null;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            return new List<Object>(EngineHost.FindObjects(type)).ToArray();
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var result = new List<T>();
+            foreach (Object o in EngineHost.FindObjects(typeof(T)))
+            {
+                result.Add((T)o);
+            }
+
+            return result.ToArray();
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return Cloner.Instantiate(original, null, false, null, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, false, null, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Cloner.Instantiate(original, null, false, position, rotation);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, false, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, null, false, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, false, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, null, false, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, false, position, rotation);
+        }
+    }
+
+    // Copies objects the way Unity's serializer does: engine components keep all their state but the runtime
+    // part ([NonSerialized]); game scripts copy public and [SerializeField] fields of serializable types.
+    internal static class Cloner
+    {
+        private static readonly Assembly EngineAssembly = typeof(Object).Assembly;
+        private static readonly Dictionary<Type, FieldInfo[]> FieldCache = new Dictionary<Type, FieldInfo[]>();
+
+        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        {
+            if (ReferenceEquals(original, null) || original.destroyed)
+            {
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            }
+
+            GameObject sourceRoot = original as GameObject ?? (original as Component)?.gameObject;
+            if (sourceRoot == null)
+            {
+                var plain = (Object)Activator.CreateInstance(original.GetType(), true);
+                CopyFields(original, plain, null);
+                plain.name = original.name + "(Clone)";
+                return plain;
+            }
+
+            var map = new Dictionary<Object, Object>();
+            GameObject copyRoot = CopyHierarchy(sourceRoot, map);
+            copyRoot.name = sourceRoot.name + "(Clone)";
+
+            foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map))
+            {
+                if (pair.Key is Component source && !(source is Transform))
+                {
+                    CopyFields(source, pair.Value, map);
+                }
+            }
+
+            Transform t = copyRoot.transform;
+            Transform sourceTransform = sourceRoot.transform;
+            if (parent != null) t.SetParent(parent, false);
+            if (position.HasValue)
+            {
+                t.position = position.Value;
+                t.rotation = rotation.Value;
+            }
+            else if (parent == null ? sourceTransform.parentRef != null : worldSpace)
+            {
+                t.position = sourceTransform.position;
+                t.rotation = sourceTransform.rotation;
+            }
+
+            foreach (Object copy in map.Values)
+            {
+                if (copy is GameObject go) go.suspended = false;
+            }
+
+            EngineHost.RefreshActivation(copyRoot);
+            return map[original];
+        }
+
+        private static GameObject CopyHierarchy(GameObject source, Dictionary<Object, Object> map)
+        {
+            GameObject copy = GameObject.CreateSuspended(source.name);
+            copy.tag = source.tag;
+            copy.activeSelfFlag = source.activeSelfFlag;
+            map[source] = copy;
+
+            Transform st = source.transform;
+            if (st is RectTransform)
+            {
+                copy.UseRectTransform();
+            }
+
+            Transform ct = copy.transform;
+            st.CopyLocalTo(ct);
+            map[st] = ct;
+
+            foreach (Component component in source.components)
+            {
+                if (component is Transform || component.destroyed) continue;
+                var created = (Component)Activator.CreateInstance(component.GetType(), true);
+                copy.Attach(created);
+                if (component is Behaviour b) ((Behaviour)created).enabledFlag = b.enabledFlag;
+                map[component] = created;
+            }
+
+            foreach (Transform child in st.children)
+            {
+                if (child.gameObject.destroyed) continue;
+                GameObject childCopy = CopyHierarchy(child.gameObject, map);
+                childCopy.transform.AttachTo(ct);
+            }
+
+            return copy;
+        }
+
+        private static void CopyFields(object source, object target, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo field in GetCopiedFields(source.GetType()))
+            {
+                field.SetValue(target, CloneValue(field.GetValue(source), map, 0));
+            }
+        }
+
+        private static FieldInfo[] GetCopiedFields(Type type)
+        {
+            lock (FieldCache)
+            {
+                if (FieldCache.TryGetValue(type, out FieldInfo[] cached)) return cached;
+                var fields = new List<FieldInfo>();
+                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                {
+                    if (t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) break;
+                    bool engineType = t.Assembly == EngineAssembly;
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
+                        if (engineType || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializableType(f.FieldType)))
+                        {
+                            fields.Add(f);
+                        }
+                    }
+                }
+
+                cached = fields.ToArray();
+                FieldCache[type] = cached;
+                return cached;
+            }
+        }
+
+        private static bool IsSerializableType(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;
+            if (typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && IsSerializableType(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0]);
+            if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
+            if (t.Assembly == typeof(object).Assembly || (t.Namespace != null && t.Namespace.StartsWith("System"))) return false;
+            return t.IsDefined(typeof(SerializableAttribute), false);
+        }
+
+        private static object CloneValue(object value, Dictionary<Object, Object> map, int depth)
+        {
+            if (value == null) return null;
+            if (value is Object o)
+            {
+                return map != null && map.TryGetValue(o, out Object copy) ? copy : o;
+            }
+
+            Type t = value.GetType();
+            if (t.IsValueType || t == typeof(string)) return value;
+            if (value is Array array)
+            {
+                Array result = Array.CreateInstance(t.GetElementType(), array.Length);
+                for (int i = 0; i < array.Length; i++)
+                {
+                    result.SetValue(CloneValue(array.GetValue(i), map, depth + 1), i);
+                }
+
+                return result;
+            }
+
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var result = (IList)Activator.CreateInstance(t);
+                foreach (object item in (IList)value)
+                {
+                    result.Add(CloneValue(item, map, depth + 1));
+                }
+
+                return result;
+            }
+
+            if (depth < 8 && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t))
+            {
+                object result = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(t, true)
+                    : RuntimeHelpers.GetUninitializedObject(t);
+                foreach (FieldInfo f in GetCopiedFields(t))
+                {
+                    f.SetValue(result, CloneValue(f.GetValue(value), map, depth + 1));
+                }
+
+                return result;
+            }
+
+            return value;
+        }
+    }
+}

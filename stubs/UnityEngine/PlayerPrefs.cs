@@ -1,0 +1,147 @@
+// Stand-in for Unity's UnityEngine.PlayerPrefs: int, float and string values by key, kept in a plain text
+// file at EngineHost.PlayerPrefsPath (one "type<TAB>key<TAB>value" line each, escaped). Loaded on first use
+// (again when the path changes), written on every change and on Save.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private static string loadedPath;
+
+        public static bool HasKey(string key)
+        {
+            return Load().ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            if (Load().Remove(key)) Save();
+        }
+
+        public static void DeleteAll()
+        {
+            Load().Clear();
+            Save();
+        }
+
+        public static int GetInt(string key)
+        {
+            return GetInt(key, 0);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            return Load().TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        }
+
+        public static float GetFloat(string key)
+        {
+            return GetFloat(key, 0f);
+        }
+
+        public static float GetFloat(string key, float defaultValue)
+        {
+            return Load().TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+        }
+
+        public static string GetString(string key)
+        {
+            return GetString(key, string.Empty);
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
+            return Load().TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Set(key, value);
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            Set(key, value);
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Set(key, value ?? string.Empty);
+        }
+
+        public static void Save()
+        {
+            string path = EngineHost.PlayerPrefsPath;
+            Load();
+            var text = new StringBuilder();
+            foreach (KeyValuePair<string, object> pair in values)
+            {
+                string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
+                string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+                text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
+            }
+
+            string folder = Path.GetDirectoryName(Path.GetFullPath(path));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(path, text.ToString());
+        }
+
+        private static void Set(string key, object value)
+        {
+            Load()[key] = value;
+            Save();
+        }
+
+        private static Dictionary<string, object> Load()
+        {
+            string path = EngineHost.PlayerPrefsPath;
+            if (loadedPath == path) return values;
+            loadedPath = path;
+            values.Clear();
+            if (!File.Exists(path)) return values;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] parts = line.Split('\t');
+                if (parts.Length != 3) continue;
+                string key = Unescape(parts[1]);
+                string value = Unescape(parts[2]);
+                if (parts[0] == "i") values[key] = int.Parse(value, CultureInfo.InvariantCulture);
+                else if (parts[0] == "f") values[key] = float.Parse(value, CultureInfo.InvariantCulture);
+                else values[key] = value;
+            }
+
+            return values;
+        }
+
+        private static string Escape(string s)
+        {
+            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
+        }
+
+        private static string Unescape(string s)
+        {
+            var result = new StringBuilder(s.Length);
+            for (int i = 0; i < s.Length; i++)
+            {
+                char c = s[i];
+                if (c == '\\' && i + 1 < s.Length)
+                {
+                    char n = s[++i];
+                    result.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
+                }
+                else
+                {
+                    result.Append(c);
+                }
+            }
+
+            return result.ToString();
+        }
+    }
+}
