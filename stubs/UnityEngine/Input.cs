@@ -88,10 +88,5 @@ namespace UnityEngine
         {
             return !current.Contains(key) && previous.Contains(key);
         }
-
-        public static bool anyKey
-        {
-            get { return current.Count > 0; }
-        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.MonoBehaviour and its yield instructions: coroutines (yield null,
-// WaitForSeconds on scaled time, WaitForSecondsRealtime, WaitForEndOfFrame, nested IEnumerator and
-// Coroutine) and Invoke/InvokeRepeating/CancelInvoke/IsInvoking on scaled time. EngineHost runs them.
+// WaitForSeconds on scaled time, WaitForEndOfFrame, nested IEnumerator and Coroutine) and
+// Invoke/CancelInvoke/IsInvoking on scaled time. EngineHost runs them.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 // Stand-in for Unity's rendering types, without drawing: Camera (Camera.main, orthographic size, background
-// colour; screen/viewport conversions use the orthographic projection), Renderer, SpriteRenderer (bounds of
-// the sprite through the transform), Sprite (Sprite.Create: size from rect / pixelsPerUnit), Texture and
-// Texture2D (size only, blank), TrailRenderer (keeps the points the object passed within `time`).
+// colour), Renderer, SpriteRenderer (bounds of the sprite through the transform), Sprite (Sprite.Create: size
+// from rect / pixelsPerUnit), Texture and Texture2D (size only, blank), TrailRenderer (keeps the points the
+// object passed within `time`).
 using System;
 using System.Collections.Generic;
 
@@ -29,7 +29,7 @@ namespace UnityEngine
                 foreach (Camera camera in all)
                 {
                     if (!camera.enableDelivered) continue;
-                    if (camera.CompareTag("MainCamera")) return camera;
+                    if (camera.gameObject.CompareTag("MainCamera")) return camera;
                     if (first == null) first = camera;
                 }
 
@@ -64,7 +64,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         private bool enabledValue = true;
-        private int sortingOrderValue;
 
         public bool enabled
         {
@@ -207,8 +206,6 @@ namespace UnityEngine
 
         private float timeValue = 5f;
         private float minVertexDistanceValue = 0.1f;
-        private float startWidthValue = 1f;
-        private float endWidthValue = 1f;
         private Color startColorValue = Color.white;
         private Color endColorValue = Color.white;
         private bool emittingValue = true;

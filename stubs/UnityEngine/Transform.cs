@@ -70,6 +70,16 @@ namespace UnityEngine
             return current;
         }
 
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; t != null; t = t.parentRef)
+            {
+                if (ReferenceEquals(t, parent)) return true;
+            }
+
+            return false;
+        }
+
         public void SetParent(Transform p)
         {
             SetParent(p, true);

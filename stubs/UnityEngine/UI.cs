@@ -1,13 +1,10 @@
 // Stand-in for Unity's UI types, without drawing: UnityEngine.Canvas, and UnityEngine.UI Graphic (colour,
-// rectTransform), Image (sprite, type, fillAmount), Text (text, fontSize) and Shadow/Outline (effect colour
-// and distance). Adding a Graphic or a Canvas gives the object a RectTransform, as in Unity.
-using System;
-
+// rectTransform), Image (sprite, fillAmount), Text (text) and Shadow (enabled only). Adding a Graphic or a
+// Canvas gives the object a RectTransform, as in Unity.
 namespace UnityEngine
 {
     public sealed class Canvas : Behaviour
     {
-        private int sortingOrderValue;
     }
 }
 
@@ -36,7 +33,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         private Sprite spriteValue;
-        private Type typeValue;
         private float fillAmountValue = 1f;
 
         public Sprite sprite
@@ -55,7 +51,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         private string textValue = string.Empty;
-        private int fontSizeValue = 14;
 
         public Text()
         {
@@ -71,7 +66,5 @@ namespace UnityEngine.UI
 
     public class Shadow : MonoBehaviour
     {
-        private Color effectColorValue = new Color(0f, 0f, 0f, 0.5f);
-        private Vector2 effectDistanceValue = new Vector2(1f, -1f);
     }
 }

@@ -19,7 +19,11 @@ public static class ArenaScene
 
     public static Gameplay Gameplay
     {
-        get { return ExampleScene.GameplayState; }
+        get
+        {
+            Build();
+            return ExampleScene.GameplayState;
+        }
     }
 
     public static void Build()
@@ -30,8 +34,8 @@ public static class ArenaScene
         EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "arena-tests-playerprefs.txt");
         PlayerPrefs.DeleteAll();
         ExampleScene.Build();
-        Gameplay.BotsCount = 0;
-        Gameplay.PowerUpsCount = 0;
+        ExampleScene.GameplayState.BotsCount = 0;
+        ExampleScene.GameplayState.PowerUpsCount = 0;
         EngineHost.RunFrames(2);
     }
 
@@ -83,6 +87,14 @@ public static class ArenaScene
         bot.Positionate(cell);
         bot.IsInMovement = false;
         return bot;
+    }
+
+    public static T PlacePowerUp<T>(Vector3 position) where T : PowerUpBase
+    {
+        T powerUp = Object.Instantiate(Gameplay.PowerUpPrefabs.First(p => p.GetComponent<T>() != null)).GetComponent<T>();
+        powerUp.transform.position = position;
+        Gameplay.CurrentPowerUps.Add(powerUp);
+        return powerUp;
     }
 
     /// <summary>

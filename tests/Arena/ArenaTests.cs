@@ -175,9 +175,7 @@ public class CollisionTests
     {
         Unit player = ArenaScene.StartRun();
         player.IsInMovement = false;
-        PowerUpBase speed = Object.Instantiate(Gameplay.PowerUpPrefabs.First(p => p.GetComponent<SpeedPowerUp>() != null)).GetComponent<PowerUpBase>();
-        speed.transform.position = player.transform.position;
-        Gameplay.CurrentPowerUps.Add(speed);
+        SpeedPowerUp speed = ArenaScene.PlacePowerUp<SpeedPowerUp>(player.transform.position);
         EngineHost.RunFrames(20);
 
         Assert.True(speed == null);
@@ -192,8 +190,8 @@ public class SkillsTests
     [Fact]
     public void SkillsUnlockAt99Games20PercentAnd10Kills()
     {
-        SkillsManager skills = SkillsManager.Instance;
         Gameplay gameplay = ArenaScene.Gameplay;
+        SkillsManager skills = SkillsManager.Instance;
         IOGameData.GamesPlayed = 98;
         ArenaScene.StartRun();
         Assert.False(skills.IsSkillUnlocked(SkillType.DoubleGems));
@@ -203,9 +201,7 @@ public class SkillsTests
         player.IsInMovement = false;
         Assert.True(skills.IsSkillUnlocked(SkillType.DoubleGems));
         int gems = GemPowerUp.StoredGems;
-        PowerUpBase gem = Object.Instantiate(gameplay.PowerUpPrefabs.First(p => p.GetComponent<GemPowerUp>() != null)).GetComponent<PowerUpBase>();
-        gem.transform.position = player.transform.position;
-        gameplay.CurrentPowerUps.Add(gem);
+        ArenaScene.PlacePowerUp<GemPowerUp>(player.transform.position);
         EngineHost.RunFrames(5);
         Assert.Equal(gems + 2, GemPowerUp.StoredGems);
 
@@ -230,6 +226,14 @@ public class SkillsTests
             gameplay.ResolveUnitCollisionKiller(player, new GameCollision(GameCollisionType.UnitWithUnit, player, null));
         }
         Assert.Equal(10, gameplay.UnitsEaten);
-        Assert.Equal(5f, skills.GetInviclebleExtraTime());
+
+        // The invincibility lasts its 5 s and the skill's 5 s more, with music and name shadow.
+        player.IsInMovement = false;
+        ArenaScene.PlacePowerUp<InvinceablePowerUp>(player.transform.position);
+        EngineHost.RunFrames(9 * 60);
+        Assert.True(player.IsInvinceable && player.UINameShadowEnabled);
+        Assert.True(PowerUpMusicManager.Instance.Source.isPlaying);
+        EngineHost.RunFrames(2 * 60);
+        Assert.False(player.IsInvinceable || player.UINameShadowEnabled);
     }
 }

@@ -110,6 +110,7 @@ public class GameOverTests
         Assert.True((int)sent.Data["AverageFPS"] > 0);
         Assert.Equal((int)(territory * 100f), LeaderboardManager.ReportedScores.Last());
         Assert.True(Over.AdsScheme.ShouldShowInterstital);
+        Assert.True(Over.NoAdsButton.activeSelf);
         Assert.True(Over.BlackScreen.enabled);
 
         EngineHost.RunFrames(150);

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Assets.Classes.Game.IOMain
 {
     /// <summary>
-    /// Keeps the followed unit in the centre of the view; zooms through RoseCamera.Zoom.
+    /// Moves the view towards the followed unit each frame; zooms through RoseCamera.Zoom.
     /// </summary>
     public class IOGameCamera : RoseCameraImplementation<IOGameCamera>
     {
