@@ -1,5 +1,4 @@
-// Stand-in for AppAdvisory's AppAdvisory.social.LeaderboardManager (leaderboard score reporting): there is
-// no leaderboard service here, so a reported score is logged and kept.
+// Stand-in for AppAdvisory's AppAdvisory.social.LeaderboardManager: a reported score is logged and kept.
 // Test hook: LeaderboardManager.ReportedScores (every reported score, in order).
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
-// Stand-in for DOTween's DG.Tweening.DOTween and DOVirtual: tween factories (generic To for float,
-// Vector3 and Color, Sequence, DelayedCall) over the tweens of this stand-in. No test hooks.
+// Stand-in for DOTween's DG.Tweening.DOTween and DOVirtual.
 using DG.Tweening.Core;
 using UnityEngine;
 
@@ -7,7 +6,7 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        // The stand-in needs no set-up: tweens are ticked by the engine's frame loop.
+        // Nothing to set up: the engine's frame loop ticks the tweens.
         public static void Init()
         {
         }
@@ -15,16 +14,6 @@ namespace DG.Tweening
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             return new TweenerCore<float>(getter, setter, endValue, duration, Lerp.Unclamped);
-        }
-
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-        {
-            return new TweenerCore<Vector3>(getter, setter, endValue, duration, Lerp.Unclamped);
-        }
-
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-        {
-            return new TweenerCore<Color>(getter, setter, endValue, duration, Lerp.Unclamped);
         }
 
         public static Sequence Sequence()
@@ -41,7 +30,7 @@ namespace DG.Tweening
         }
     }
 
-    // Unclamped interpolation, so that overshooting eases (Back, Elastic) overshoot the values too.
+    // Unclamped, so that an overshooting ease (OutBack) overshoots the value too.
     internal static class Lerp
     {
         internal static float Unclamped(float from, float to, float t)
@@ -57,11 +46,6 @@ namespace DG.Tweening
         internal static Vector3 Unclamped(Vector3 from, Vector3 to, float t)
         {
             return new Vector3(Unclamped(from.x, to.x, t), Unclamped(from.y, to.y, t), Unclamped(from.z, to.z, t));
-        }
-
-        internal static Color Unclamped(Color from, Color to, float t)
-        {
-            return new Color(Unclamped(from.r, to.r, t), Unclamped(from.g, to.g, t), Unclamped(from.b, to.b, t), Unclamped(from.a, to.a, t));
         }
     }
 }

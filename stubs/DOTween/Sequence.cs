@@ -1,6 +1,4 @@
-// Stand-in for DOTween's DG.Tweening.Sequence: a tween that drives the tweens inserted into it (they are
-// no longer ticked on their own) on its own timeline; its duration is the latest end of its children and
-// intervals. No test hooks.
+// Stand-in for DOTween's DG.Tweening.Sequence: it drives the tweens inserted into it on its own timeline.
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +7,6 @@ namespace DG.Tweening
     public sealed class Sequence : Tween
     {
         readonly List<Tween> children = new List<Tween>();
-        float lastInsertPosition;
 
         internal Sequence() : base(Ease.Linear)
         {
@@ -25,19 +22,8 @@ namespace DG.Tweening
             }
             t.sequencedPosition = atPosition + t.delay;
             children.Add(t);
-            lastInsertPosition = atPosition;
             duration = Math.Max(duration, t.sequencedPosition + t.FullDuration);
             return this;
-        }
-
-        public Sequence Append(Tween t)
-        {
-            return Insert(duration, t);
-        }
-
-        public Sequence Join(Tween t)
-        {
-            return Insert(lastInsertPosition, t);
         }
 
         public Sequence AppendInterval(float interval)
@@ -46,12 +32,12 @@ namespace DG.Tweening
             return this;
         }
 
-        internal override void Despawn(bool withCallback)
+        internal override void Despawn()
         {
-            base.Despawn(withCallback);
+            base.Despawn();
             foreach (Tween child in children)
             {
-                child.Despawn(false);
+                child.Despawn();
             }
         }
 

@@ -1,6 +1,5 @@
-// Stand-in for DOTween's shortcut tweens on Unity objects (ShortcutExtensions, DOTweenModuleUI,
-// DOTweenModuleSprite): DOScale, DOScaleY, DOAnchorPos, DOFade. Each tween has its object as target and
-// kills itself quietly once that object is destroyed. No test hooks.
+// Stand-in for DOTween's shortcut tweens on Unity objects (ShortcutExtensions, DOTweenModuleUI); each one
+// kills itself quietly once its object is destroyed.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,11 +10,6 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             return new TweenerCore<Vector3>(() => target.localScale, value => target.localScale = value, endValue, duration, Lerp.Unclamped, target);
-        }
-
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
@@ -45,28 +39,6 @@ namespace DG.Tweening
                 target.color = color;
             }, endValue, duration, Lerp.Unclamped, target);
         }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
-        {
-            return new TweenerCore<float>(() => target.color.a, value =>
-            {
-                Color color = target.color;
-                color.a = value;
-                target.color = color;
-            }, endValue, duration, Lerp.Unclamped, target);
-        }
     }
 
-    public static class DOTweenModuleSprite
-    {
-        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
-        {
-            return new TweenerCore<float>(() => target.color.a, value =>
-            {
-                Color color = target.color;
-                color.a = value;
-                target.color = color;
-            }, endValue, duration, Lerp.Unclamped, target);
-        }
-    }
 }

@@ -1,8 +1,5 @@
-// Stand-in for DOTween's DG.Tweening.Tween, Tweener and the getter/setter tweener core: a tween runs on
-// the engine's frame loop (TweenRunner), starts on the tick after its creation (OnStart, start value read
-// then), eases its value, loops (Restart/Yoyo), calls OnUpdate each tick and OnComplete after the last
-// loop; Kill() stops it without OnComplete, Kill(true) completes it first. A shortcut tween whose Unity
-// target is destroyed kills itself quietly. No test hooks.
+// Stand-in for DOTween's DG.Tweening.Tween, Tweener and the getter/setter tweener core: tweens run on the
+// engine's frame loop (TweenRunner) and start on the tick after their creation.
 using System;
 using DG.Tweening.Core;
 
@@ -27,7 +24,6 @@ namespace DG.Tweening
         internal TweenCallback onStart;
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
-        internal TweenCallback onKill;
 
         internal Sequence sequenceParent;
         internal float sequencedPosition;
@@ -48,16 +44,6 @@ namespace DG.Tweening
             get { return loops < 0 ? float.PositiveInfinity : duration * loops; }
         }
 
-        public bool IsActive()
-        {
-            return active;
-        }
-
-        public bool IsPlaying()
-        {
-            return active && !complete;
-        }
-
         public void Kill(bool complete = false)
         {
             if (!active)
@@ -69,20 +55,12 @@ namespace DG.Tweening
                 // An endless tween completes at the end of its current loop.
                 Goto(loops < 0 ? duration : FullDuration);
             }
-            Despawn(true);
+            Despawn();
         }
 
-        internal virtual void Despawn(bool withCallback)
+        internal virtual void Despawn()
         {
-            if (!active)
-            {
-                return;
-            }
             active = false;
-            if (withCallback && onKill != null)
-            {
-                onKill();
-            }
         }
 
         internal void Update(float delta)
@@ -99,11 +77,10 @@ namespace DG.Tweening
             Goto(position + delta);
             if (complete)
             {
-                Despawn(true);
+                Despawn();
             }
         }
 
-        // Moves to a time counted from the start (after the delay), running the callbacks on the way.
         internal void Goto(float time)
         {
             if (!started)
@@ -111,7 +88,7 @@ namespace DG.Tweening
                 started = true;
                 if (!Startup())
                 {
-                    Despawn(false);
+                    Despawn();
                     return;
                 }
                 if (onStart != null)
@@ -134,7 +111,7 @@ namespace DG.Tweening
 
             if (!ApplyFraction(LoopFraction(position)))
             {
-                Despawn(false);
+                Despawn();
                 return;
             }
             if (onUpdate != null)

@@ -1,7 +1,5 @@
-// Stand-in for DOTween's update loop: the engine stand-in calls Tick once a frame. Tweens created
-// during a tick wait for the next one; tweens nested in a sequence are driven by it only; SetUpdate(true)
-// tweens take the unscaled time. As DOTween's safe mode does, an error inside a tween is logged and kills
-// that tween. No test hooks.
+// Stand-in for DOTween's update loop, which the engine stand-in ticks once a frame; as in DOTween's safe
+// mode, an error inside a tween is logged and kills that tween.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,7 +36,7 @@ namespace DG.Tweening
                 catch (Exception e)
                 {
                     Debug.LogException(e);
-                    t.Despawn(false);
+                    t.Despawn();
                 }
             }
             tweens.RemoveAll(t => !t.active || t.sequenceParent != null);

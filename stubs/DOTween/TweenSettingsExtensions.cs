@@ -1,5 +1,4 @@
-// Stand-in for DOTween's DG.Tweening.TweenSettingsExtensions: the chained settings and callbacks of a
-// tween (ease, loops, delay, update mode, OnStart/OnUpdate/OnComplete/OnKill). No test hooks.
+// Stand-in for DOTween's DG.Tweening.TweenSettingsExtensions.
 namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
@@ -10,8 +9,8 @@ namespace DG.Tweening
             return t;
         }
 
-        // -1 loops forever; a tween nested in a sequence plays an endless loop count once.
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        // -1 loops forever.
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             t.loops = loops == 0 ? 1 : loops;
             t.loopType = loopType;
@@ -45,12 +44,6 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onComplete = action;
-            return t;
-        }
-
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onKill = action;
             return t;
         }
     }

@@ -1,8 +1,6 @@
-// Stand-in for EasyMobile's AdManager (ad networks): no ad network here, so no ad is ready unless the
-// host or a test says so. A ready ad that is shown is used up and completes on the next frame, raising
-// its Completed event; an ad that isn't ready is not shown. Removed ads are kept in PlayerPrefs and stop
-// interstitials and banners. Banners are only logged.
-// Test/host hooks: AdManager.SetInterstitialAdReady(bool), AdManager.SetRewardedAdReady(bool).
+// Stand-in for EasyMobile's AdManager: no ad is ready unless the host or a test says so; a shown ad completes
+// on the next frame. Removed ads are kept in PlayerPrefs. Banners are only logged.
+// Test hooks: AdManager.SetInterstitialAdReady(bool), AdManager.SetRewardedAdReady(bool).
 using System;
 using DG.Tweening;
 using UnityEngine;
@@ -21,7 +19,6 @@ namespace EasyMobile
 
     public enum BannerAdPosition
     {
-        Top,
         Bottom
     }
 

@@ -1,6 +1,5 @@
-// Stand-in for EasyMobile's GameServiceManager (game services sign-in): nobody is signed in here, so
-// LocalUser is null. Also holds Unity's UnityEngine.SocialPlatforms.ILocalUser, the type of LocalUser,
-// which the engine stand-in doesn't offer. No test hooks.
+// Stand-in for EasyMobile's GameServiceManager, with Unity's UnityEngine.SocialPlatforms.ILocalUser: nobody
+// is signed in here.
 namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser

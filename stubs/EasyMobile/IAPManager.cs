@@ -1,9 +1,6 @@
-// Stand-in for EasyMobile's IAPManager and IAPProduct (in-app billing): there is no store here, so
-// billing answers unpaid: a purchase fails on the next frame (PurchaseFailed) and nothing is owned. A
-// restore completes on the next frame, re-raising PurchaseCompleted for each owned product first (none
-// unless a test's purchase was approved). The catalogue holds the products the game sells.
-// Test hook: IAPManager.ApproveNextPurchase() (only tests call it): the next Purchase succeeds, raises
-// PurchaseCompleted and the product becomes owned (kept in memory, like a store's receipts).
+// Stand-in for EasyMobile's IAPManager and IAPProduct: there is no store here, so a purchase fails on the
+// next frame and nothing is owned; a restore re-raises PurchaseCompleted for each owned product.
+// Test hook: IAPManager.ApproveNextPurchase(): the next Purchase succeeds and the product becomes owned.
 using System;
 using System.Collections.Generic;
 using DG.Tweening;

@@ -1,8 +1,5 @@
-// Stand-in for EasyMobile's rating request (EM_Settings.RatingRequest with its dialog texts, and
-// MobileNativeRatingRequest): there is no native rating dialog here. A request is logged and its callback
-// kept until the user answers; DisableRatingRequest is kept in PlayerPrefs and stops later requests.
-// Test hooks: MobileNativeRatingRequest.AnswerRatingRequest(UserAction) (the user answers the pending
-// dialog), MobileNativeRatingRequest.IsRatingRequestDisabled().
+// Stand-in for EasyMobile's rating request (EM_Settings.RatingRequest and MobileNativeRatingRequest): there
+// is no native rating dialog here, so a request is only logged; DisableRatingRequest is kept in PlayerPrefs.
 using System;
 using UnityEngine;
 
@@ -10,28 +7,14 @@ namespace EasyMobile
 {
     public static class EM_Settings
     {
-        static readonly RatingRequestSettings ratingRequest = new RatingRequestSettings();
-
-        public static RatingRequestSettings RatingRequest
-        {
-            get { return ratingRequest; }
-        }
+        public static RatingRequestSettings RatingRequest { get; } = new RatingRequestSettings();
     }
 
     public class RatingRequestSettings
     {
-        readonly RatingDialogContent androidRatingDialogContent = new RatingDialogContent();
-        readonly IosRatingDialogContent iosRatingDialogContent = new IosRatingDialogContent();
+        public RatingDialogContent AndroidRatingDialogContent { get; } = new RatingDialogContent();
 
-        public RatingDialogContent AndroidRatingDialogContent
-        {
-            get { return androidRatingDialogContent; }
-        }
-
-        public IosRatingDialogContent IosRatingDialogContent
-        {
-            get { return iosRatingDialogContent; }
-        }
+        public IosRatingDialogContent IosRatingDialogContent { get; } = new IosRatingDialogContent();
 
         public string SupportEmail = string.Empty;
     }
@@ -70,8 +53,6 @@ namespace EasyMobile
 
         const string DisabledKey = "EM_RATING_REQUEST_DISABLED";
 
-        static Action<UserAction> pendingCallback;
-
         public static void RequestRating(Action<UserAction> callback = null)
         {
             if (IsRatingRequestDisabled())
@@ -80,18 +61,6 @@ namespace EasyMobile
                 return;
             }
             Debug.Log("MobileNativeRatingRequest: rating dialog requested");
-            pendingCallback = callback;
-        }
-
-        public static void AnswerRatingRequest(UserAction action)
-        {
-            Action<UserAction> callback = pendingCallback;
-            pendingCallback = null;
-            Debug.Log("MobileNativeRatingRequest: user answered " + action);
-            if (callback != null)
-            {
-                callback(action);
-            }
         }
 
         public static void DisableRatingRequest()

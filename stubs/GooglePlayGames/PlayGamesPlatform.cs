@@ -1,6 +1,5 @@
-// Stand-in for Google Play Games' GooglePlayGames.PlayGamesPlatform (the sign-in and leaderboard service):
-// nobody is signed in here, so a leaderboard UI request is logged and refused, as the real platform does
-// before authentication.
+// Stand-in for Google Play Games' GooglePlayGames.PlayGamesPlatform: nobody is signed in here, so a
+// leaderboard UI request is logged and refused.
 // Test hook: PlayGamesPlatform.Instance.LeaderboardUIRequests (number of ShowLeaderboardUI calls).
 using UnityEngine;
 
@@ -8,12 +7,7 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform
     {
-        static readonly PlayGamesPlatform instance = new PlayGamesPlatform();
-
-        public static PlayGamesPlatform Instance
-        {
-            get { return instance; }
-        }
+        public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
         public int LeaderboardUIRequests { get; private set; }
 

@@ -1,8 +1,5 @@
-// Stand-in for I2 Localization's I2.Loc.LocalizationManager: the terms come from the plain terms file
-// Terms.txt next to the program (AppContext.BaseDirectory; shipped from src/Localization), one
-// `Term=Text` per line, lines starting with "# " are comments. A translation is formatted with the
-// caller's args (string.Format); a missing term is logged and answered with the term itself.
-// No test hooks.
+// Stand-in for I2 Localization's I2.Loc.LocalizationManager: the terms come from Terms.txt next to the
+// program, one `Term=Text` per line; lines starting with "# " are comments.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,5 @@
-// Stand-in for Unity's UnityEngine.Analytics.Analytics: nothing is sent anywhere; each custom event and
-// transaction is logged to the console and kept in Analytics.SentEvents / Analytics.Transactions (public
-// static lists, not in Unity, for tests to read and clear). As in Unity, an event with more than 10
-// parameters is refused with TooManyItems.
+// Stand-in for Unity's UnityEngine.Analytics.Analytics: nothing is sent; events and transactions are logged.
+// Test hooks: Analytics.SentEvents, Analytics.Transactions (everything sent, in order).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,24 +8,14 @@ namespace UnityEngine.Analytics
     public enum AnalyticsResult
     {
         Ok = 0,
-        NotInitialized = 1,
-        AnalyticsDisabled = 2,
         TooManyItems = 3,
-        SizeLimitReached = 4,
-        TooManyRequests = 5,
-        InvalidData = 6,
-        UnsupportedPlatform = 7
+        InvalidData = 6
     }
 
     public static class Analytics
     {
         public static readonly List<(string Name, IDictionary<string, object> Data)> SentEvents = new List<(string Name, IDictionary<string, object> Data)>();
         public static readonly List<(string ProductId, decimal Amount, string Currency)> Transactions = new List<(string ProductId, decimal Amount, string Currency)>();
-
-        public static AnalyticsResult CustomEvent(string customEventName)
-        {
-            return CustomEvent(customEventName, new Dictionary<string, object>());
-        }
 
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {

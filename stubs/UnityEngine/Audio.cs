@@ -1,8 +1,5 @@
-// Stand-in for Unity's audio: AudioClip (Create, SetData/GetData over a sample buffer), AudioSource (Play,
-// Stop, Pause, PlayOneShot, volume, pitch, loop, mute, time; playOnAwake when enabled; the frame loop advances
-// playing sources by the unscaled frame time times pitch, and a non-looping source stops at the clip's end),
-// AudioListener.GetSpectrumData (an FFT of what the sources play now: mixed, volume applied, the last
-// 2 * samples.Length samples up to each source's position, with the window applied) and FFTWindow.
+// Stand-in for Unity's audio: AudioClip, AudioSource (the frame loop advances what plays) and
+// AudioListener.GetSpectrumData (an FFT of what the sources play now).
 using System;
 using System.Collections.Generic;
 
@@ -10,20 +7,13 @@ namespace UnityEngine
 {
     public enum FFTWindow
     {
-        Rectangular = 0,
-        Triangle = 1,
-        Hamming = 2,
-        Hanning = 3,
-        Blackman = 4,
         BlackmanHarris = 5
     }
 
     public sealed class AudioClip : Object
     {
-        private float[] data = new float[0];
-        private int samplesValue;
-        private int channelsValue = 1;
-        private int frequencyValue = 44100;
+        private float[] data;
+        private int channels;
 
         private AudioClip()
         {
@@ -39,52 +29,28 @@ namespace UnityEngine
             return new AudioClip
             {
                 name = name,
-                samplesValue = lengthSamples,
-                channelsValue = channels,
-                frequencyValue = frequency,
+                samples = lengthSamples,
+                channels = channels,
+                frequency = frequency,
                 data = new float[lengthSamples * channels]
             };
         }
 
-        public int samples
-        {
-            get { return samplesValue; }
-        }
+        public int samples { get; private set; }
 
-        public int channels
-        {
-            get { return channelsValue; }
-        }
-
-        public int frequency
-        {
-            get { return frequencyValue; }
-        }
-
-        public float length
-        {
-            get { return (float)samplesValue / frequencyValue; }
-        }
+        public int frequency { get; private set; }
 
         public bool SetData(float[] data, int offsetSamples)
         {
-            int start = offsetSamples * channelsValue;
+            int start = offsetSamples * channels;
             if (start < 0 || start >= this.data.Length) return false;
             Array.Copy(data, 0, this.data, start, Math.Min(data.Length, this.data.Length - start));
             return true;
         }
 
-        public bool GetData(float[] data, int offsetSamples)
-        {
-            int start = offsetSamples * channelsValue;
-            if (start < 0 || start >= this.data.Length) return false;
-            Array.Copy(this.data, start, data, 0, Math.Min(data.Length, this.data.Length - start));
-            return true;
-        }
-
         internal float Sample(long frame, int channel)
         {
-            return data[frame * channelsValue + channel % channelsValue];
+            return data[frame * channels + channel % channels];
         }
     }
 
@@ -94,19 +60,12 @@ namespace UnityEngine
         {
             internal AudioClip clip;
             internal double position;
-            internal float volumeScale;
         }
 
         private static readonly List<AudioSource> all = new List<AudioSource>();
 
-        private AudioClip clipValue;
         private float volumeValue = 1f;
-        private float pitchValue = 1f;
-        private bool loopValue;
-        private bool muteValue;
-        private bool playOnAwakeValue = true;
         [NonSerialized] private bool playing;
-        [NonSerialized] private bool paused;
         [NonSerialized] private double position;
         [NonSerialized] private List<Voice> oneShots = new List<Voice>();
 
@@ -115,11 +74,7 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public AudioClip clip
-        {
-            get { return clipValue; }
-            set { clipValue = value; }
-        }
+        public AudioClip clip { get; set; }
 
         public float volume
         {
@@ -127,77 +82,16 @@ namespace UnityEngine
             set { volumeValue = Mathf.Clamp01(value); }
         }
 
-        public float pitch
-        {
-            get { return pitchValue; }
-            set { pitchValue = value; }
-        }
+        public float pitch { get; set; } = 1f;
 
-        public bool loop
-        {
-            get { return loopValue; }
-            set { loopValue = value; }
-        }
-
-        public bool mute
-        {
-            get { return muteValue; }
-            set { muteValue = value; }
-        }
-
-        public bool playOnAwake
-        {
-            get { return playOnAwakeValue; }
-            set { playOnAwakeValue = value; }
-        }
+        public bool playOnAwake { get; set; } = true;
 
         public bool isPlaying
         {
-            get { return enableDelivered && !paused && ((playing && clipValue != null) || oneShots.Count > 0); }
-        }
-
-        public float time
-        {
-            get { return clipValue == null ? 0f : (float)(position / clipValue.frequency); }
-            set
-            {
-                if (clipValue != null) position = Math.Max(0.0, Math.Min(value * (double)clipValue.frequency, clipValue.samples));
-            }
+            get { return enableDelivered && ((playing && clip != null) || oneShots.Count > 0); }
         }
 
         public void Play()
-        {
-            if (clipValue == null) return;
-            if (!enableDelivered)
-            {
-                Debug.LogWarning("Can not play a disabled audio source");
-                return;
-            }
-
-            if (playing && !paused) position = 0;
-            playing = true;
-            paused = false;
-        }
-
-        public void Stop()
-        {
-            playing = false;
-            paused = false;
-            position = 0;
-            oneShots.Clear();
-        }
-
-        public void Pause()
-        {
-            paused = true;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null) return;
             if (!enableDelivered)
@@ -206,12 +100,32 @@ namespace UnityEngine
                 return;
             }
 
-            oneShots.Add(new Voice { clip = clip, volumeScale = volumeScale });
+            if (playing) position = 0;
+            playing = true;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+            position = 0;
+            oneShots.Clear();
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            if (clip == null) return;
+            if (!enableDelivered)
+            {
+                Debug.LogWarning("Can not play a disabled audio source");
+                return;
+            }
+
+            oneShots.Add(new Voice { clip = clip });
         }
 
         internal override void OnEngineEnable()
         {
-            if (playOnAwakeValue && clipValue != null) Play();
+            if (playOnAwake && clip != null) Play();
         }
 
         internal override void OnEngineDisable()
@@ -224,67 +138,54 @@ namespace UnityEngine
             all.RemoveAll(s => s.destroyed);
             foreach (AudioSource source in all.ToArray())
             {
-                if (source.enableDelivered && !source.paused) source.Advance(deltaTime);
+                if (source.enableDelivered) source.Advance(deltaTime);
             }
         }
 
         private void Advance(float deltaTime)
         {
-            if (playing && clipValue != null)
+            if (playing && clip != null)
             {
-                position += deltaTime * clipValue.frequency * pitchValue;
-                if (position >= clipValue.samples)
+                position += deltaTime * clip.frequency * pitch;
+                if (position >= clip.samples)
                 {
-                    if (loopValue)
-                    {
-                        position %= clipValue.samples;
-                    }
-                    else
-                    {
-                        playing = false;
-                        position = 0;
-                    }
+                    playing = false;
+                    position = 0;
                 }
             }
 
             foreach (Voice voice in oneShots)
             {
-                voice.position += deltaTime * voice.clip.frequency * pitchValue;
+                voice.position += deltaTime * voice.clip.frequency * pitch;
             }
 
             oneShots.RemoveAll(v => v.position >= v.clip.samples);
         }
 
+        // Adds the last buffer.Length samples of what each source plays, up to where it is now.
         internal static void MixAll(double[] buffer, int channel)
         {
             foreach (AudioSource source in all)
             {
-                if (source.destroyed || !source.enableDelivered || source.paused || source.muteValue) continue;
-                if (source.playing && source.clipValue != null)
+                if (source.destroyed || !source.enableDelivered) continue;
+                if (source.playing && source.clip != null)
                 {
-                    source.AddVoice(buffer, channel, source.clipValue, source.position, source.loopValue, source.volumeValue);
+                    source.AddVoice(buffer, channel, source.clip, source.position);
                 }
 
                 foreach (Voice voice in source.oneShots)
                 {
-                    source.AddVoice(buffer, channel, voice.clip, voice.position, false, source.volumeValue * voice.volumeScale);
+                    source.AddVoice(buffer, channel, voice.clip, voice.position);
                 }
             }
         }
 
-        private void AddVoice(double[] buffer, int channel, AudioClip clip, double at, bool looping, float gain)
+        private void AddVoice(double[] buffer, int channel, AudioClip clip, double at)
         {
-            long count = clip.samples;
             for (int k = 0; k < buffer.Length; k++)
             {
-                long frame = (long)Math.Floor(at - (buffer.Length - k) * (double)pitchValue);
-                if (frame < 0 || frame >= count)
-                {
-                    if (!looping) continue;
-                    frame = ((frame % count) + count) % count;
-                }
-
-                buffer[k] += clip.Sample(frame, channel) * gain;
+                long frame = (long)Math.Floor(at - (buffer.Length - k) * (double)pitch);
+                if (frame >= 0 && frame < clip.samples) buffer[k] += clip.Sample(frame, channel) * volumeValue;
             }
         }
     }
@@ -318,22 +219,9 @@ namespace UnityEngine
 
         private static double WindowValue(FFTWindow window, int k, int size)
         {
+            if (window != FFTWindow.BlackmanHarris) return 1.0;
             double x = 2.0 * Math.PI * k / (size - 1);
-            switch (window)
-            {
-                case FFTWindow.Triangle:
-                    return 1.0 - Math.Abs((k - (size - 1) / 2.0) / (size / 2.0));
-                case FFTWindow.Hamming:
-                    return 0.54 - 0.46 * Math.Cos(x);
-                case FFTWindow.Hanning:
-                    return 0.5 - 0.5 * Math.Cos(x);
-                case FFTWindow.Blackman:
-                    return 0.42 - 0.5 * Math.Cos(x) + 0.08 * Math.Cos(2 * x);
-                case FFTWindow.BlackmanHarris:
-                    return 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x);
-                default:
-                    return 1.0;
-            }
+            return 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x);
         }
 
         // Iterative radix-2 Cooley-Tukey FFT in place; the length is a power of two.

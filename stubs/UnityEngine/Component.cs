@@ -1,5 +1,4 @@
-// Stand-in for Unity's UnityEngine.Component and UnityEngine.Behaviour: the owner object, its transform,
-// component searches, and the enabled flag (OnEnable/OnDisable when it changes on an active object).
+// Stand-in for Unity's UnityEngine.Component and UnityEngine.Behaviour.
 using System;
 
 namespace UnityEngine
@@ -21,26 +20,11 @@ namespace UnityEngine
         public override string name
         {
             get { return gameObjectRef == null ? base.name : gameObjectRef.name; }
-            set
-            {
-                if (gameObjectRef == null) base.name = value;
-                else gameObjectRef.name = value;
-            }
         }
 
         public T GetComponent<T>()
         {
             return gameObjectRef.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObjectRef.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObjectRef.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
@@ -53,11 +37,6 @@ namespace UnityEngine
             return gameObjectRef.GetComponentInChildren<T>(includeInactive);
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return gameObjectRef.GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return gameObjectRef.GetComponentsInChildren<T>(includeInactive);
@@ -68,7 +47,6 @@ namespace UnityEngine
             return gameObjectRef.GetComponentInParent<T>();
         }
 
-        // Engine components' own reaction to being enabled or disabled on an active object.
         internal virtual void OnEngineEnable()
         {
         }
@@ -92,11 +70,6 @@ namespace UnityEngine
                 enabledFlag = value;
                 EngineHost.EnabledChanged(this);
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enableDelivered; }
         }
     }
 }

@@ -1,10 +1,5 @@
-// Stand-in for the Unity engine's player loop (no Unity counterpart; the host API the example and the tests
-// drive). RunFrame runs one frame: time advance, input edges, Start, FixedUpdate steps (Time.fixedDeltaTime on
-// scaled time), Update, coroutines (yield null, WaitForSeconds, waits on other coroutines), Invokes, DOTween
-// tick, LateUpdate, audio and trail advance, WaitForEndOfFrame coroutines, deferred destroys, frameCount++.
-// Lifecycle messages are found by name on the script's type and its bases (any visibility), cached per type;
-// an exception in one is logged and the frame goes on, as in Unity. Prefabs (CreatePrefab) stay out of the
-// scene: no lifecycle, not found by Find*, until Object.Instantiate copies them.
+// Stand-in for the Unity engine's player loop (no Unity counterpart): the host API that the example and the
+// tests drive. Lifecycle messages are found by name on the script's type and its bases, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +22,7 @@ namespace UnityEngine
 
         private sealed class Messages
         {
-            internal MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate, OnEnable, OnDisable, OnDestroy, OnApplicationPause;
+            internal MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate, OnEnable, OnDisable, OnDestroy;
         }
 
         private sealed class InvokeEntry
@@ -35,7 +30,6 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal string method;
             internal double due;
-            internal float repeatRate;
             internal bool cancelled;
         }
 
@@ -43,7 +37,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-        private static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+        private static readonly List<Object> pendingDestroys = new List<Object>();
         private static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
         private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> invokeCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         private static readonly object[] NoArgs = new object[0];
@@ -88,18 +82,6 @@ namespace UnityEngine
         public static void ReleaseKey(KeyCode key)
         {
             Input.held.Remove(key);
-        }
-
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-            {
-                MethodInfo m = GetMessages(mb.GetType()).OnApplicationPause;
-                if (m != null && mb.gameObject.live && !mb.destroyed)
-                {
-                    Call(mb, m, m.GetParameters().Length == 1 ? new object[] { paused } : NoArgs);
-                }
-            }
         }
 
         public static void RunFrames(int n)
@@ -154,11 +136,9 @@ namespace UnityEngine
             DG.Tweening.TweenRunner.Tick(Time.deltaTime, Time.unscaledDeltaTime);
             SendToStarted(m => m.LateUpdate);
             AudioSource.AdvanceAll(Time.unscaledDeltaTime);
-            TrailRenderer.UpdateAll();
             atEndOfFrame = true;
             RunCoroutines(true);
             ProcessDestroys();
-            Time.frameCount++;
             atEndOfFrame = false;
             inFrame = false;
         }
@@ -201,8 +181,6 @@ namespace UnityEngine
             }
         }
 
-        // Lifecycle
-
         private static Messages GetMessages(Type type)
         {
             lock (messageCache)
@@ -210,28 +188,26 @@ namespace UnityEngine
                 if (messageCache.TryGetValue(type, out Messages cached)) return cached;
                 cached = new Messages
                 {
-                    Awake = FindMessage(type, "Awake", false),
-                    Start = FindMessage(type, "Start", false),
-                    Update = FindMessage(type, "Update", false),
-                    LateUpdate = FindMessage(type, "LateUpdate", false),
-                    FixedUpdate = FindMessage(type, "FixedUpdate", false),
-                    OnEnable = FindMessage(type, "OnEnable", false),
-                    OnDisable = FindMessage(type, "OnDisable", false),
-                    OnDestroy = FindMessage(type, "OnDestroy", false),
-                    OnApplicationPause = FindMessage(type, "OnApplicationPause", true),
+                    Awake = FindMessage(type, "Awake"),
+                    Start = FindMessage(type, "Start"),
+                    Update = FindMessage(type, "Update"),
+                    LateUpdate = FindMessage(type, "LateUpdate"),
+                    FixedUpdate = FindMessage(type, "FixedUpdate"),
+                    OnEnable = FindMessage(type, "OnEnable"),
+                    OnDisable = FindMessage(type, "OnDisable"),
+                    OnDestroy = FindMessage(type, "OnDestroy"),
                 };
                 messageCache[type] = cached;
                 return cached;
             }
         }
 
-        private static MethodInfo FindMessage(Type type, string name, bool boolArgument)
+        private static MethodInfo FindMessage(Type type, string name)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                MethodInfo m = (boolArgument ? t.GetMethod(name, flags, null, new[] { typeof(bool) }, null) : null)
-                    ?? t.GetMethod(name, flags, null, Type.EmptyTypes, null);
+                MethodInfo m = t.GetMethod(name, flags, null, Type.EmptyTypes, null);
                 if (m != null) return m;
             }
 
@@ -313,7 +289,7 @@ namespace UnityEngine
 
             if (objectDeactivated && c is MonoBehaviour owner)
             {
-                StopCoroutines(owner, x => true);
+                StopCoroutines(owner);
             }
         }
 
@@ -324,25 +300,20 @@ namespace UnityEngine
             else Deactivate(b, false);
         }
 
-        // Destroy
-
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            pendingDestroys.Add(new KeyValuePair<Object, double>(obj, Time.timeValue + Math.Max(0f, delay)));
+            pendingDestroys.Add(obj);
         }
 
         private static void ProcessDestroys()
         {
-            bool any = true;
-            while (any)
+            while (pendingDestroys.Count > 0)
             {
-                any = false;
-                foreach (KeyValuePair<Object, double> pending in pendingDestroys.ToArray())
+                Object[] due = pendingDestroys.ToArray();
+                pendingDestroys.Clear();
+                foreach (Object obj in due)
                 {
-                    if (pending.Value > Time.timeValue + TimeEpsilon) continue;
-                    pendingDestroys.Remove(pending);
-                    DestroyNow(pending.Key);
-                    any = true;
+                    DestroyNow(obj);
                 }
             }
 
@@ -415,12 +386,10 @@ namespace UnityEngine
             c.destroyed = true;
             if (c is MonoBehaviour mb)
             {
-                StopCoroutines(mb, x => true);
+                StopCoroutines(mb);
                 CancelInvokes(mb, null);
             }
         }
-
-        // Coroutines
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -431,18 +400,18 @@ namespace UnityEngine
                 return null;
             }
 
-            var c = new Coroutine { owner = owner, root = routine };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
             {
-                if (ReferenceEquals(c.owner, owner) && !c.done && match(c)) Finish(c);
+                if (ReferenceEquals(c.owner, owner) && !c.done) Finish(c);
             }
         }
 
@@ -554,11 +523,9 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        // Invoke
-
-        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
         {
-            invokes.Add(new InvokeEntry { owner = owner, method = methodName, due = Time.timeValue + time, repeatRate = repeatRate });
+            invokes.Add(new InvokeEntry { owner = owner, method = methodName, due = Time.timeValue + time });
         }
 
         internal static void CancelInvokes(MonoBehaviour owner, string methodName)
@@ -569,16 +536,6 @@ namespace UnityEngine
             }
 
             invokes.RemoveAll(e => e.cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            foreach (InvokeEntry e in invokes)
-            {
-                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName)) return true;
-            }
-
-            return false;
         }
 
         private static void RunInvokes()
@@ -593,15 +550,8 @@ namespace UnityEngine
             foreach (InvokeEntry e in due)
             {
                 if (e.cancelled) continue;
-                if (e.owner.destroyed)
-                {
-                    e.cancelled = true;
-                    continue;
-                }
-
-                if (e.repeatRate > 0f) e.due += e.repeatRate;
-                else e.cancelled = true;
-
+                e.cancelled = true;
+                if (e.owner.destroyed) continue;
                 MethodInfo m = FindInvokeMethod(e.owner.GetType(), e.method);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
                 else Call(e.owner, m, NoArgs);

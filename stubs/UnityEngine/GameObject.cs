@@ -1,5 +1,4 @@
-// Stand-in for Unity's UnityEngine.GameObject: name, tag, active state, components (Awake/OnEnable on
-// AddComponent to an active object) and component searches over the hierarchy.
+// Stand-in for Unity's UnityEngine.GameObject.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +12,6 @@ namespace UnityEngine
         [NonSerialized] internal bool suspended;
         [NonSerialized] internal bool live;
         [NonSerialized] private Transform transformRef;
-        [NonSerialized] private string tagValue = "Untagged";
 
         public GameObject() : this("New Game Object")
         {
@@ -22,14 +20,6 @@ namespace UnityEngine
         public GameObject(string name) : this(name, false)
         {
             EngineHost.RefreshActivation(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         private GameObject(string name, bool suspended)
@@ -54,17 +44,6 @@ namespace UnityEngine
         public GameObject gameObject
         {
             get { return this; }
-        }
-
-        public string tag
-        {
-            get { return tagValue; }
-            set { tagValue = value; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return tagValue == tag;
         }
 
         public bool activeSelf
@@ -158,42 +137,11 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            }
-
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            var result = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T match && !c.destroyed) result.Add(match);
-            }
-
-            return result.ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var result = new List<T>();
             Collect(this, includeInactive, result, true);
             return result.Count > 0 ? result[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -233,21 +181,6 @@ namespace UnityEngine
             }
 
             return false;
-        }
-
-        public static GameObject Find(string name)
-        {
-            string[] path = name.Trim('/').Split('/');
-            foreach (GameObject go in EngineHost.LiveGameObjects())
-            {
-                if (go.name != path[0]) continue;
-                if (path.Length == 1) return go;
-                if (go.transformRef.parentRef != null) continue;
-                Transform found = go.transformRef.Find(string.Join("/", path, 1, path.Length - 1));
-                if (found != null && found.gameObject.live) return found.gameObject;
-            }
-
-            return null;
         }
     }
 }

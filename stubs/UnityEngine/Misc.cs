@@ -1,10 +1,6 @@
-// Stand-in for Unity's small engine services: Debug (console: Log to stdout, warnings and errors to stderr;
-// Debug.logger with tags), Random (its own xorshift128 generator, the same sequence for the same InitState
-// seed), Application (isEditor false, the platform of this machine, version "1.0", targetFrameRate; OpenURL
-// is logged and kept in Application.OpenedURLs, a public static list that Unity has not, for tests), Screen
-// (1080x1920 portrait), Rigidbody2D (MovePosition/MoveRotation applied after the next FixedUpdate step),
-// AndroidJavaObject/AndroidJavaClass (there is no Java VM here: each call is logged and returns the default),
-// UnityEngine.Profiling.Profiler, and the attributes SerializeField and ContextMenu.
+// Stand-in for Unity's small engine services: Debug, Random, Application, Screen, Rigidbody2D, the Java
+// bridge (no Java VM here: calls are logged), Profiler and ContextMenu.
+// Test hook: Application.OpenedURLs (every URL opened, in order).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -14,7 +10,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4
@@ -63,34 +58,14 @@ namespace UnityEngine
             Logger.Write(LogType.Log, Text(message));
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Logger.Write(LogType.Warning, Text(message));
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             Logger.Write(LogType.Error, Text(message));
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
         }
 
         public static void LogException(Exception exception)
@@ -147,15 +122,11 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
+        LinuxPlayer = 13
     }
 
     public static class Application
@@ -211,18 +182,6 @@ namespace UnityEngine
         [NonSerialized] private Vector2? pendingPosition;
         [NonSerialized] private float? pendingRotation;
 
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
-
-        public float rotation
-        {
-            get { return transform.eulerAngles.z; }
-            set { transform.rotation = Quaternion.Euler(0f, 0f, value); }
-        }
-
         public void MovePosition(Vector2 position)
         {
             pendingPosition = position;
@@ -240,8 +199,9 @@ namespace UnityEngine
             foreach (Rigidbody2D body in moved)
             {
                 if (body.destroyed) continue;
-                if (body.pendingPosition.HasValue) body.position = body.pendingPosition.Value;
-                if (body.pendingRotation.HasValue) body.rotation = body.pendingRotation.Value;
+                Transform t = body.transform;
+                if (body.pendingPosition.HasValue) t.position = new Vector3(body.pendingPosition.Value.x, body.pendingPosition.Value.y, t.position.z);
+                if (body.pendingRotation.HasValue) t.rotation = Quaternion.Euler(0f, 0f, body.pendingRotation.Value);
                 body.pendingPosition = null;
                 body.pendingRotation = null;
             }
@@ -294,27 +254,12 @@ namespace UnityEngine
         }
     }
 
-    public class UnityException : Exception
-    {
-        public UnityException(string message) : base(message)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
-
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
         public ContextMenu(string itemName)
         {
-            menuItem = itemName;
         }
-
-        public readonly string menuItem;
     }
 }
 

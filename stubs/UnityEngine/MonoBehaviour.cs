@@ -1,6 +1,5 @@
-// Stand-in for Unity's UnityEngine.MonoBehaviour and its yield instructions: coroutines (yield null,
-// WaitForSeconds on scaled time, WaitForEndOfFrame, nested IEnumerator and Coroutine) and
-// Invoke/CancelInvoke/IsInvoking on scaled time. EngineHost runs them.
+// Stand-in for Unity's UnityEngine.MonoBehaviour and its yield instructions; EngineHost runs the coroutines
+// and Invokes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,55 +16,20 @@ namespace UnityEngine
             return EngineHost.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineHost.StopCoroutines(this, c => ReferenceEquals(c.root, routine));
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            EngineHost.StopCoroutines(this, c => ReferenceEquals(c, routine));
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineHost.StopCoroutines(this, c => true);
-        }
-
         public void Invoke(string methodName, float time)
         {
-            EngineHost.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void CancelInvoke()
-        {
-            EngineHost.CancelInvokes(this, null);
+            EngineHost.AddInvoke(this, methodName, time);
         }
 
         public void CancelInvoke(string methodName)
         {
             EngineHost.CancelInvokes(this, methodName);
         }
-
-        public bool IsInvoking()
-        {
-            return EngineHost.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineHost.IsInvoking(this, methodName);
-        }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal EngineHost.Wait wait;
@@ -78,7 +42,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -88,7 +52,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 }

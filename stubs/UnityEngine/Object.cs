@@ -1,7 +1,6 @@
-// Stand-in for Unity's UnityEngine.Object: identity, `== null` for destroyed objects, Destroy (deferred to the
-// end of the frame, or after a delay), Instantiate (copies a whole hierarchy; references inside it point at
-// the copies), FindObjectOfType(s) (active scene objects only) and DontDestroyOnLoad (a flag; there are no
-// scene loads here).
+// Stand-in for Unity's UnityEngine.Object: `== null` for destroyed objects, Destroy (at the end of the
+// frame), Instantiate (copies a whole hierarchy; references inside it point at the copies),
+// FindObjectOfType(s) and DontDestroyOnLoad.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,17 +18,11 @@ namespace UnityEngine
         [NonSerialized] private readonly int instanceId = ++lastInstanceId;
         [NonSerialized] private string objectName = string.Empty;
         [NonSerialized] internal bool destroyed;
-        [NonSerialized] internal bool dontDestroyOnLoad;
 
         public virtual string name
         {
             get { return objectName; }
             set { objectName = value; }
-        }
-
-        public int GetInstanceID()
-        {
-            return instanceId;
         }
 
         public override int GetHashCode()
@@ -39,9 +32,8 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            var otherObject = other as Object;
-            if (otherObject == null && other != null && !(other is Object)) return false;
-            return CompareObjects(this, otherObject);
+            if (other != null && !(other is Object)) return false;
+            return CompareObjects(this, other as Object);
         }
 
         public override string ToString()
@@ -69,17 +61,7 @@ namespace UnityEngine
             return !CompareObjects(x, y);
         }
 
-        public static implicit operator bool(Object exists)
-        {
-            return !CompareObjects(exists, null);
-        }
-
         public static void Destroy(Object obj)
-        {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
         {
             if (ReferenceEquals(obj, null)) return;
             if (obj is Transform)
@@ -88,13 +70,12 @@ namespace UnityEngine
                 return;
             }
 
-            EngineHost.ScheduleDestroy(obj, t);
+            EngineHost.ScheduleDestroy(obj);
         }
 
+        // There are no scene loads here, so every object outlives them already.
         public static void DontDestroyOnLoad(Object target)
         {
-            if (ReferenceEquals(target, null)) return;
-            target.dontDestroyOnLoad = true;
         }
 
         public static Object FindObjectOfType(Type type)
@@ -112,11 +93,6 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(EngineHost.FindObjects(type)).ToArray();
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var result = new List<T>();
@@ -128,80 +104,26 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, false, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false, position, rotation);
+            return (T)Cloner.Instantiate(original);
         }
     }
 
-    // Copies objects the way Unity's serializer does: engine components keep all their state but the runtime
-    // part ([NonSerialized]); game scripts copy public and [SerializeField] fields of serializable types.
+    // As Unity's serializer: engine types copy all but [NonSerialized] state, scripts their public fields.
     internal static class Cloner
     {
         private static readonly Assembly EngineAssembly = typeof(Object).Assembly;
         private static readonly Dictionary<Type, FieldInfo[]> FieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original)
         {
             if (ReferenceEquals(original, null) || original.destroyed)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
 
-            GameObject sourceRoot = original as GameObject ?? (original as Component)?.gameObject;
-            if (sourceRoot == null)
-            {
-                var plain = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, plain, null);
-                plain.name = original.name + "(Clone)";
-                return plain;
-            }
-
+            GameObject sourceRoot = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copyRoot = CopyHierarchy(sourceRoot, map);
             copyRoot.name = sourceRoot.name + "(Clone)";
@@ -214,18 +136,11 @@ namespace UnityEngine
                 }
             }
 
-            Transform t = copyRoot.transform;
             Transform sourceTransform = sourceRoot.transform;
-            if (parent != null) t.SetParent(parent, false);
-            if (position.HasValue)
+            if (sourceTransform.parentRef != null)
             {
-                t.position = position.Value;
-                t.rotation = rotation.Value;
-            }
-            else if (parent == null ? sourceTransform.parentRef != null : worldSpace)
-            {
-                t.position = sourceTransform.position;
-                t.rotation = sourceTransform.rotation;
+                copyRoot.transform.position = sourceTransform.position;
+                copyRoot.transform.rotation = sourceTransform.rotation;
             }
 
             foreach (Object copy in map.Values)
@@ -240,7 +155,6 @@ namespace UnityEngine
         private static GameObject CopyHierarchy(GameObject source, Dictionary<Object, Object> map)
         {
             GameObject copy = GameObject.CreateSuspended(source.name);
-            copy.tag = source.tag;
             copy.activeSelfFlag = source.activeSelfFlag;
             map[source] = copy;
 
@@ -294,7 +208,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
-                        if (engineType || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializableType(f.FieldType)))
+                        if (engineType || (f.IsPublic && IsSerializableType(f.FieldType)))
                         {
                             fields.Add(f);
                         }
@@ -323,7 +237,7 @@ namespace UnityEngine
             if (value == null) return null;
             if (value is Object o)
             {
-                return map != null && map.TryGetValue(o, out Object copy) ? copy : o;
+                return map.TryGetValue(o, out Object copy) ? copy : o;
             }
 
             Type t = value.GetType();

@@ -1,6 +1,5 @@
-// Stand-in for Unity's UnityEngine.PlayerPrefs: int, float and string values by key, kept in a plain text
-// file at EngineHost.PlayerPrefsPath (one "type<TAB>key<TAB>value" line each, escaped). Loaded on first use
-// (again when the path changes), written on every change and on Save.
+// Stand-in for Unity's UnityEngine.PlayerPrefs: int and string values by key, kept in a plain text file at
+// EngineHost.PlayerPrefsPath (one "type<TAB>key<TAB>value" line each, escaped).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,16 +39,6 @@ namespace UnityEngine
             return Load().TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Load().TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
         public static string GetString(string key)
         {
             return GetString(key, string.Empty);
@@ -61,11 +50,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value)
-        {
-            Set(key, value);
-        }
-
-        public static void SetFloat(string key, float value)
         {
             Set(key, value);
         }
@@ -82,8 +66,8 @@ namespace UnityEngine
             var text = new StringBuilder();
             foreach (KeyValuePair<string, object> pair in values)
             {
-                string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-                string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+                string type = pair.Value is int ? "i" : "s";
+                string value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
 
@@ -112,7 +96,6 @@ namespace UnityEngine
                 string key = Unescape(parts[1]);
                 string value = Unescape(parts[2]);
                 if (parts[0] == "i") values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-                else if (parts[0] == "f") values[key] = float.Parse(value, CultureInfo.InvariantCulture);
                 else values[key] = value;
             }
 

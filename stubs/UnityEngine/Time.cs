@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.Time on the simulated clock that EngineHost.RunFrame advances: a frame
-// lasts 1/Application.targetFrameRate (1/60 when that is 0 or less); deltaTime is that times timeScale;
-// realtimeSinceStartup is the unscaled total, so runs are deterministic. Inside FixedUpdate, deltaTime and
-// time give the fixed step and the fixed time, as in Unity.
+// lasts 1/Application.targetFrameRate (1/60 when that is 0 or less).
 namespace UnityEngine
 {
     public static class Time
@@ -29,19 +27,12 @@ namespace UnityEngine
             get { return (float)(inFixedStep ? fixedTimeValue : timeValue); }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)unscaledTimeValue; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)unscaledTimeValue; }
         }
 
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-
-        public static int frameCount { get; internal set; }
+        public static float fixedDeltaTime { get; } = 0.02f;
 
         public static float timeScale
         {

@@ -1,6 +1,5 @@
-// Stand-in for Unity's UI types, without drawing: UnityEngine.Canvas, and UnityEngine.UI Graphic (colour,
-// rectTransform), Image (sprite, fillAmount), Text (text) and Shadow (enabled only). Adding a Graphic or a
-// Canvas gives the object a RectTransform, as in Unity.
+// Stand-in for Unity's UI types, without drawing: UnityEngine.Canvas and UnityEngine.UI Graphic, Image, Text
+// and Shadow. Adding a Graphic or a Canvas gives the object a RectTransform, as in Unity.
 namespace UnityEngine
 {
     public sealed class Canvas : Behaviour
@@ -12,13 +11,7 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : MonoBehaviour
     {
-        private Color colorValue = Color.white;
-
-        public virtual Color color
-        {
-            get { return colorValue; }
-            set { colorValue = value; }
-        }
+        public virtual Color color { get; set; } = Color.white;
 
         public RectTransform rectTransform
         {
@@ -26,29 +19,12 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
+    public class Image : Graphic
     {
+        public Sprite sprite { get; set; }
     }
 
-    public class Image : MaskableGraphic
-    {
-        private Sprite spriteValue;
-        private float fillAmountValue = 1f;
-
-        public Sprite sprite
-        {
-            get { return spriteValue; }
-            set { spriteValue = value; }
-        }
-
-        public float fillAmount
-        {
-            get { return fillAmountValue; }
-            set { fillAmountValue = Mathf.Clamp01(value); }
-        }
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         private string textValue = string.Empty;
 

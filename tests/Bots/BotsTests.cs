@@ -10,11 +10,12 @@ using Xunit;
 
 /// <summary>
 /// One run for the process (the game states keep their first instances): the player and one bot,
-/// the player still on its own ground so that only what a test sets up happens to it.
+/// the player still on its own ground, without its start bonus, so that only what a test sets up
+/// happens to it.
 /// </summary>
 public class BotsTests
 {
-    const int Seed = 7;
+    const int Seed = 3;
 
     static Gameplay Gameplay
     {
@@ -31,6 +32,8 @@ public class BotsTests
         EngineHost.RunFrames(2);
         ExampleScene.MainMenuState.OnPlayClick();
         Unit.Player.IsInMovement = false;
+        Unit.Player.StopInvinceable();
+        EngineHost.RunFrames(5);
     }
 
     /// <summary>

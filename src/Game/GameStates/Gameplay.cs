@@ -131,6 +131,7 @@ namespace Assets.Classes.Game.GameStates
 
             if (!unit.IsControlledByPlayer) return;
 
+            RevivalData.Store(unit);
             SingletonEntity<SkillsManager>.Instance.OnPlayerCapturedTerritory();
 
             float zoom = SingletonEntity<IOGameCameraTerritoryZoom>.Instance.GetGameplayCameraZoom();
@@ -219,7 +220,7 @@ namespace Assets.Classes.Game.GameStates
 
         /// <summary>
         /// The share the player held when it died is what the run scored. Its revival data was
-        /// stored when the collision was resolved, before the death removed its cells.
+        /// stored at its last capture or at the collision, before the death removed its cells.
         /// </summary>
         void OnPlayerDeath()
         {
@@ -247,6 +248,7 @@ namespace Assets.Classes.Game.GameStates
             }
 
             PlayerTerritory = GetUnitTerritory(Unit.Player);
+            RevivalData.Store(Unit.Player);
 
             int bots = CurrentUnits.Count(unit => !unit.IsControlledByPlayer);
             for (int i = bots; i < BotsCount; i++)

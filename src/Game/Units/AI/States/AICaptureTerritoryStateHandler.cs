@@ -76,7 +76,7 @@ namespace Assets.Classes.Game.Units.AI.States
 
         /// <summary>
         /// The nearest own cell that the bot reaches without crossing its trail, else a step
-        /// aside, after which the way home is looked for again.
+        /// aside (or ahead), after which the way home is looked for again.
         /// </summary>
         Vector3 FindWayHome()
         {
@@ -97,14 +97,15 @@ namespace Assets.Classes.Game.Units.AI.States
             var heading = unit.CurrentMovementDirection;
             var side = new Vector3(-heading.y, heading.x, 0) * (this.MinLoopWidth * grid.ElementSize);
 
+            var way = position;
             foreach (var step in new[] { side, -side, heading * (this.MinLoopWidth * grid.ElementSize) })
             {
-                var aside = grid.CalculateGridElementWorldPosition(ClampToField(grid.CalculateGridElementIndexByWorldPosition(position + step)));
-                if (this.AIContoller.IsPathClearOfOwnTrail(aside))
-                    return aside;
+                way = grid.CalculateGridElementWorldPosition(ClampToField(grid.CalculateGridElementIndexByWorldPosition(position + step)));
+                if (this.AIContoller.IsPathClearOfOwnTrail(way))
+                    break;
             }
 
-            return position + side;
+            return way;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Classes.Core;
 using Assets.Classes.Core.States;
 using Assets.Classes.Game.GameStates;
 using Assets.Classes.Game.Grid;
