@@ -111,6 +111,7 @@ namespace UnityEngine
         public override string ToString() { return "(" + Mathf.Format(x) + ", " + Mathf.Format(y) + ", " + Mathf.Format(z) + ")"; }
     }
 
+    // Only named by the game (an extension method on it); none of its members are used.
     [Serializable]
     public struct Vector4
     {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Classes.Core;
 using Assets.Classes.Game.Grid;
 using UnityEngine;
 
