@@ -1,17 +1,8 @@
-// Stand-in for EasyMobile's GameServiceManager, with Unity's UnityEngine.SocialPlatforms.ILocalUser: nobody
-// is signed in here.
-namespace UnityEngine.SocialPlatforms
-{
-    public interface ILocalUser
-    {
-        string userName { get; }
-    }
-}
+// Stand-in for EasyMobile's GameServiceManager: nobody is signed in here.
+using UnityEngine.SocialPlatforms;
 
 namespace EasyMobile
 {
-    using UnityEngine.SocialPlatforms;
-
     public static class GameServiceManager
     {
         public static ILocalUser LocalUser

@@ -1,5 +1,5 @@
 // Stand-in for Unity's small engine services: Debug, Random, Application, Screen, Rigidbody2D, the Java
-// bridge (no Java VM here: calls are logged), Profiler and ContextMenu.
+// bridge (no Java VM here: calls are logged), Profiler, ContextMenu and SocialPlatforms.ILocalUser.
 // Test hook: Application.OpenedURLs (every URL opened, in order).
 using System;
 using System.Collections.Generic;
@@ -268,5 +268,13 @@ namespace UnityEngine.Profiling
     public static class Profiler
     {
         public static bool enabled { get; set; } = true;
+    }
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface ILocalUser
+    {
+        string userName { get; }
     }
 }
