@@ -4,13 +4,14 @@ using System.Reflection;
 using Assets.Classes.Core;
 using Assets.Classes.Core.States;
 using Assets.Classes.Game.GameStates;
-using Assets.Classes.Game.Units;
+using EasyMobile;
 using UnityEngine;
 
 /// <summary>
 /// Builds the scene, runs a few frames so that it starts, then runs the steps of the arguments:
 /// frames:N, hold:KEY:N (the key held for N frames), click:Type.Method (a public handler on the
-/// scene object of that type, as a button would call it). Ends with one line on the run.
+/// scene object of that type, as a button would call it), ad:Interstitial or ad:Rewarded (the device's ad
+/// network has that ad ready). Ends with one line on the run.
 /// </summary>
 public static class Program
 {
@@ -18,12 +19,6 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        string playerPrefsPath = Environment.GetEnvironmentVariable("PLAYERPREFS_PATH");
-        if (!string.IsNullOrEmpty(playerPrefsPath))
-        {
-            EngineHost.PlayerPrefsPath = playerPrefsPath;
-        }
-
         ExampleScene.Build();
         EngineHost.RunFrames(StartFrames);
 
@@ -55,6 +50,17 @@ public static class Program
 
             case "click":
                 Click(parts[1]);
+                break;
+
+            case "ad":
+                if (parts[1] == "Rewarded")
+                {
+                    AdManager.SetRewardedAdReady(true);
+                }
+                else
+                {
+                    AdManager.SetInterstitialAdReady(true);
+                }
                 break;
 
             default:

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Classes.Core.States;
 using Assets.Classes.Game.GameStates;
 using Assets.Classes.Game.Grid;
 using Assets.Classes.Game.Grid.FastRenderer;
@@ -38,11 +37,6 @@ public static partial class ExampleScene
         gridObject.AddComponent<PlayerTerritoryGenerator>();
 
         Create("IOGameCameraTerritoryZoom").AddComponent<IOGameCameraTerritoryZoom>();
-
-        if (States.GetComponent<GameStates>() == null)
-        {
-            States.AddComponent<GameStates>();
-        }
 
         MainMenuState = Create("MainMenu", States).AddComponent<MainMenu>();
         GameplayState = Create("Gameplay", States).AddComponent<Gameplay>();

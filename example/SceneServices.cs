@@ -46,7 +46,7 @@ public static partial class ExampleScene
     static partial void BuildServices()
     {
         // The cross-promotion controller comes first, so the ads provider finds it when it is woken.
-        Create("TelbetorAdsController").AddComponent<TelbetorAdsController>();
+        Create("CrossPromotionAds").AddComponent<TelbetorAdsController>();
         Create("AdsController").AddComponent<AdsController>();
 
         GameObject overlay = Create("UIProcessingOverlay");

@@ -30,9 +30,6 @@ public static partial class ExampleScene
         return Sprite.Create(new Texture2D(pixels, pixels), new Rect(0, 0, pixels, pixels), new Vector2(0.5f, 0.5f), 100f);
     }
 
-    /// <summary>
-    /// A silent clip of the given length.
-    /// </summary>
     public static AudioClip CreatePlaceholderClip(string name, float seconds)
     {
         return AudioClip.Create(name, Mathf.RoundToInt(seconds * 44100), 1, 44100, false);
@@ -53,7 +50,6 @@ public static partial class ExampleScene
 
         prefab.AddComponent<SpriteRenderer>().sprite = CreatePlaceholderSprite(0.4f);
         Unit unit = prefab.AddComponent<Unit>();
-        unit.Type = controllerType == typeof(UserInputUnitController) ? UnitType.Player : UnitType.AI;
         prefab.AddComponent<UnitColorBlink>();
         prefab.AddComponent(controllerType);
         unit.FixedUpdateTimeChecker = prefab.AddComponent<UnitUpdateTimeChecker>();
@@ -85,9 +81,6 @@ public static partial class ExampleScene
         return prefab;
     }
 
-    /// <summary>
-    /// A power-up prefab of the given PowerUpBase kind with a placeholder sprite.
-    /// </summary>
     public static GameObject CreatePowerUpPrefab(string name, System.Type powerUpType)
     {
         GameObject prefab = EngineHost.CreatePrefab(name);
@@ -150,8 +143,9 @@ public static partial class ExampleScene
         effects.Blink.Image.enabled = false;
 
         GameObject blurObject = Create("InvincebleMotionBlur");
-        blurObject.AddComponent<InvincebleMotionBlur>().Overlay = blurObject.AddComponent<Image>();
-        blurObject.GetComponent<Image>().enabled = false;
+        Image blur = blurObject.AddComponent<Image>();
+        blur.enabled = false;
+        blurObject.AddComponent<InvincebleMotionBlur>().Overlay = blur;
 
         Create("EasterEggController").AddComponent<EasterEggController>();
 

@@ -4,6 +4,7 @@ using Assets.Classes.Core;
 using Assets.Classes.Core.States;
 using Assets.Classes.Game.CollisionDetection;
 using Assets.Classes.Game.GameStates;
+using Assets.Classes.Game.Gfx;
 using Assets.Classes.Game.Grid;
 using Assets.Classes.Game.IOMain;
 using Assets.Classes.Game.PowerUps;
@@ -40,11 +41,13 @@ public class ArenaTests
         Vector3 before = player.transform.position;
         Assert.False(player.IsInMovement);
 
+        UIStartBonus.Instance.IsBonusApplied = true;
         ExampleScene.MainMenuState.OnPlayClick();
+        UIStartBonus.Instance.IsBonusApplied = false;
         EngineHost.RunFrames(10);
 
         Assert.IsType<Gameplay>(SingletonEntity<GameStates>.Instance.CurrentState);
-        Assert.True(player.IsInMovement);
+        Assert.True(player.IsInMovement && player.IsInvinceable);
         Assert.NotEqual(before, player.transform.position);
         Assert.Equal(21 * 100f / 3600, Gameplay.PlayerTerritory, 3);
     }
@@ -134,6 +137,22 @@ public class CollisionTests
         EngineHost.RunFrames(30);
         Assert.True(player == null);
         Assert.DoesNotContain(player, Gameplay.CurrentUnits);
+    }
+
+    [Fact]
+    public void CrossingTheOwnTrailKillsTheUnit()
+    {
+        Unit player = ArenaScene.StartRun();
+        KeyCode x = ArenaScene.Inwards(player, true);
+        KeyCode y = ArenaScene.Inwards(player, false);
+
+        ArenaScene.Hold(x, 60);
+        ArenaScene.Hold(y, 30);
+        ArenaScene.Hold(x == KeyCode.RightArrow ? KeyCode.LeftArrow : KeyCode.RightArrow, 30);
+        Assert.False(player.IsDeath);
+        ArenaScene.Hold(y == KeyCode.UpArrow ? KeyCode.DownArrow : KeyCode.UpArrow, 45);
+
+        Assert.True(player.IsDeath);
     }
 
     [Theory]
@@ -231,9 +250,9 @@ public class SkillsTests
         player.IsInMovement = false;
         ArenaScene.PlacePowerUp<InvinceablePowerUp>(player.transform.position);
         EngineHost.RunFrames(9 * 60);
-        Assert.True(player.IsInvinceable && player.UINameShadowEnabled);
+        Assert.True(player.IsInvinceable && player.UINameShadowEnabled && InvincebleMotionBlur.Instance.Overlay.enabled);
         Assert.True(PowerUpMusicManager.Instance.Source.isPlaying);
         EngineHost.RunFrames(2 * 60);
-        Assert.False(player.IsInvinceable || player.UINameShadowEnabled);
+        Assert.False(player.IsInvinceable || player.UINameShadowEnabled || InvincebleMotionBlur.Instance.Overlay.enabled);
     }
 }

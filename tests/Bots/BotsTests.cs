@@ -95,34 +95,18 @@ public class BotsTests
     }
 
     [Fact]
-    public void BlacklistedUnitIsNotChosen()
+    public void BlacklistedInvincibleOrTraillessUnitsAreNotChosen()
     {
         AIUnitController bot = LiveBot();
         WithPlayerTrail(() =>
         {
             Assert.Same(Unit.Player, Scan(bot));
             Assert.Null(Scan(bot, Unit.Player));
-        });
-    }
-
-    [Fact]
-    public void UnitWithoutTrailIsNotChosen()
-    {
-        AIUnitController bot = LiveBot();
-        WithPlayerTrail(() => Assert.Same(Unit.Player, Scan(bot)));
-
-        Assert.Null(Scan(bot));
-    }
-
-    [Fact]
-    public void InvinciblePlayerIsNotChosen()
-    {
-        AIUnitController bot = LiveBot();
-        WithPlayerTrail(() =>
-        {
             Unit.Player.StartInvinceable(5f);
             Assert.Null(Scan(bot));
         });
+
+        Assert.Null(Scan(bot));
     }
 
     [Fact]

@@ -47,5 +47,22 @@ namespace Core.Tests
             Assert.Equal(0, CirclesIntersection.FindCircleCircleIntersectionsPoints(0, 0, 3, 0.5f, 0, 1, out a, out b));
             Assert.Equal(0, CirclesIntersection.FindCircleCircleIntersectionsPoints(0, 0, 1, 0, 0, 1, out a, out b));
         }
+
+        [Fact]
+        public void SequenceIntersectionsSkipTheOffsetCircles()
+        {
+            CircleSequence trail = new CircleSequence { CircleRadius = 1 };
+            trail.AddCircleAtPoint(0, 2);
+            trail.AddCircleAtPoint(0, 1);
+            trail.AddCircleAtPoint(0, 4);
+            Circle head = new Circle(3, 4, 2);
+
+            // The x axis touches only the middle circle, the head only the last one.
+            Assert.True(CirclesIntersection.IsLineIntersectsWithCircleSequence(trail, 1, 1, 1, Vector3.zero, Vector3.right));
+            Assert.False(CirclesIntersection.IsLineIntersectsWithCircleSequence(trail, 1, 0, 2, Vector3.zero, Vector3.right));
+            Assert.False(CirclesIntersection.IsLineIntersectsWithCircle(0, 0, 1, Vector3.zero, Vector3.zero));
+            Assert.True(CirclesIntersection.IsCirclesSequenceIntersectsWithCircle(trail, head, 2, 0));
+            Assert.False(CirclesIntersection.IsCirclesSequenceIntersectsWithCircle(trail, head, 0, 1));
+        }
     }
 }

@@ -10,10 +10,14 @@ namespace Core.Tests
 {
     public class StartUpTests
     {
+        static StartUpTests()
+        {
+            EngineHost.PlayerPrefsPath = Path.GetTempFileName();
+        }
+
         [Fact]
         public void SecondStartIsSessionTwo()
         {
-            EngineHost.PlayerPrefsPath = Path.GetTempFileName();
             PlayerPrefs.DeleteAll();
             new GameObject("SceneController").AddComponent<SceneController>();
             RoseGame first = new GameObject("RoseGame").AddComponent<RoseGame>();
@@ -37,26 +41,19 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void StoredValuesRoundTrip()
+        public void StoredValuesRoundTripAndMissingOnesReadAsSentinels()
         {
             IGameDatabase db = new PlayerPrefsGameDatabase();
             DateTime date = new DateTime(2020, 5, 17, 10, 30, 0);
             db.SetDate("TestDate", date);
             db.SetVersion("TestVersion", new Version(1, 2, 3));
             db.SetStringsDictionary("TestFlags", new Dictionary<string, string> { { "a", "1" }, { "b", "2" } });
+            PlayerPrefs.DeleteKey("TestMissing");
+            db.SetDate("TestNullDate", null);
 
             Assert.Equal(date, db.GetDate("TestDate"));
             Assert.Equal(new Version(1, 2, 3), db.GetVersion("TestVersion"));
             Assert.Equal("2", db.GetStringsDictionary("TestFlags")["b"]);
-        }
-
-        [Fact]
-        public void MissingOrNullValuesReadAsSentinels()
-        {
-            IGameDatabase db = new PlayerPrefsGameDatabase();
-            PlayerPrefs.DeleteKey("TestMissing");
-            db.SetDate("TestNullDate", null);
-
             Assert.Equal(-1L, db.GetLong("TestMissing"));
             Assert.Null(db.GetVersion("TestMissing"));
             Assert.Null(db.GetDate("TestNullDate"));

@@ -11,6 +11,7 @@ using Assets.Classes.Game.GameStates;
 using Assets.Classes.Game.IOMain;
 using Assets.Classes.Game.PowerUps;
 using Assets.Classes.Game.Revival;
+using Assets.Classes.Game.Sound;
 using Assets.Classes.Game.UI.UIGameOver;
 using Assets.Classes.Game.Units;
 using EasyMobile;
@@ -216,7 +217,7 @@ public class GameOverTests
     }
 
     [Fact]
-    public void PlayLocksTheButtonsUntilTheNextGameOver()
+    public void PlayLocksEveryButtonButSoundUntilTheNextGameOver()
     {
         StartRun();
         DieAndShowGameOver();
@@ -228,8 +229,11 @@ public class GameOverTests
         Over.OnShareClick();
         Over.OnLikePublisherClick();
         Over.OnLeaderboardClick();
+        Over.OnSoundClick();
         EngineHost.RunFrames(60);
 
+        Assert.True(SingletonEntity<SoundManager>.Instance.IsMuted);
+        Over.OnSoundClick();
         Assert.IsType<MainMenu>(Current);
         Assert.Equal(shares, MobileNativeShare.SharedMessages.Count);
         Assert.Equal(urls, Application.OpenedURLs.Count);

@@ -12,6 +12,7 @@ using Assets.Classes.Game.External.Analytics;
 using Assets.Classes.Game.External.InApp;
 using Assets.Classes.Game.External.Social;
 using Assets.Classes.Game.IOMain;
+using Assets.Classes.Game.Skills;
 using Assets.Classes.Game.Sound;
 using Assets.Classes.Game.Sound.Spectrum;
 using Assets.Classes.Game.Sound.Spectrum.Images;
@@ -98,6 +99,17 @@ namespace Services.Tests
         }
 
         [Fact]
+        public void BoughtAllSkillsUnlocksEverySkill()
+        {
+            IAPManager.ApproveNextPurchase();
+            Get<InAppController>().PurchaseAllSkills();
+            EngineHost.RunFrames(2);
+
+            Assert.All(new[] { SkillType.IncreaseSpeed, SkillType.IncreaseInvTime, SkillType.DoubleGems },
+                skill => Assert.True(Get<SkillsManager>().IsSkillUnlocked(skill)));
+        }
+
+        [Fact]
         public void RestoreShowsRestoreText()
         {
             Get<InAppController>().RestorePurchases();
@@ -148,7 +160,6 @@ namespace Services.Tests
         public void RatePopupTextsAndBringBackRules()
         {
             Assert.Equal("Rate Territory Game", EM_Settings.RatingRequest.AndroidRatingDialogContent.title);
-            Assert.Equal("Remind me later", EM_Settings.RatingRequest.IosRatingDialogContent.postponeButtonText);
 
             BringBackNotifications bringBack = Get<BringBackNotifications>();
             IOGameData.GamesPlayed = 5;

@@ -2,10 +2,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Core.Effects
 {
-    /// <summary>
-    /// Base of the game's effects object; ImplementationInstance resolves the scene's T once and
-    /// keeps it.
-    /// </summary>
     public abstract class GameEffectsImplementationBase<T> : MonoBehaviour where T : GameEffectsImplementationBase<T>
     {
         private static T implementationInstance;

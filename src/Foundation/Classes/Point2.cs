@@ -1,8 +1,5 @@
 namespace Assets.Classes.Foundation.Classes
 {
-    /// <summary>
-    /// Integer point on a plane.
-    /// </summary>
     public struct Point2
     {
         public Point2(int x, int y)

@@ -16,9 +16,6 @@ namespace Assets.Classes.Foundation.Extensions
             return transform.position.z;
         }
 
-        /// <summary>
-        /// Null when the transform is not a RectTransform.
-        /// </summary>
         public static RectTransform rectTransform(this Transform transform)
         {
             return transform as RectTransform;

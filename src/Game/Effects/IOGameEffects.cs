@@ -5,9 +5,6 @@ using Assets.Classes.Game.Units;
 
 namespace Assets.Classes.Game.Effects
 {
-    /// <summary>
-    /// The game's sound and screen effects for deaths, captures and the game over screen.
-    /// </summary>
     public class IOGameEffects : GameEffectsImplementationBase<IOGameEffects>
     {
         public SoundFx PlayerDieSfx;
@@ -22,13 +19,9 @@ namespace Assets.Classes.Game.Effects
             SingletonEntity<SoundManager>.Instance.PlaySfx(PlayerDieSfx);
         }
 
-        /// <summary>
-        /// Bigger captures sound higher, up to twice the normal pitch at 200 cells.
-        /// </summary>
         public void TerritoryCapturedEffect(int capturedCount)
         {
-            float pitch = 1f + UnityEngine.Mathf.Clamp01(capturedCount / 200f);
-            SingletonEntity<SoundManager>.Instance.PlaySfx(TerritoryCapturedSfx, 1, pitch);
+            SingletonEntity<SoundManager>.Instance.PlaySfx(TerritoryCapturedSfx, 1);
         }
 
         public void GameOverEnterEffect()

@@ -3,6 +3,7 @@ using System.Linq;
 using Assets.Classes.Core;
 using Assets.Classes.Core.Events;
 using Assets.Classes.Core.States;
+using Assets.Classes.Foundation.Extensions;
 using Assets.Classes.Game.CollisionDetection;
 using Assets.Classes.Game.Grid;
 using Assets.Classes.Game.Grid.UtilClasses;
@@ -66,13 +67,10 @@ namespace Assets.Classes.Game.GameStates
             Destroy(unit.gameObject);
         }
 
-        /// <summary>
-        /// Percent of the field's cells that the unit holds as full territory.
-        /// </summary>
         public float GetUnitTerritory(Unit unit)
         {
             GameGrid grid = SingletonEntity<GameGrid>.Instance;
-            int cells = unit.GetTerritoryElements().Count(element => element.Type == GridElementType.UnitTerritory);
+            int cells = grid.GetElemetsCreatedByUnit(unit, GridElementType.UnitTerritory).Count();
 
             return cells * 100f / (grid.GridSize * grid.GridSize);
         }
@@ -175,12 +173,11 @@ namespace Assets.Classes.Game.GameStates
 
             do
             {
-                index = new Vector3(Random.Range(0, grid.GridSize), Random.Range(0, grid.GridSize), 0);
+                index = GridUnitUtils.GetRandomSpawnPositionForUnit(0);
             }
             while (grid.GetElementAtIndex(index) != null);
 
-            GameObject prefab = PowerUpPrefabs[Random.Range(0, PowerUpPrefabs.Count)];
-            PowerUpBase powerUp = Instantiate(prefab).GetComponent<PowerUpBase>();
+            PowerUpBase powerUp = Instantiate(PowerUpPrefabs.SimpleRandom()).GetComponent<PowerUpBase>();
             powerUp.transform.position = grid.CalculateGridElementWorldPosition(index);
 
             CurrentPowerUps.Add(powerUp);

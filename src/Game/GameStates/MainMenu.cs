@@ -5,9 +5,6 @@ using DG.Tweening;
 
 namespace Assets.Classes.Game.GameStates
 {
-    /// <summary>
-    /// The first state: the player stands on its territory, still, until Play launches the run.
-    /// </summary>
     [EntryState]
     public class MainMenu : GameState<MainMenu>
     {

@@ -3,24 +3,22 @@ using UnityEngine.UI;
 
 namespace Assets.Classes.Game.Gfx
 {
-    /// <summary>
-    /// Shows the blur overlay while the player is invincible.
-    /// </summary>
     public class InvincebleMotionBlur : SingletonEntity<InvincebleMotionBlur>
     {
         public Image Overlay;
 
-        public bool IsActive { get; private set; }
+        public bool IsActive
+        {
+            get { return Overlay.enabled; }
+        }
 
         public void StartMB()
         {
-            IsActive = true;
             Overlay.enabled = true;
         }
 
         public void StopMB()
         {
-            IsActive = false;
             Overlay.enabled = false;
         }
     }

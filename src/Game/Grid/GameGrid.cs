@@ -44,10 +44,6 @@ namespace Assets.Classes.Game.Grid
             return (GridElementData)element;
         }
 
-        /// <summary>
-        /// A cell outside the field is ignored and gives null. An element already in the cell is
-        /// removed first, from the grid and from its creator's territory.
-        /// </summary>
         public IGridElement AddElement(Vector3 index, GridElementType type, Unit creator, float time, bool animated)
         {
             if (!IsIndexInside(index)) return null;

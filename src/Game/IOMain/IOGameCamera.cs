@@ -5,9 +5,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.IOMain
 {
-    /// <summary>
-    /// Moves the view towards the followed unit each frame; zooms through RoseCamera.Zoom.
-    /// </summary>
     public class IOGameCamera : RoseCameraImplementation<IOGameCamera>
     {
         public float FollowSpeed = 10f;

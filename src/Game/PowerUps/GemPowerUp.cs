@@ -4,9 +4,6 @@ using Assets.Classes.Game.Units;
 
 namespace Assets.Classes.Game.PowerUps
 {
-    /// <summary>
-    /// The player's gems are kept in the game database; the DoubleGems skill doubles a pick-up.
-    /// </summary>
     public class GemPowerUp : PowerUpBase
     {
         private const string GemsKey = "Gems";
@@ -15,11 +12,7 @@ namespace Assets.Classes.Game.PowerUps
 
         public static int StoredGems
         {
-            get
-            {
-                var db = RoseGame.Instance.Database;
-                return db.ContainsKey(GemsKey) ? db.GetInt(GemsKey) : 0;
-            }
+            get { return RoseGame.Instance.Database.GetInt(GemsKey); }
             set { RoseGame.Instance.Database.SetInt(GemsKey, value); }
         }
 

@@ -5,9 +5,6 @@ using Assets.Classes.Game.Units;
 
 namespace Assets.Classes.Game.PowerUps
 {
-    /// <summary>
-    /// Makes the unit invincible for Duration plus the skill's extra time.
-    /// </summary>
     public class InvinceablePowerUp : PowerUpBase
     {
         public float Duration = 5f;

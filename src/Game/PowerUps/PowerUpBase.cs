@@ -15,12 +15,7 @@ namespace Assets.Classes.Game.PowerUps
 
         public float CollisionRadius = 0.2f;
 
-        public bool IsCollected { get; private set; }
-
-        public bool CanCollect
-        {
-            get { return !IsCollected; }
-        }
+        public bool CanCollect { get; private set; } = true;
 
         public Circle CollisionCircle
         {
@@ -33,7 +28,7 @@ namespace Assets.Classes.Game.PowerUps
 
         public virtual void Collect(Unit unit)
         {
-            IsCollected = true;
+            CanCollect = false;
             Destroy(gameObject);
         }
 

@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.PowerUps
 {
-    /// <summary>
-    /// Plays the power-up music for a power-up's time and fades it out at the end.
-    /// </summary>
     public class PowerUpMusicManager : SingletonEntity<PowerUpMusicManager>
     {
         public AudioSource Source;

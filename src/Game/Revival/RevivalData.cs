@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Classes.Foundation.Extensions;
 using Assets.Classes.Game.Grid;
 using Assets.Classes.Game.Units;
 using UnityEngine;
@@ -29,9 +30,7 @@ namespace Assets.Classes.Game.Revival
 
         public Vector3 GetPlayerRandomPostion()
         {
-            List<Vector3> cells = PlayerTerritory.RawTerriotory;
-
-            return cells[Random.Range(0, cells.Count)];
+            return PlayerTerritory.RawTerriotory.SimpleRandom();
         }
     }
 }

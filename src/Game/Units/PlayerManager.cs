@@ -31,8 +31,6 @@ namespace Assets.Classes.Game.Units
 
         Tween currentPlayerScaleTween;
 
-        public float NameMaximizeTime = 0.3f;
-
         public void CheckPlayerDefaultName()
         {
 
@@ -190,7 +188,7 @@ namespace Assets.Classes.Game.Units
                 }
             }
 
-            Unit.Player.MaximizeNameAnimated(NameMaximizeTime);
+            Unit.Player.MaximizeNameAnimated(0.3f);
 
             if (SingletonEntity<UIStartBonus>.Instance.IsBonusApplied)
             {

@@ -1,11 +1,8 @@
+using Assets.Classes.Foundation.Extensions;
 using UnityEngine;
 
 namespace Assets.Classes.Game.Units
 {
-	/// <summary>
-	/// While enabled, swings the unit's outline between its default colour and BlinkColor, one
-	/// swing per BlinkPeriod.
-	/// </summary>
 	public class UnitColorBlink : MonoBehaviour
 	{
 		public Color BlinkColor = Color.white;
@@ -32,10 +29,7 @@ namespace Assets.Classes.Game.Units
 			blinkTime += Time.deltaTime;
 			
 			float t = Mathf.PingPong(blinkTime * 2f / BlinkPeriod, 1f);
-			Color color = Color.Lerp(Unit.DefaultOutlineColor, BlinkColor, t);
-			color.a = Unit.OutlineColor.a;
-			
-			Unit.OutlineColor = color;
+			Unit.OutlineColor = Color.Lerp(Unit.DefaultOutlineColor, BlinkColor, t).WithAlpha(Unit.OutlineColor.a);
 		}
 
 		public void ForceStopAnimation()

@@ -5,11 +5,5 @@ namespace Assets.Classes.Game.Units
 	/// </summary>
 	public abstract class UnitSubsystem
 	{
-		protected UnitSubsystem(Unit unit)
-		{
-			Unit = unit;
-		}
-
-		public Unit Unit { get; private set; }
 	}
 }

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.Units
 {
-	/// <summary>
-	/// Lets an update through once Interval seconds have passed since the last registered one.
-	/// </summary>
 	public class UnitUpdateTimeChecker : MonoBehaviour
 	{
 		public float Interval = 0.05f;

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.Units
 {
-	/// <summary>
-	/// Steers by the held arrow keys or WASD. With no key held the last direction is kept.
-	/// </summary>
 	public class UserInputUnitController : UnitController
 	{
 		void Awake()

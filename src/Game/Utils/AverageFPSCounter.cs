@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.Utils
 {
-    /// <summary>
-    /// Counts the frames of a run on the real clock.
-    /// </summary>
     public class AverageFPSCounter : SingletonEntity<AverageFPSCounter>
     {
         private bool isCounting;
@@ -19,9 +16,6 @@ namespace Assets.Classes.Game.Utils
             time = 0f;
         }
 
-        /// <summary>
-        /// 0 when no frame was counted.
-        /// </summary>
         public int StopCounterAndGetAverageFPS()
         {
             isCounting = false;

@@ -5,9 +5,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.Customization.Colors
 {
-    /// <summary>
-    /// The player has PlayerColor; bots take the palette's colours in turn by their id.
-    /// </summary>
     public class GameColors : SingletonEntity<GameColors>
     {
         public Color PlayerColor = Color.white;

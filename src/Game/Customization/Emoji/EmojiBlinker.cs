@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.Customization.Emoji
 {
-    /// <summary>
-    /// A child sprite over the emoji showing the blink sprite for Duration every Interval.
-    /// </summary>
     public class EmojiBlinker : MonoBehaviour, IUnitAlphaHandler
     {
         private SpriteRenderer spriteRenderer;

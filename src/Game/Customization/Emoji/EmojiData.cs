@@ -22,10 +22,6 @@ namespace Assets.Classes.Game.Customization.Emoji
         public EmojiBlinkData BlinkData;
     }
 
-    /// <summary>
-    /// An emoji as the database lists it: who may carry it and whether the player still has to
-    /// unlock it.
-    /// </summary>
     [Serializable]
     public class EmojiHolder
     {

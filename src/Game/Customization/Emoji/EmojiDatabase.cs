@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Classes.Core;
+using Assets.Classes.Foundation.Extensions;
 using UnityEngine;
 
 namespace Assets.Classes.Game.Customization.Emoji
@@ -10,9 +11,6 @@ namespace Assets.Classes.Game.Customization.Emoji
         public List<EmojiHolder> Emojis = new List<EmojiHolder>();
         public Sprite DefaultDeadSprite;
 
-        /// <summary>
-        /// The first unlocked emoji the player may carry.
-        /// </summary>
         public EmojiData CurrentPlayerEmoji
         {
             get { return Emojis.First(h => h.Carrier == EmojiCarrier.Player && !h.IsLocked).Data; }
@@ -20,8 +18,7 @@ namespace Assets.Classes.Game.Customization.Emoji
 
         public EmojiHolder GetRandomEmojiHolderForCarrier(EmojiCarrier carrier)
         {
-            List<EmojiHolder> holders = Emojis.Where(h => h.Carrier == carrier).ToList();
-            return holders[Random.Range(0, holders.Count)];
+            return Emojis.Where(h => h.Carrier == carrier).ToList().SimpleRandom();
         }
 
         public Sprite GetDeadSpriteForEmoji(EmojiData emoji)
@@ -29,9 +26,6 @@ namespace Assets.Classes.Game.Customization.Emoji
             return emoji.DeadSprite != null ? emoji.DeadSprite : DefaultDeadSprite;
         }
 
-        /// <summary>
-        /// Null when every emoji is unlocked.
-        /// </summary>
         public EmojiData GetRandomLockedEmoji(bool onlyPlayerEmojis)
         {
             List<EmojiHolder> locked = Emojis.Where(h => h.IsLocked && (!onlyPlayerEmojis || h.Carrier == EmojiCarrier.Player)).ToList();
@@ -41,7 +35,7 @@ namespace Assets.Classes.Game.Customization.Emoji
                 return null;
             }
 
-            return locked[Random.Range(0, locked.Count)].Data;
+            return locked.SimpleRandom().Data;
         }
     }
 }

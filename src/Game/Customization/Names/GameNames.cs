@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using Assets.Classes.Core;
+using Assets.Classes.Foundation.Extensions;
 using Assets.Classes.Game.Units;
-using UnityEngine;
 
 namespace Assets.Classes.Game.Customization.Names
 {
-    /// <summary>
-    /// The player's name is kept in the game database; bots draw theirs from BotNames.
-    /// </summary>
     public class GameNames : SingletonEntity<GameNames>
     {
         private const string PlayerNameKey = "PlayerName";
@@ -40,7 +37,7 @@ namespace Assets.Classes.Game.Customization.Names
                 return PlayerName;
             }
 
-            return BotNames[Random.Range(0, BotNames.Count)];
+            return BotNames.SimpleRandom();
         }
     }
 }

@@ -5,9 +5,6 @@ namespace Assets.Classes.Game.Grid.UtilClasses
 {
     public static class GridUnitUtils
     {
-        /// <summary>
-        /// A random cell at least border cells away from the field's edges.
-        /// </summary>
         public static Vector3 GetRandomSpawnPositionForUnit(int border)
         {
             int size = SingletonEntity<GameGrid>.Instance.GridSize;

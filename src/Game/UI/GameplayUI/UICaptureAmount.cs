@@ -5,9 +5,6 @@ using UnityEngine.UI;
 
 namespace Assets.Classes.Game.UI.GameplayUI
 {
-    /// <summary>
-    /// Shows "+N" for a capture of at least MinAmount cells, then fades it out.
-    /// </summary>
     public class UICaptureAmount : SingletonEntity<UICaptureAmount>
     {
         public Text AmountText;

@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 namespace Assets.Classes.Game.UI.GameplayUI
 {
-    /// <summary>
-    /// Gameplay overlay; shows a skill's unlock notice in the skill's colour for ShowTime.
-    /// </summary>
     public class UIGameplayStats : SingletonEntity<UIGameplayStats>
     {
         public Text SkillUnlockedText;

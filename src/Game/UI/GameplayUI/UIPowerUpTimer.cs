@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.UI.GameplayUI
 {
-    /// <summary>
-    /// A line that shrinks along x from full to nothing over a power-up's time, then hides.
-    /// </summary>
     public class UIPowerUpTimer : SingletonEntity<UIPowerUpTimer>
     {
         public RectTransform Line;

@@ -1,6 +1,5 @@
 using Assets.Classes.Core;
 using I2.Loc;
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace Assets.Classes.Game.UI.Notifications

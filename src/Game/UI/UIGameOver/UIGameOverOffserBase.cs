@@ -6,10 +6,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.UI.UIGameOver
 {
-    /// <summary>
-    /// An offer of the game over screen: it slides in from the GameOver's hidden X position to its
-    /// shown one, in the row of its index.
-    /// </summary>
     public class UIGameOverOffserBase : MonoBehaviour
     {
         public UIGameOverOfferType OffserType;

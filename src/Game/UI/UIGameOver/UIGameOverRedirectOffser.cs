@@ -5,9 +5,6 @@ using Assets.Classes.Game.GameStates;
 
 namespace Assets.Classes.Game.UI.UIGameOver
 {
-    /// <summary>
-    /// A small offer that opens the publisher's page or the store's rating page.
-    /// </summary>
     public class UIGameOverRedirectOffser : UIGameOverOffserBase
     {
         public SocialRedirectType RedirectType;

@@ -5,10 +5,6 @@ using Assets.Classes.Game.GameStates;
 
 namespace Assets.Classes.Game.UI.UIGameOver
 {
-    /// <summary>
-    /// Plays the rewarded video; when it completes, the player is revived on the territory stored
-    /// at its death and the run goes on.
-    /// </summary>
     public class UIGameOverRewardedVideoOffser : UIGameOverOffserBase
     {
         private bool isCompletedCallbackSet;

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Assets.Classes.Game.UI.UIGameOver
 {
-    /// <summary>
-    /// The outline around the score, grown in after the screen has appeared.
-    /// </summary>
     public class UIGameOverScoreOutline : MonoBehaviour
     {
         public float ShowTime = 0.3f;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Classes.Core;
+using Assets.Classes.Foundation.Extensions;
 using Assets.Classes.Game.Grid;
 using UnityEngine;
 
@@ -138,7 +139,7 @@ namespace Assets.Classes.Game.Units.AI.States
         {
             int last = SingletonEntity<GameGrid>.Instance.GridSize - 1;
 
-            return new Vector3(Mathf.Clamp(index.x, 0, last), Mathf.Clamp(index.y, 0, last), 0);
+            return index.Clamp(Vector3.zero, new Vector3(last, last, 0));
         }
     }
 }
