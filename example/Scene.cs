@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Builds what Unity's scene and prefab files would hold. Each area adds its objects in its own
-/// part; objects are made inactive, filled in, then activated in the order they were made, so that
-/// Awake sees its fields set.
+/// part; objects are made inactive, filled in, then activated in the order they were made (the
+/// states' root last, so that the services listen before the states), so that Awake sees its
+/// fields set.
 /// </summary>
 public static partial class ExampleScene
 {
@@ -26,6 +27,8 @@ public static partial class ExampleScene
         BuildBots();
         BuildGameOver();
 
+        roots.Remove(States);
+        roots.Add(States);
         foreach (GameObject root in roots)
         {
             root.SetActive(true);

@@ -91,7 +91,7 @@ public static partial class ExampleScene
 
     static EmojiHolder CreateEmoji(string name, EmojiCarrier carrier, bool isLocked)
     {
-        EmojiData data = new EmojiData { Name = name, Sprite = CreatePlaceholderSprite(0.4f) };
+        EmojiData data = new EmojiData { Sprite = CreatePlaceholderSprite(0.4f) };
         return new EmojiHolder { Data = data, Carrier = carrier, IsLocked = isLocked };
     }
 

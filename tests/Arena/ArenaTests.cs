@@ -10,6 +10,7 @@ using Assets.Classes.Game.IOMain;
 using Assets.Classes.Game.PowerUps;
 using Assets.Classes.Game.Revival;
 using Assets.Classes.Game.Skills;
+using Assets.Classes.Game.Sound;
 using Assets.Classes.Game.UI.GameplayUI;
 using Assets.Classes.Game.Units;
 using UnityEngine;
@@ -104,6 +105,34 @@ public class ArenaTests
         Assert.Equal("+" + (captured.Count - start.Count), UICaptureAmount.Instance.AmountText.text);
         Assert.Equal(captured.Count * 100f / 3600, Gameplay.PlayerTerritory, 3);
     }
+
+    [Fact]
+    public void TakingTheWholeFieldEndsTheRunWithTheWinEffect()
+    {
+        Unit player = ArenaScene.StartRun();
+        int games = IOGameData.GamesPlayed;
+        KeyCode key = ArenaScene.Inwards(player, false);
+        EngineHost.PressKey(key);
+        player.MakeInitialTerritory(Enumerable.Range(0, 3600).Select(i => new Vector3(i % 60, i / 60, 0)).ToList());
+
+        // With no free cell, a collected power-up is not replaced.
+        ArenaScene.PlacePowerUp<GemPowerUp>(player.transform.position);
+        EngineHost.RunFrames(5);
+        Assert.Empty(Gameplay.CurrentPowerUps);
+
+        Vector3 gap = ArenaScene.CellOf(player) + (key == KeyCode.UpArrow ? Vector3.up : Vector3.down) * 3;
+        GameGrid.Instance.RemoveElement(GameGrid.Instance.GetElementAtIndex(gap));
+        for (int i = 0; i < 60 && !(SingletonEntity<GameStates>.Instance.CurrentState is GameOver); i++)
+        {
+            EngineHost.RunFrame();
+        }
+        EngineHost.ReleaseKey(key);
+
+        Assert.IsType<GameOver>(SingletonEntity<GameStates>.Instance.CurrentState);
+        Assert.Equal(100f, IOGameData.BestTerritory);
+        Assert.Equal(games + 1, IOGameData.GamesPlayed);
+        Assert.True(SoundManager.Instance.SfxSourceChanell3.isPlaying);
+    }
 }
 
 public class CollisionTests
@@ -118,6 +147,7 @@ public class CollisionTests
     {
         Unit player = ArenaScene.StartRun();
         int games = IOGameData.GamesPlayed;
+        IOGameData.BestTerritory = 0f;
         ArenaScene.Hold(ArenaScene.Inwards(player, true), 40);
         IGridElement trailCell = player.GetTerritoryElements().First(e => e.Type == GridElementType.UnitSemiTerritory);
         player.IsInMovement = false;

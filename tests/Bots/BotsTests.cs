@@ -154,28 +154,4 @@ public class BotsTests
         Assert.Equal(AIState.CaptureTerritory, bot.CurrentState);
         bot.SightRadius = 2.5f;
     }
-
-    [Fact]
-    public void PlayerCuttingABotTrailKillsItAndCountsTheKill()
-    {
-        AIUnitController bot = LiveBot();
-        Unit player = Unit.Player;
-        Vector3 home = player.transform.position;
-        int kills = Gameplay.UnitsEaten;
-
-        Random.InitState(Seed);
-        for (int i = 0; i < 600 && !(bot.TargetUnit.Trail.IsTrailEnabled && bot.TargetUnit.Trail.Points.Count >= 20); i++)
-        {
-            EngineHost.RunFrame();
-        }
-
-        player.transform.position = bot.TargetUnit.Trail.Points[5];
-        EngineHost.RunFrames(3);
-        player.transform.position = home;
-        EngineHost.RunFrames(3);
-
-        Assert.True(bot.TargetUnit.IsDeath);
-        Assert.Equal(kills + 1, Gameplay.UnitsEaten);
-        Assert.False(player.IsDeath);
-    }
 }

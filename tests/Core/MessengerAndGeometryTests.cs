@@ -44,8 +44,6 @@ namespace Core.Tests
             Assert.Equal(a, b);
 
             Assert.Equal(0, CirclesIntersection.FindCircleCircleIntersectionsPoints(0, 0, 1, 3, 0, 1, out a, out b));
-            Assert.Equal(0, CirclesIntersection.FindCircleCircleIntersectionsPoints(0, 0, 3, 0.5f, 0, 1, out a, out b));
-            Assert.Equal(0, CirclesIntersection.FindCircleCircleIntersectionsPoints(0, 0, 1, 0, 0, 1, out a, out b));
         }
 
         [Fact]

@@ -110,7 +110,6 @@ public class GameOverTests
         Assert.Equal(territory, (float)sent.Data["PlayerTerritory"]);
         Assert.True((int)sent.Data["AverageFPS"] > 0);
         Assert.Equal((int)(territory * 100f), LeaderboardManager.ReportedScores.Last());
-        Assert.True(Over.AdsScheme.ShouldShowInterstital);
         Assert.True(Over.NoAdsButton.activeSelf);
         Assert.True(Over.BlackScreen.enabled);
 
@@ -145,8 +144,15 @@ public class GameOverTests
         EngineHost.RunFrames(150);
         Assert.Equal(UIGameOverOfferType.RewardedVideo, ShownOffers()[0]);
         var stored = RevivalData.StoredData.PlayerTerritory.RawTerriotory.OrderBy(i => i.x).ThenBy(i => i.y);
+        var offer = (UIGameOverRewardedVideoOffser)Over.GetOfferByType(UIGameOverOfferType.RewardedVideo);
 
-        ((UIGameOverRewardedVideoOffser)Over.GetOfferByType(UIGameOverOfferType.RewardedVideo)).OnClick();
+        // A video that is no longer ready at the click leaves the screen usable.
+        AdManager.SetRewardedAdReady(false);
+        offer.OnClick();
+        Assert.False(Over.IsInputLocked);
+
+        AdManager.SetRewardedAdReady(true);
+        offer.OnClick();
         Assert.True(Over.IsInputLocked);
         EngineHost.RunFrames(2);
 

@@ -71,12 +71,13 @@ namespace Services.Tests
             Assert.Equal(Mode.ShowCrossPromotionBox, scheme.VideoAds);
 
             IAPManager.ApproveNextPurchase();
-            Get<InAppController>().PurchaseNoAds();
+            ExampleScene.GameOverState.OnNoAdsClick();
             EngineHost.RunFrames(3);
             Assert.Equal(1, bought);
             Assert.True(Get<InAppController>().IsNoAdsInAppPurchased());
             Assert.Contains(Sent.Transactions, t => t.ProductId == "NoAds");
-            Assert.Equal(AdUnit.None, ads.ProcessGameOverEnter().Units);
+            Assert.False(ExampleScene.GameOverState.NoAdsButton.activeSelf);
+            Assert.Equal(AdUnit.None, ExampleScene.GameOverState.AdsScheme.Units);
         }
 
         [Fact]

@@ -11,7 +11,6 @@ namespace Assets.Classes.Core.Effects
             get
             {
                 T result = implementationInstance;
-                // ReferenceEquals skips Unity's null override, so a destroyed instance stays cached.
                 if (ReferenceEquals(result, null))
                 {
                     result = SingletonEntity<T>.Instance;

@@ -10,11 +10,9 @@ namespace Assets.Classes.Core.Sessions
         bool IsFirstSession { get; }
         bool IsFirstSessionOnThisVersion { get; }
         int CurrentSessionNumber { get; }
-        string CurrentSessionVersion { get; }
         string LastSessionVersion { get; }
         DateTime CurrentSessionStartTime { get; }
         float CurrentSessionDuration { get; }
-        float TotalPlayedTime { get; }
         DateTime LastSessionStartTime { get; }
     }
 }

@@ -8,8 +8,8 @@ namespace Assets.Classes.Core.States
     /// </summary>
     public class GameStates : SingletonEntity<GameStates>
     {
-        private readonly Dictionary<(GameStateBase, GameStateBase), GameStateTranslation> translations =
-            new Dictionary<(GameStateBase, GameStateBase), GameStateTranslation>();
+        private readonly Dictionary<KeyValuePair<GameStateBase, GameStateBase>, GameStateTranslation> translations =
+            new Dictionary<KeyValuePair<GameStateBase, GameStateBase>, GameStateTranslation>();
 
         private object translationModel;
 
@@ -29,7 +29,7 @@ namespace Assets.Classes.Core.States
         {
             translation.PreviousState = GetState<TPrevious>();
             translation.NextState = GetState<TNext>();
-            translations[(translation.PreviousState, translation.NextState)] = translation;
+            translations[new KeyValuePair<GameStateBase, GameStateBase>(translation.PreviousState, translation.NextState)] = translation;
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Assets.Classes.Core.States
             CurrentState = null;
 
             GameStateTranslation translation;
-            if (translations.TryGetValue((previous, next), out translation))
+            if (translations.TryGetValue(new KeyValuePair<GameStateBase, GameStateBase>(previous, next), out translation))
             {
                 translationModel = model;
                 translation.OnTranslationBegin(model);

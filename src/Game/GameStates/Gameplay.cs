@@ -14,6 +14,7 @@ using Assets.Classes.Game.Skills;
 using Assets.Classes.Game.TerrirotyGeneration;
 using Assets.Classes.Game.Units;
 using Assets.Classes.Game.Utils;
+using DG.Tweening;
 using UnityEngine;
 
 namespace Assets.Classes.Game.GameStates
@@ -33,8 +34,10 @@ namespace Assets.Classes.Game.GameStates
 
         public float CaptureZoomTime = 0.5f;
 
-        public List<Unit> CurrentUnits { get; private set; } = new List<Unit>();
-        public List<PowerUpBase> CurrentPowerUps { get; private set; } = new List<PowerUpBase>();
+        const int PowerUpPlaceAttempts = 50;
+
+        public List<Unit> CurrentUnits { get; private set; }
+        public List<PowerUpBase> CurrentPowerUps { get; private set; }
 
         /// <summary>
         /// The player's share of the field in percent, kept after its death for the game over.
@@ -133,7 +136,12 @@ namespace Assets.Classes.Game.GameStates
             SingletonEntity<SkillsManager>.Instance.OnPlayerCapturedTerritory();
 
             float zoom = SingletonEntity<IOGameCameraTerritoryZoom>.Instance.GetGameplayCameraZoom();
-            RoseCameraImplementation<IOGameCamera>.ImplementationInstance.StartZoomAnimation(zoom, CaptureZoomTime, DG.Tweening.Ease.OutQuad);
+            RoseCameraImplementation<IOGameCamera>.ImplementationInstance.StartZoomAnimation(zoom, CaptureZoomTime, Ease.OutQuad);
+
+            if (Is100PerentageTerrioty)
+            {
+                OnPlayerDeath();
+            }
         }
 
         public UnitDieReason GetUnitDieReasonByCollision(GameCollision collision)
@@ -170,9 +178,11 @@ namespace Assets.Classes.Game.GameStates
         {
             GameGrid grid = SingletonEntity<GameGrid>.Instance;
             Vector3 index;
+            int attempts = 0;
 
             do
             {
+                if (attempts++ == PowerUpPlaceAttempts) return;
                 index = GridUnitUtils.GetRandomSpawnPositionForUnit(0);
             }
             while (grid.GetElementAtIndex(index) != null);
@@ -216,8 +226,9 @@ namespace Assets.Classes.Game.GameStates
         }
 
         /// <summary>
-        /// The share the player held when it died is what the run scored. Its revival data was
-        /// stored at its last capture or at the collision, before the death removed its cells.
+        /// The share the player held when it died, or the whole field, is what the run scored. Its
+        /// revival data was stored at its last capture or at the collision, before the death removed
+        /// its cells.
         /// </summary>
         void OnPlayerDeath()
         {
@@ -261,6 +272,8 @@ namespace Assets.Classes.Game.GameStates
 
         void Awake()
         {
+            CurrentUnits = new List<Unit>();
+            CurrentPowerUps = new List<PowerUpBase>();
             GameMessenger.AddListener<Unit>(Unit.DeathStartedEN, OnUnitDeathStarted);
             GameMessenger.AddListener<Unit>(Unit.UnitDespawnedEN, OnUnitDespawned);
             GameMessenger.AddListener<PowerUpBase>(PowerUpBase.PowerUpDespawnedEN, OnPowerUpDespawned);

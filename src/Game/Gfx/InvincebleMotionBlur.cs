@@ -7,11 +7,6 @@ namespace Assets.Classes.Game.Gfx
     {
         public Image Overlay;
 
-        public bool IsActive
-        {
-            get { return Overlay.enabled; }
-        }
-
         public void StartMB()
         {
             Overlay.enabled = true;

@@ -15,7 +15,6 @@ namespace Assets.Classes.Game.Grid
     {
         public int GridSize = 100;
         public float ElementSize = 0.25f;
-        public float ElementFadeTime = 0.3f;
 
         GridElementData[,] elements;
 
@@ -57,8 +56,7 @@ namespace Assets.Classes.Game.Grid
             }
 
             Vector3 cell = new Vector3(x, y, 0);
-            float fadeStartTime = animated ? time : float.NegativeInfinity;
-            GridElementData element = new GridElementData(creator, type, cell, CalculateGridElementWorldPosition(cell), fadeStartTime, ElementFadeTime);
+            GridElementData element = new GridElementData(creator, type, cell, CalculateGridElementWorldPosition(cell));
 
             elements[x, y] = element;
             creator.AddTerritoryElement(element);
@@ -104,8 +102,8 @@ namespace Assets.Classes.Game.Grid
         }
 
         /// <summary>
-        /// No cell has an object of its own here, so a visible element has nothing to play its hide
-        /// on: every element is removed at once.
+        /// Cells have no objects of their own to play a hide animation on, so every element is
+        /// removed at once.
         /// </summary>
         public void RemoveElementsWithHideAnimationForVisibleElements(IEnumerable<IGridElement> elementsToRemove)
         {

@@ -15,7 +15,7 @@ namespace Assets.Classes.Game.PowerUps
 
         public float CollisionRadius = 0.2f;
 
-        public bool CanCollect { get; private set; } = true;
+        public bool CanCollect { get; private set; }
 
         public Circle CollisionCircle
         {
@@ -30,6 +30,11 @@ namespace Assets.Classes.Game.PowerUps
         {
             CanCollect = false;
             Destroy(gameObject);
+        }
+
+        private void Awake()
+        {
+            CanCollect = true;
         }
 
         private void OnDestroy()

@@ -15,18 +15,13 @@ namespace Assets.Classes.Game.PowerUps
         public void StartMusic(float duration)
         {
             KillFade();
-            CancelInvoke("StopMusicWithFade");
 
             Source.volume = Volume;
             Source.Play();
-
-            Invoke("StopMusicWithFade", duration);
         }
 
         public void StopMusicWithFade()
         {
-            CancelInvoke("StopMusicWithFade");
-
             if (!Source.isPlaying || fadeTween != null) return;
 
             fadeTween = DOTween.To(() => Source.volume, value => Source.volume = value, 0f, FadeOutTime)

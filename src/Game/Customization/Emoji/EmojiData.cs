@@ -14,7 +14,6 @@ namespace Assets.Classes.Game.Customization.Emoji
     [Serializable]
     public class EmojiData
     {
-        public string Name;
         public Sprite Sprite;
         public Sprite DeadSprite;
         public bool NoDeathSprite;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Classes.Foundation.Classes;
 using Assets.Classes.Game.Units;
 using UnityEngine;
 
@@ -42,19 +43,19 @@ namespace Assets.Classes.Game.Grid.Algorithms
             }
 
             bool[,] reached = new bool[width, height];
-            Stack<(int x, int y)> open = new Stack<(int x, int y)>();
+            Stack<Point2> open = new Stack<Point2>();
 
             reached[0, 0] = true;
-            open.Push((0, 0));
+            open.Push(new Point2(0, 0));
 
             while (open.Count > 0)
             {
-                (int x, int y) = open.Pop();
+                Point2 point = open.Pop();
 
-                Visit(x + 1, y, blocked, reached, open);
-                Visit(x - 1, y, blocked, reached, open);
-                Visit(x, y + 1, blocked, reached, open);
-                Visit(x, y - 1, blocked, reached, open);
+                Visit(point.X + 1, point.Y, blocked, reached, open);
+                Visit(point.X - 1, point.Y, blocked, reached, open);
+                Visit(point.X, point.Y + 1, blocked, reached, open);
+                Visit(point.X, point.Y - 1, blocked, reached, open);
             }
 
             List<Vector3> captured = new List<Vector3>();
@@ -73,14 +74,14 @@ namespace Assets.Classes.Game.Grid.Algorithms
             return captured;
         }
 
-        static void Visit(int x, int y, bool[,] blocked, bool[,] reached, Stack<(int x, int y)> open)
+        static void Visit(int x, int y, bool[,] blocked, bool[,] reached, Stack<Point2> open)
         {
             bool isInBox = x >= 0 && y >= 0 && x < blocked.GetLength(0) && y < blocked.GetLength(1);
 
             if (!isInBox || blocked[x, y] || reached[x, y]) return;
 
             reached[x, y] = true;
-            open.Push((x, y));
+            open.Push(new Point2(x, y));
         }
     }
 }

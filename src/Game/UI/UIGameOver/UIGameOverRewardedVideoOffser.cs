@@ -8,36 +8,28 @@ namespace Assets.Classes.Game.UI.UIGameOver
     public class UIGameOverRewardedVideoOffser : UIGameOverOffserBase
     {
         private bool isCompletedCallbackSet;
-        private bool isWaitingForVideo;
 
         public void OnClick()
         {
             GameOver gameOver = GameState<GameOver>.Instance;
-            if (gameOver.IsInputLocked)
+            IAdsProvider provider = SingletonEntity<AdsController>.Instance.Provider;
+            if (gameOver.IsInputLocked || !provider.IsRewardedVideoAvailable())
             {
                 return;
             }
             gameOver.LockInput();
 
-            IAdsProvider provider = SingletonEntity<AdsController>.Instance.Provider;
             // The provider adds a handler per call, so it is set once.
             if (!isCompletedCallbackSet)
             {
                 provider.SetRewardedVideoCompletedCallback(OnRewardedVideoCompleted);
                 isCompletedCallbackSet = true;
             }
-            isWaitingForVideo = true;
             provider.ShowRewardedVideo();
         }
 
         private void OnRewardedVideoCompleted()
         {
-            if (!isWaitingForVideo)
-            {
-                return;
-            }
-            isWaitingForVideo = false;
-
             // The menu deploys the player on its stored territory, then it is launched at once.
             GameState<Gameplay>.Instance.IsRevivingInThisRun = true;
             SingletonEntity<Assets.Classes.Core.States.GameStates>.Instance.EnableState<MainMenu>();

@@ -5,8 +5,8 @@ namespace Assets.Classes.Game.External.Social.PlatformSpecific
     public static class AndroidAppPackageChecker
     {
         /// <summary>
-        /// Asks the package manager for the package's launch intent; without a Java VM there is no
-        /// activity, so the answer is false.
+        /// Asks the package manager for the package's launch intent; without a current activity the
+        /// answer is false.
         /// </summary>
         public static bool CheckPackageAppIsPresent(string package)
         {
