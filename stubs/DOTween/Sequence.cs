@@ -16,10 +16,6 @@ namespace DG.Tweening
         {
             TweenRunner.Remove(t);
             t.sequenceParent = this;
-            if (t.loops < 0)
-            {
-                t.loops = 1;
-            }
             t.sequencedPosition = atPosition + t.delay;
             children.Add(t);
             duration = Math.Max(duration, t.sequencedPosition + t.FullDuration);
@@ -59,11 +55,6 @@ namespace DG.Tweening
                 float local = time - child.sequencedPosition;
                 if (local < 0)
                 {
-                    // Rewinds a child already played when the sequence loops back before it.
-                    if (child.started && child.position > 0)
-                    {
-                        child.Goto(0);
-                    }
                     continue;
                 }
 

@@ -50,11 +50,6 @@ namespace DG.Tweening
             {
                 return;
             }
-            if (complete && !this.complete)
-            {
-                // An endless tween completes at the end of its current loop.
-                Goto(loops < 0 ? duration : FullDuration);
-            }
             Despawn();
         }
 

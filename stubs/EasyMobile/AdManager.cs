@@ -24,18 +24,10 @@ namespace EasyMobile
 
     public sealed class AdLocation
     {
-        public static readonly AdLocation Default = new AdLocation("Default");
+        public static readonly AdLocation Default = new AdLocation();
 
-        readonly string name;
-
-        AdLocation(string name)
+        AdLocation()
         {
-            this.name = name;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
     }
 
@@ -123,7 +115,6 @@ namespace EasyMobile
         public static void RemoveAds()
         {
             PlayerPrefs.SetInt(AdRemovedKey, 1);
-            PlayerPrefs.Save();
             Debug.Log("AdManager: ads removed");
             HideBannerAd();
         }

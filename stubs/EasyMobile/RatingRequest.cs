@@ -66,7 +66,6 @@ namespace EasyMobile
         public static void DisableRatingRequest()
         {
             PlayerPrefs.SetInt(DisabledKey, 1);
-            PlayerPrefs.Save();
             Debug.Log("MobileNativeRatingRequest: rating request disabled");
         }
 

@@ -21,11 +21,6 @@ namespace UnityEngine
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            if (lengthSamples <= 0 || channels <= 0 || frequency <= 0)
-            {
-                throw new ArgumentException("Length of created clip, channels and frequency must be larger than 0.");
-            }
-
             return new AudioClip
             {
                 name = name,
@@ -94,12 +89,6 @@ namespace UnityEngine
         public void Play()
         {
             if (clip == null) return;
-            if (!enableDelivered)
-            {
-                Debug.LogWarning("Can not play a disabled audio source");
-                return;
-            }
-
             if (playing) position = 0;
             playing = true;
         }
@@ -114,12 +103,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
             if (clip == null) return;
-            if (!enableDelivered)
-            {
-                Debug.LogWarning("Can not play a disabled audio source");
-                return;
-            }
-
             oneShots.Add(new Voice { clip = clip });
         }
 
@@ -195,12 +178,6 @@ namespace UnityEngine
         public static void GetSpectrumData(float[] samples, int channel, FFTWindow window)
         {
             int n = samples.Length;
-            if (n < 64 || n > 8192 || (n & (n - 1)) != 0)
-            {
-                Debug.LogError("Length of samples buffer must be a power of two between 64 and 8192.");
-                return;
-            }
-
             int size = n * 2;
             var re = new double[size];
             var im = new double[size];

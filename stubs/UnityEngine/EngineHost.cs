@@ -14,15 +14,14 @@ namespace UnityEngine
         {
             NextFrame,
             Seconds,
-            EndOfFrame,
-            Coroutine
+            EndOfFrame
         }
 
         private const double TimeEpsilon = 1e-6;
 
         private sealed class Messages
         {
-            internal MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate, OnEnable, OnDisable, OnDestroy;
+            internal MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate, OnDestroy;
         }
 
         private sealed class InvokeEntry
@@ -39,10 +38,8 @@ namespace UnityEngine
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         private static readonly List<Object> pendingDestroys = new List<Object>();
         private static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
-        private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> invokeCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         private static readonly object[] NoArgs = new object[0];
         private static string playerPrefsPath;
-        private static bool registryDirty;
 
         // Serial number of the frame being run (or of the last one, between frames).
         internal static long frameSerial;
@@ -183,23 +180,18 @@ namespace UnityEngine
 
         private static Messages GetMessages(Type type)
         {
-            lock (messageCache)
+            if (messageCache.TryGetValue(type, out Messages cached)) return cached;
+            cached = new Messages
             {
-                if (messageCache.TryGetValue(type, out Messages cached)) return cached;
-                cached = new Messages
-                {
-                    Awake = FindMessage(type, "Awake"),
-                    Start = FindMessage(type, "Start"),
-                    Update = FindMessage(type, "Update"),
-                    LateUpdate = FindMessage(type, "LateUpdate"),
-                    FixedUpdate = FindMessage(type, "FixedUpdate"),
-                    OnEnable = FindMessage(type, "OnEnable"),
-                    OnDisable = FindMessage(type, "OnDisable"),
-                    OnDestroy = FindMessage(type, "OnDestroy"),
-                };
-                messageCache[type] = cached;
-                return cached;
-            }
+                Awake = FindMessage(type, "Awake"),
+                Start = FindMessage(type, "Start"),
+                Update = FindMessage(type, "Update"),
+                LateUpdate = FindMessage(type, "LateUpdate"),
+                FixedUpdate = FindMessage(type, "FixedUpdate"),
+                OnDestroy = FindMessage(type, "OnDestroy"),
+            };
+            messageCache[type] = cached;
+            return cached;
         }
 
         private static MethodInfo FindMessage(Type type, string name)
@@ -219,11 +211,7 @@ namespace UnityEngine
             if (method == null) return;
             try
             {
-                object result = method.Invoke(mb, args);
-                if (result is IEnumerator routine && method.Name == "Start")
-                {
-                    StartCoroutine(mb, routine);
-                }
+                method.Invoke(mb, args);
             }
             catch (TargetInvocationException e)
             {
@@ -273,8 +261,7 @@ namespace UnityEngine
             if (c is Behaviour b && b.enabledFlag && !b.enableDelivered)
             {
                 b.enableDelivered = true;
-                if (mb != null) Call(mb, GetMessages(mb.GetType()).OnEnable, NoArgs);
-                else b.OnEngineEnable();
+                b.OnEngineEnable();
             }
         }
 
@@ -283,8 +270,7 @@ namespace UnityEngine
             if (c is Behaviour b && b.enableDelivered)
             {
                 b.enableDelivered = false;
-                if (b is MonoBehaviour mb) Call(mb, GetMessages(mb.GetType()).OnDisable, NoArgs);
-                else b.OnEngineDisable();
+                b.OnEngineDisable();
             }
 
             if (objectDeactivated && c is MonoBehaviour owner)
@@ -317,18 +303,13 @@ namespace UnityEngine
                 }
             }
 
-            if (registryDirty)
-            {
-                registryDirty = false;
-                gameObjects.RemoveAll(go => go.destroyed);
-                behaviours.RemoveAll(mb => mb.destroyed);
-            }
+            gameObjects.RemoveAll(go => go.destroyed);
+            behaviours.RemoveAll(mb => mb.destroyed);
         }
 
         internal static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
-            registryDirty = true;
             if (obj is GameObject go)
             {
                 RefreshTree(go, false);
@@ -393,7 +374,6 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null) throw new NullReferenceException("routine is null");
             if (owner.destroyed || !owner.gameObject.live)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
@@ -419,7 +399,6 @@ namespace UnityEngine
         {
             c.done = true;
             c.stack.Clear();
-            c.waitFor = null;
         }
 
         private static void Step(Coroutine c)
@@ -468,14 +447,6 @@ namespace UnityEngine
                     return;
                 }
 
-                if (yielded is Coroutine other)
-                {
-                    if (other.done) continue;
-                    c.wait = Wait.Coroutine;
-                    c.waitFor = other;
-                    return;
-                }
-
                 if (yielded is IEnumerator nested)
                 {
                     c.stack.Push(nested);
@@ -508,13 +479,9 @@ namespace UnityEngine
                 {
                     ready = c.resumeFrame <= frameSerial;
                 }
-                else if (c.wait == Wait.Seconds)
-                {
-                    ready = c.resumeFrame <= frameSerial && Time.timeValue + TimeEpsilon >= c.resumeTime;
-                }
                 else
                 {
-                    ready = c.wait == Wait.Coroutine && c.waitFor.done;
+                    ready = c.wait == Wait.Seconds && c.resumeFrame <= frameSerial && Time.timeValue + TimeEpsilon >= c.resumeTime;
                 }
 
                 if (ready) Step(c);
@@ -552,26 +519,12 @@ namespace UnityEngine
                 if (e.cancelled) continue;
                 e.cancelled = true;
                 if (e.owner.destroyed) continue;
-                MethodInfo m = FindInvokeMethod(e.owner.GetType(), e.method);
+                MethodInfo m = FindMessage(e.owner.GetType(), e.method);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
                 else Call(e.owner, m, NoArgs);
             }
 
             invokes.RemoveAll(e => e.cancelled);
-        }
-
-        private static MethodInfo FindInvokeMethod(Type type, string name)
-        {
-            var key = new KeyValuePair<Type, string>(type, name);
-            if (invokeCache.TryGetValue(key, out MethodInfo cached)) return cached;
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (Type t = type; t != null && cached == null; t = t.BaseType)
-            {
-                cached = t.GetMethod(name, flags, null, Type.EmptyTypes, null);
-            }
-
-            invokeCache[key] = cached;
-            return cached;
         }
     }
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
         internal EngineHost.Wait wait;
         internal long resumeFrame;
         internal double resumeTime;
-        internal Coroutine waitFor;
 
         internal Coroutine()
         {

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 #pragma warning disable SYSLIB0050
 
@@ -36,11 +35,6 @@ namespace UnityEngine
             return CompareObjects(this, other as Object);
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         private static bool CompareObjects(Object a, Object b)
         {
             bool aNull = ReferenceEquals(a, null);
@@ -64,12 +58,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (ReferenceEquals(obj, null)) return;
-            if (obj is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not allowed.");
-                return;
-            }
-
             EngineHost.ScheduleDestroy(obj);
         }
 
@@ -118,11 +106,6 @@ namespace UnityEngine
 
         internal static Object Instantiate(Object original)
         {
-            if (ReferenceEquals(original, null) || original.destroyed)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-
             GameObject sourceRoot = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copyRoot = CopyHierarchy(sourceRoot, map);
@@ -191,7 +174,7 @@ namespace UnityEngine
         {
             foreach (FieldInfo field in GetCopiedFields(source.GetType()))
             {
-                field.SetValue(target, CloneValue(field.GetValue(source), map, 0));
+                field.SetValue(target, CloneValue(field.GetValue(source), map));
             }
         }
 
@@ -223,16 +206,15 @@ namespace UnityEngine
 
         private static bool IsSerializableType(Type t)
         {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
             if (typeof(Object).IsAssignableFrom(t)) return true;
-            if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && IsSerializableType(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0]);
             if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
             if (t.Assembly == typeof(object).Assembly || (t.Namespace != null && t.Namespace.StartsWith("System"))) return false;
             return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
-        private static object CloneValue(object value, Dictionary<Object, Object> map, int depth)
+        private static object CloneValue(object value, Dictionary<Object, Object> map)
         {
             if (value == null) return null;
             if (value is Object o)
@@ -242,36 +224,23 @@ namespace UnityEngine
 
             Type t = value.GetType();
             if (t.IsValueType || t == typeof(string)) return value;
-            if (value is Array array)
-            {
-                Array result = Array.CreateInstance(t.GetElementType(), array.Length);
-                for (int i = 0; i < array.Length; i++)
-                {
-                    result.SetValue(CloneValue(array.GetValue(i), map, depth + 1), i);
-                }
-
-                return result;
-            }
-
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var result = (IList)Activator.CreateInstance(t);
                 foreach (object item in (IList)value)
                 {
-                    result.Add(CloneValue(item, map, depth + 1));
+                    result.Add(CloneValue(item, map));
                 }
 
                 return result;
             }
 
-            if (depth < 8 && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t))
+            if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t))
             {
-                object result = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(t, true)
-                    : RuntimeHelpers.GetUninitializedObject(t);
+                object result = Activator.CreateInstance(t, true);
                 foreach (FieldInfo f in GetCopiedFields(t))
                 {
-                    f.SetValue(result, CloneValue(f.GetValue(value), map, depth + 1));
+                    f.SetValue(result, CloneValue(f.GetValue(value), map));
                 }
 
                 return result;

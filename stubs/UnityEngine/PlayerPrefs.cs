@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.PlayerPrefs: int and string values by key, kept in a plain text file at
-// EngineHost.PlayerPrefsPath (one "type<TAB>key<TAB>value" line each, escaped).
+// EngineHost.PlayerPrefsPath (one "type<TAB>key<TAB>value" line each).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -41,12 +41,7 @@ namespace UnityEngine
 
         public static string GetString(string key)
         {
-            return GetString(key, string.Empty);
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            return Load().TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+            return Load().TryGetValue(key, out object v) && v is string s ? s : string.Empty;
         }
 
         public static void SetInt(string key, int value)
@@ -68,11 +63,9 @@ namespace UnityEngine
             {
                 string type = pair.Value is int ? "i" : "s";
                 string value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-                text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
+                text.Append(type).Append('\t').Append(pair.Key).Append('\t').Append(value).Append('\n');
             }
 
-            string folder = Path.GetDirectoryName(Path.GetFullPath(path));
-            Directory.CreateDirectory(folder);
             File.WriteAllText(path, text.ToString());
         }
 
@@ -93,38 +86,13 @@ namespace UnityEngine
             {
                 string[] parts = line.Split('\t');
                 if (parts.Length != 3) continue;
-                string key = Unescape(parts[1]);
-                string value = Unescape(parts[2]);
+                string key = parts[1];
+                string value = parts[2];
                 if (parts[0] == "i") values[key] = int.Parse(value, CultureInfo.InvariantCulture);
                 else values[key] = value;
             }
 
             return values;
-        }
-
-        private static string Escape(string s)
-        {
-            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-        }
-
-        private static string Unescape(string s)
-        {
-            var result = new StringBuilder(s.Length);
-            for (int i = 0; i < s.Length; i++)
-            {
-                char c = s[i];
-                if (c == '\\' && i + 1 < s.Length)
-                {
-                    char n = s[++i];
-                    result.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-                }
-                else
-                {
-                    result.Append(c);
-                }
-            }
-
-            return result.ToString();
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's rendering types, without drawing: Camera, Renderer, SpriteRenderer, Sprite, Texture2D
 // and TrailRenderer.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -77,7 +76,6 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            if (pixelsPerUnit <= 0f) throw new ArgumentException("Sprite.Create: pixelsPerUnit must be set to a positive non-zero value.");
             return new Sprite { rect = rect, normalizedPivot = pivot, pixelsPerUnit = pixelsPerUnit };
         }
 

@@ -39,12 +39,6 @@ namespace UnityEngine
             get { return scale; }
             set
             {
-                if (value < 0f)
-                {
-                    Debug.LogError("Time.timeScale is out of range. The value must be non-negative.");
-                    return;
-                }
-
                 scale = value;
             }
         }

@@ -36,25 +36,9 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.parentRef)
-            {
-                if (ReferenceEquals(t, parent)) return true;
-            }
-
-            return false;
-        }
-
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if (ReferenceEquals(parent, parentRef)) return;
-            if (parent != null && parent.IsChildOf(this))
-            {
-                Debug.LogError("Cannot make a transform a child of itself or of its own children.");
-                return;
-            }
-
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
             Vector3 worldScale = lossyScale;

@@ -28,11 +28,6 @@ namespace UnityEngine.UI
     {
         private string textValue = string.Empty;
 
-        public Text()
-        {
-            color = new Color(0.196078435f, 0.196078435f, 0.196078435f, 1f);
-        }
-
         public virtual string text
         {
             get { return textValue; }
