@@ -121,7 +121,7 @@ namespace EasyMobile
 
         public static bool IsAdRemoved()
         {
-            return PlayerPrefs.GetInt(AdRemovedKey, 0) == 1;
+            return PlayerPrefs.GetInt(AdRemovedKey) == 1;
         }
     }
 }

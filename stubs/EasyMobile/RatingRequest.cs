@@ -71,7 +71,7 @@ namespace EasyMobile
 
         public static bool IsRatingRequestDisabled()
         {
-            return PlayerPrefs.GetInt(DisabledKey, 0) == 1;
+            return PlayerPrefs.GetInt(DisabledKey) == 1;
         }
     }
 }

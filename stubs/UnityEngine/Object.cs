@@ -12,9 +12,6 @@ namespace UnityEngine
 {
     public class Object
     {
-        private static int lastInstanceId;
-
-        [NonSerialized] private readonly int instanceId = ++lastInstanceId;
         [NonSerialized] private string objectName = string.Empty;
         [NonSerialized] internal bool destroyed;
 
@@ -22,17 +19,6 @@ namespace UnityEngine
         {
             get { return objectName; }
             set { objectName = value; }
-        }
-
-        public override int GetHashCode()
-        {
-            return instanceId;
-        }
-
-        public override bool Equals(object other)
-        {
-            if (other != null && !(other is Object)) return false;
-            return CompareObjects(this, other as Object);
         }
 
         private static bool CompareObjects(Object a, Object b)

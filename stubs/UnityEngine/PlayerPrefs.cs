@@ -31,12 +31,7 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Load().TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+            return Load().TryGetValue(key, out object v) && v is int i ? i : 0;
         }
 
         public static string GetString(string key)
