@@ -89,7 +89,7 @@ public static partial class ExampleScene
         return prefab;
     }
 
-    static EmojiHolder CreateEmoji(string name, EmojiCarrier carrier, bool isLocked)
+    static EmojiHolder CreateEmoji(EmojiCarrier carrier, bool isLocked)
     {
         EmojiData data = new EmojiData { Sprite = CreatePlaceholderSprite(0.4f) };
         return new EmojiHolder { Data = data, Carrier = carrier, IsLocked = isLocked };
@@ -118,15 +118,15 @@ public static partial class ExampleScene
 
         EmojiDatabase emojis = Create("EmojiDatabase").AddComponent<EmojiDatabase>();
         emojis.DefaultDeadSprite = CreatePlaceholderSprite(0.4f);
-        EmojiHolder playerEmoji = CreateEmoji("Smile", EmojiCarrier.Player, false);
+        EmojiHolder playerEmoji = CreateEmoji(EmojiCarrier.Player, false);
         playerEmoji.Data.IsBlinkable = true;
         playerEmoji.Data.BlinkData = new EmojiBlinkData { BlinkSprite = CreatePlaceholderSprite(0.4f) };
         emojis.Emojis = new List<EmojiHolder>
         {
             playerEmoji,
-            CreateEmoji("Cool", EmojiCarrier.Player, true),
-            CreateEmoji("Bot1", EmojiCarrier.Bot, false),
-            CreateEmoji("Bot2", EmojiCarrier.Bot, false)
+            CreateEmoji(EmojiCarrier.Player, true),
+            CreateEmoji(EmojiCarrier.Bot, false),
+            CreateEmoji(EmojiCarrier.Bot, false)
         };
 
         GameObject effectsObject = Create("IOGameEffects");
