@@ -11,7 +11,8 @@ using UnityEngine;
 /// Builds the scene, runs a few frames so that it starts, then runs the steps of the arguments:
 /// frames:N, hold:KEY:N (the key held for N frames), click:Type.Method (a public handler on the
 /// scene object of that type, as a button would call it), ad:Interstitial or ad:Rewarded (the device's ad
-/// network has that ad ready). Ends with one line on the run.
+/// network has that ad ready), rating:ACTION (the user's answer in the native rating dialog, a
+/// MobileNativeRatingRequest.UserAction name). Ends with one line on the run.
 /// </summary>
 public static class Program
 {
@@ -61,6 +62,11 @@ public static class Program
                 {
                     AdManager.SetInterstitialAdReady(true);
                 }
+                break;
+
+            case "rating":
+                MobileNativeRatingRequest.UserAction action = (MobileNativeRatingRequest.UserAction)Enum.Parse(typeof(MobileNativeRatingRequest.UserAction), parts[1]);
+                MobileNativeRatingRequest.AnswerRatingDialog(action);
                 break;
 
             default:

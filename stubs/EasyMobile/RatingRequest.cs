@@ -1,5 +1,7 @@
 // Stand-in for EasyMobile's rating request (EM_Settings.RatingRequest and MobileNativeRatingRequest): there
-// is no native rating dialog here, so a request is only logged; DisableRatingRequest is kept in PlayerPrefs.
+// is no native rating dialog here, so a request is logged and its callback kept until the user's answer comes
+// in; DisableRatingRequest is kept in PlayerPrefs.
+// Host or test hook: MobileNativeRatingRequest.AnswerRatingDialog(UserAction).
 using System;
 using UnityEngine;
 
@@ -53,6 +55,8 @@ namespace EasyMobile
 
         const string DisabledKey = "EM_RATING_REQUEST_DISABLED";
 
+        static Action<UserAction> pendingCallback;
+
         public static void RequestRating(Action<UserAction> callback = null)
         {
             if (IsRatingRequestDisabled())
@@ -61,6 +65,18 @@ namespace EasyMobile
                 return;
             }
             Debug.Log("MobileNativeRatingRequest: rating dialog requested");
+            pendingCallback = callback;
+        }
+
+        public static void AnswerRatingDialog(UserAction action)
+        {
+            Action<UserAction> callback = pendingCallback;
+            pendingCallback = null;
+            Debug.Log("MobileNativeRatingRequest: user answered " + action);
+            if (callback != null)
+            {
+                callback(action);
+            }
         }
 
         public static void DisableRatingRequest()

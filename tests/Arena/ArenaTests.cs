@@ -42,9 +42,9 @@ public class ArenaTests
         Vector3 before = player.transform.position;
         Assert.False(player.IsInMovement);
 
-        UIStartBonus.Instance.IsBonusApplied = true;
+        UIStartBonus.Instance.OnClick();
         ExampleScene.MainMenuState.OnPlayClick();
-        UIStartBonus.Instance.IsBonusApplied = false;
+        UIStartBonus.Instance.OnClick();
         EngineHost.RunFrames(10);
 
         Assert.IsType<Gameplay>(SingletonEntity<GameStates>.Instance.CurrentState);

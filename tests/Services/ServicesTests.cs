@@ -174,6 +174,29 @@ namespace Services.Tests
         }
 
         [Fact]
+        public void RateDialogFreezesTheGameUntilAnsweredAndPostponeKeepsAsking()
+        {
+            RatePopup rate = Get<RatePopup>();
+            foreach (MobileNativeRatingRequest.UserAction answer in new[] { MobileNativeRatingRequest.UserAction.Postpone, MobileNativeRatingRequest.UserAction.Refuse })
+            {
+                rate.ShowIfNeeded();
+                Assert.True(rate.WasShowedInPreviousCall);
+                Assert.Equal(0, Time.timeScale);
+                Assert.True(rate.BlackScreen.enabled);
+
+                MobileNativeRatingRequest.AnswerRatingDialog(answer);
+                EngineHost.RunFrames(20);
+                Assert.Equal(1, Time.timeScale);
+                Assert.False(rate.BlackScreen.enabled);
+                Assert.Equal(answer, Sent.SentEvents.Last().Data["Action"]);
+            }
+
+            rate.ShowIfNeeded();
+            Assert.False(rate.WasShowedInPreviousCall);
+            Assert.True(MobileNativeRatingRequest.IsRatingRequestDisabled());
+        }
+
+        [Fact]
         public void AnalyticsEventsKeepTheirData()
         {
             Sent.SentEvents.Clear();

@@ -25,8 +25,7 @@ namespace Assets.Classes.Game.External.Social
 		{
 			get
 			{
-				// Always false, so ShowIfNeeded never opens the dialog.
-				return false;
+				return !MobileNativeRatingRequest.IsRatingRequestDisabled();
 			}
 		}
 		/// <summary>

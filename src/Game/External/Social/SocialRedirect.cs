@@ -74,8 +74,12 @@ namespace Assets.Classes.Game.External.Social
 
         void Awake()
         {
-            // The Android runner is used on every platform here.
-            UrlRunner = new AndroidURLRunner();
+            if (Application.isEditor)
+                UrlRunner = new EditorURLRunner();
+            else if (Application.platform == RuntimePlatform.IPhonePlayer)
+                UrlRunner = new IOSURLRunner();
+            else
+                UrlRunner = new AndroidURLRunner();
         }
         void OnApplicationPause()
         {

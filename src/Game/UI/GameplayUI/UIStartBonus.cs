@@ -8,5 +8,10 @@ namespace Assets.Classes.Game.UI.GameplayUI
     public class UIStartBonus : SingletonEntity<UIStartBonus>
     {
         public bool IsBonusApplied { get; set; }
+
+        public void OnClick()
+        {
+            IsBonusApplied = !IsBonusApplied;
+        }
     }
 }
