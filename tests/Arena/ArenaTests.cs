@@ -38,6 +38,7 @@ public class ArenaTests
         Assert.Equal(21, Cells(player, GridElementType.UnitTerritory).Count);
         Assert.Contains(ArenaScene.CellOf(player), Cells(player, GridElementType.UnitTerritory));
         Assert.Equal("Player", player.Name);
+        Assert.Equal(99, player.Id);
         Assert.Equal(Vector3.one, player.transform.localScale);
         Vector3 before = player.transform.position;
         Assert.False(player.IsInMovement);
@@ -213,9 +214,11 @@ public class CollisionTests
         Assert.False(bot.IsDeath);
 
         GameGrid.Instance.RemoveElementsWithHideAnimationForVisibleElements(bot.GetTerritoryElements().ToArray());
+        bot.Positionate(ArenaScene.CellOf(bot) + Vector3.right);
         EngineHost.RunFrames(5);
 
         Assert.True(bot.IsDeath);
+        Assert.Empty(GameGrid.Instance.GetElemetsCreatedByUnit(bot));
         Assert.False(player.IsDeath);
     }
 

@@ -47,13 +47,13 @@ namespace Core.Tests
             DateTime date = new DateTime(2020, 5, 17, 10, 30, 0);
             db.SetDate("TestDate", date);
             db.SetVersion("TestVersion", new Version(1, 2, 3));
-            db.SetStringsDictionary("TestFlags", new Dictionary<string, string> { { "a", "1" }, { "b", "2" } });
+            db.SetStringsDictionary("TestFlags", new Dictionary<string, string> { { "a", "1" }, { "b", "" } });
             PlayerPrefs.DeleteKey("TestMissing");
             db.SetDate("TestNullDate", null);
 
             Assert.Equal(date, db.GetDate("TestDate"));
             Assert.Equal(new Version(1, 2, 3), db.GetVersion("TestVersion"));
-            Assert.Equal("2", db.GetStringsDictionary("TestFlags")["b"]);
+            Assert.Equal(new Dictionary<string, string> { { "a", "1" }, { "b", "" } }, db.GetStringsDictionary("TestFlags"));
             Assert.Equal(-1L, db.GetLong("TestMissing"));
             Assert.Null(db.GetVersion("TestMissing"));
             Assert.Null(db.GetDate("TestNullDate"));

@@ -81,6 +81,28 @@ namespace Services.Tests
         }
 
         [Fact]
+        public void AdCompletionRunsOnlyTheLatestCallbackSet()
+        {
+            DeviceAdsProvider provider = new DeviceAdsProvider();
+            int earlier = 0, latest = 0;
+            provider.SetInterstitalCompletedCallback(() => earlier++);
+            provider.SetInterstitalCompletedCallback(() => latest++);
+            provider.SetRewardedVideoCompletedCallback(() => earlier++);
+            provider.SetRewardedVideoCompletedCallback(() => latest++);
+
+            // The No Ads test may have removed the ads already.
+            PlayerPrefs.DeleteKey("EM_REMOVE_ADS");
+            AdManager.SetInterstitialAdReady(true);
+            AdManager.SetRewardedAdReady(true);
+            provider.ShowInterstital();
+            provider.ShowRewardedVideo();
+            EngineHost.RunFrames(2);
+
+            Assert.Equal(0, earlier);
+            Assert.Equal(2, latest);
+        }
+
+        [Fact]
         public void UnpaidPurchaseHidesOverlayAndShowsFailureForAWhile()
         {
             IAPProduct failed = null;
@@ -289,6 +311,45 @@ namespace Services.Tests
             Get<SpectrumImagesPoolSwitcher>().Switch();
             Assert.False(pool.gameObject.activeSelf);
             Get<SpectrumImagesPoolSwitcher>().Switch();
+
+            // Over the spawn limit, the bars still missing are spawned in the next frames.
+            GameObject moreBars = new GameObject("MoreBars");
+            moreBars.AddComponent<RectTransform>();
+            SpectrumImageRenderer more = moreBars.AddComponent<SpectrumImageRenderer>();
+            more.TemplateImage = new GameObject("Bar").AddComponent<Image>();
+            pool.MaxImagesSpawnPerFrame = 5;
+            EngineHost.RunFrames(5);
+            pool.MaxImagesSpawnPerFrame = 15;
+            Assert.Equal(16, more.Images.Count);
+            Assert.Equal(25, pool.FreeImages.Count);
+        }
+
+        [Fact]
+        public void AnImageSpawnedAgainBeforeItsDeactivationStaysActive()
+        {
+            GameObject pools = new GameObject("Pools");
+            pools.SetActive(false);
+            SpectrumImagesPool images = pools.AddComponent<SpectrumImagesPool>();
+            images.ImagesCount = 1;
+            images.MaxImagesDeactivatesPerFrame = 0;
+            images.ImageTemplate = new GameObject("Bar").AddComponent<Image>();
+            SpectrumSpritesPool sprites = pools.AddComponent<SpectrumSpritesPool>();
+            sprites.ImagesCount = 1;
+            sprites.MaxImagesDeactivatesPerFrame = 0;
+            sprites.ImageTemplate = new GameObject("Bar").AddComponent<SpriteRenderer>();
+            pools.SetActive(true);
+
+            Image image = images.SpawnImage();
+            images.DespawnImages(new[] { image });
+            Assert.Same(image, images.SpawnImage());
+            SpriteRenderer sprite = sprites.SpawnImage();
+            sprites.DespawnImages(new[] { sprite });
+            Assert.Same(sprite, sprites.SpawnImage());
+            EngineHost.RunFrames(2);
+
+            Assert.True(image.gameObject.activeSelf);
+            Assert.True(sprite.gameObject.activeSelf);
+            UnityEngine.Object.Destroy(pools);
         }
     }
 }

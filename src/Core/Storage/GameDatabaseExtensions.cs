@@ -97,7 +97,7 @@ namespace Assets.Classes.Core.Storage
             string[] pairs = rawValue.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var pair in pairs)
             {
-                string[] parts = pair.Split(new string[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] parts = pair.Split(new string[] { "=" }, StringSplitOptions.None);
                 // Dictionary.Add throws if a key repeats.
                 result.Add(parts[0], parts[1]);
             }

@@ -260,6 +260,7 @@ namespace Assets.Classes.Game.GameStates
             // A run that equals the best territory always offers Share instead of the random pick.
             if (GameState<Gameplay>.Instance.PlayerTerritory == IOGameData.BestTerritory)
             {
+                offser = UIGameOverOfferType.Share;
                 offers.Add(UIGameOverOfferType.Share);
             }
             else
@@ -267,8 +268,7 @@ namespace Assets.Classes.Game.GameStates
                 offers.Add(offser);
             }
             // A second, different small offer fills the list to three; with only RW and FreeGift
-            // present, two small offers are added. If Share was forced, the second pick may still
-            // be Share when the random pick was not.
+            // present, two small offers are added.
             if (offers.Count < 3)
             {
                 UIGameOverOfferType second = smallOffers.Where(type => type != offser).ToList().SimpleRandom();

@@ -460,6 +460,7 @@ namespace Assets.Classes.Game.Units
 			if (shouldKillUnit)
 			{
 				StartDie(UnitDieReason.Suicude);
+				return;
 			}
 			
 			UnitCollisionCalculationResult resultCurrent = ThisFrameGridCollisionResult;

@@ -14,6 +14,8 @@ namespace Assets.Classes.Game.External.Ads
 	/// </summary>
 	public class DeviceAdsProvider : IAdsProvider
 	{
+		System.Action<InterstitialAdNetwork, AdLocation> interstitialCompletedHandler;
+		System.Action<RewardedAdNetwork, AdLocation> rewardedCompletedHandler;
 
 		public void ShowBanner ()
 		{
@@ -33,14 +35,14 @@ namespace Assets.Classes.Game.External.Ads
 		}
 		public void SetInterstitalCompletedCallback(System.Action callback)
 		{
-			// Each call subscribes one more handler and none is removed, so every callback passed
-			// so far runs on each completion.
-			AdManager.InterstitialAdCompleted += delegate (InterstitialAdNetwork network, AdLocation location) {
+			AdManager.InterstitialAdCompleted -= interstitialCompletedHandler;
+			interstitialCompletedHandler = delegate (InterstitialAdNetwork network, AdLocation location) {
 				// The null check happens at completion time; passing null still adds a handler
 				// that does nothing.
 				if (callback != null)
 					callback();
 			};
+			AdManager.InterstitialAdCompleted += interstitialCompletedHandler;
 		}
 
 		public void ShowCrossPromotionInterstital ()
@@ -49,7 +51,6 @@ namespace Assets.Classes.Game.External.Ads
 		}
 		public void SetCrossPromotionInterstitialCompletedCallback(System.Action callback)
 		{
-			// Unlike the AdManager events, this assignment replaces the previous callback.
 			SingletonEntity<TelbetorAdsController>.Instance.InterstitielClosedCallback = callback;
 		}
 		public void SetCrossPromotionLoadedCallback(System.Action callback)
@@ -83,11 +84,12 @@ namespace Assets.Classes.Game.External.Ads
 		}
 		public void SetRewardedVideoCompletedCallback(System.Action callback)
 		{
-			// Handlers pile up the same way as for interstitials.
-			AdManager.RewardedAdCompleted += delegate (RewardedAdNetwork network, AdLocation location) {
+			AdManager.RewardedAdCompleted -= rewardedCompletedHandler;
+			rewardedCompletedHandler = delegate (RewardedAdNetwork network, AdLocation location) {
 				if (callback != null)
 					callback();
 			};
+			AdManager.RewardedAdCompleted += rewardedCompletedHandler;
 		}
 
 		public void RemoveAds ()

@@ -7,8 +7,6 @@ namespace Assets.Classes.Game.UI.UIGameOver
 {
     public class UIGameOverRewardedVideoOffser : UIGameOverOffserBase
     {
-        private bool isCompletedCallbackSet;
-
         public void OnClick()
         {
             GameOver gameOver = GameState<GameOver>.Instance;
@@ -18,13 +16,7 @@ namespace Assets.Classes.Game.UI.UIGameOver
                 return;
             }
             gameOver.LockInput();
-
-            // The provider adds a handler per call, so it is set once.
-            if (!isCompletedCallbackSet)
-            {
-                provider.SetRewardedVideoCompletedCallback(OnRewardedVideoCompleted);
-                isCompletedCallbackSet = true;
-            }
+            provider.SetRewardedVideoCompletedCallback(OnRewardedVideoCompleted);
             provider.ShowRewardedVideo();
         }
 

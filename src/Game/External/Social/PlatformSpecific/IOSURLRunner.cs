@@ -26,6 +26,7 @@ namespace Assets.Classes.Game.External.Social.PlatformSpecific
             // For AppAndBrowser it tries the app URL and opens the browser URL if no pause arrives
             // within 0.8 s. WaitForSeconds uses scaled time, so the wait never ends while
             // Time.timeScale is 0.
+            leftApp = false;
             Application.OpenURL(rd.AppIOSURL);
             yield return new WaitForSeconds(0.8f);
             if (leftApp)

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Classes.Core;
@@ -89,7 +90,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 			return Mathf.Abs(result);
 		}
 
-		private void GenerateImages(float w)
+		private IEnumerator GenerateImages(float w)
 		{
 
 			// Rotation is cleared while the bars are laid out and restored afterwards.
@@ -116,25 +117,26 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 				if (img == null)
 				{
-					// A failed spawn repeats the same index, so the bars stay contiguous.
+					// A failed spawn repeats the same index in the next frame, so the bars stay
+					// contiguous.
 					i--;
 					someVariable++;
+					yield return null;
 				}
 				else
 				{
+					Images.Add(img);
+
 					// More than 90 failed spawns stop generation, leaving fewer bars than bands.
 					if (someVariable > 90)
 					{
 						Debug.Log("Failed to create an image in 90 frames. skipped");
 						break;
 					}
-
-					Images.Add(img);
-
 				}
 
-				// Caps the loop at about 300 passes, so a pool that keeps failing cannot hang the
-				// frame.
+				// Caps the loop at about 300 passes, so a pool that keeps failing cannot keep it
+				// going.
 				if (someVariable2 > 300)
 				{
 					Debug.Log("Too many loops detected!");
@@ -148,6 +150,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 			if (this.InitialyDisabled)
 			{
+				IsEnabled = false;
 				foreach (var s in Images)
 				{
 					s.enabled = false;
@@ -168,6 +171,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 			if (!SpectrumManager.Instance.IsSpectrumSupported)
 			{
+				enabled = false;
 				Destroy(gameObject);
 				return;
 			}
@@ -187,7 +191,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 
 			float w = CalculateImageWidth();
-			GenerateImages(w);
+			StartCoroutine(GenerateImages(w));
 
 		}
 

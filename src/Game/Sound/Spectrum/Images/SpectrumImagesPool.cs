@@ -92,7 +92,9 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
                     yield return new WaitForEndOfFrame();
                 }
 
-                i.gameObject.SetActive(false);
+                // An image spawned again before its turn stays active.
+                if (FreeImages.Contains(i))
+                    i.gameObject.SetActive(false);
             }
         }
 
