@@ -209,12 +209,14 @@ public class CollisionTests
     {
         Unit player = ArenaScene.StartRun();
         player.IsInMovement = false;
-        Unit bot = ArenaScene.CreateStillBot(ArenaScene.CellOf(player) + new Vector3(0, 8, 0), ArenaScene.CellOf(player) + new Vector3(0, 8, 0));
+        Vector3 cell = ArenaScene.CellOf(player) + (ArenaScene.Inwards(player, false) == KeyCode.UpArrow ? 8 : -8) * Vector3.up;
+        Unit bot = ArenaScene.CreateStillBot(cell, cell);
         EngineHost.RunFrames(5);
         Assert.False(bot.IsDeath);
 
+        // It steps onto a new cell in the same update that finds its territory gone.
         GameGrid.Instance.RemoveElementsWithHideAnimationForVisibleElements(bot.GetTerritoryElements().ToArray());
-        bot.Positionate(ArenaScene.CellOf(bot) + Vector3.right);
+        bot.transform.position = GameGrid.Instance.CalculateGridElementWorldPosition(cell + Vector3.right);
         EngineHost.RunFrames(5);
 
         Assert.True(bot.IsDeath);
