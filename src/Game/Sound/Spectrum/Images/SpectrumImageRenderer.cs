@@ -93,7 +93,8 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 		private IEnumerator GenerateImages(float w)
 		{
 
-			// Rotation is cleared while the bars are laid out and restored afterwards.
+			// Rotation is cleared while the bars are laid out and restored afterwards, and while
+			// waiting for the next frame.
 			var oldr = transform.rotation;
 			transform.rotation = Quaternion.identity;
 
@@ -121,7 +122,10 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 					// contiguous.
 					i--;
 					someVariable++;
+					transform.rotation = oldr;
 					yield return null;
+					oldr = transform.rotation;
+					transform.rotation = Quaternion.identity;
 				}
 				else
 				{
@@ -135,8 +139,8 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 					}
 				}
 
-				// Caps the loop at about 300 passes, so a pool that keeps failing cannot keep it
-				// going.
+				// Caps the loop at about 300 passes, so generation ends even if the pool keeps
+				// failing.
 				if (someVariable2 > 300)
 				{
 					Debug.Log("Too many loops detected!");
