@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Assets.Classes.Foundation.Extensions
 {
-    public static class TrainRendererExtensions
+    public static class TrailRendererExtensions
     {
         public static void Reset(this TrailRenderer trail, MonoBehaviour instance)
         {
