@@ -17,11 +17,11 @@ namespace Assets.Classes.Core
         /// Adds the offset to the top edge of the visible area. With the camera at y 0 and
         /// orthographic size 5, an offset of -1 gives y 4.
         /// </summary>
-        public Vector3 GetPositionFromTopOfScreen(float x, float yOffsetFromBottomOfScreen, float z)
+        public Vector3 GetPositionFromTopOfScreen(float x, float yOffsetFromTopOfScreen, float z)
         {
             Bounds cameraBounds = Camera.OrthographicBounds();
 
-            return new Vector3(x, (cameraBounds.center.y + cameraBounds.extents.y) + yOffsetFromBottomOfScreen, z);
+            return new Vector3(x, (cameraBounds.center.y + cameraBounds.extents.y) + yOffsetFromTopOfScreen, z);
         }
 
         /// <summary>
@@ -31,8 +31,8 @@ namespace Assets.Classes.Core
         public float GetOffsetFromBottomOfScreen(float worldYPosition)
         {
             Bounds cameraBounds = Camera.OrthographicBounds();
-            float worldYFromBottom = (cameraBounds.center.y - cameraBounds.extents.y);
-            return worldYPosition - worldYFromBottom;
+            float bottomWorldY = (cameraBounds.center.y - cameraBounds.extents.y);
+            return worldYPosition - bottomWorldY;
         }
 
         public Vector3 GetPositionFromBottomOfScreen(float x, float yOffsetFromBottomOfScreen, float z)

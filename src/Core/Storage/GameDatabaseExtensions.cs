@@ -32,8 +32,7 @@ namespace Assets.Classes.Core.Storage
                 return null;
             }
 
-            var result = DateTime.FromBinary(binaryDate);
-            return result;
+            return DateTime.FromBinary(binaryDate);
         }
 
         public static void SetLong(this IGameDatabase db, string key, long value)

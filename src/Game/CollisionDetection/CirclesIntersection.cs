@@ -14,18 +14,18 @@ namespace Assets.Classes.Game.CollisionDetection
             float baX = point2.x - point1.x;
             float baY = point2.y - point1.y;
 
-            float invokeSquare = (baX*baX + baY*baY);
+            float squaredLength = (baX*baX + baY*baY);
 
-            float invokeMultiplier = 2.0f*(baX*(point1.x - cx) + (baY*(point1.y - cy)));
+            float linearTerm = 2.0f*(baX*(point1.x - cx) + (baY*(point1.y - cy)));
 
-            float invokeSign = (point1.x - cx) * (point1.x - cx) +
+            float constantTerm = (point1.x - cx) * (point1.x - cx) +
                        (point1.y - cy) * (point1.y - cy) -
                       radius * radius;
 
-            float discriminant = invokeMultiplier * invokeMultiplier - 4.0f * invokeSquare * invokeSign;
+            float discriminant = linearTerm * linearTerm - 4.0f * squaredLength * constantTerm;
 
             // Coincident points define no line, so they never count as a hit.
-            if (invokeSquare <= 0.0000001f) return false;
+            if (squaredLength <= 0.0000001f) return false;
 
             if (discriminant < 0.0f) return false;
            

@@ -56,8 +56,8 @@ namespace Assets.Classes.Game.CollisionDetection
 
         private void InitializeEventHandlers()
         {
-            GameMessenger.AddListener<Unit>("UnitSpawned", OnUnitSpawned);
-            GameMessenger.AddListener<Unit>("UnitDespawned", OnUnitDespawned);
+            GameMessenger.AddListener<Unit>(Unit.UnitSpawnedEN, OnUnitSpawned);
+            GameMessenger.AddListener<Unit>(Unit.UnitDespawnedEN, OnUnitDespawned);
         }
 
         public float UnitCircleRadius { get; private set; }
@@ -80,8 +80,7 @@ namespace Assets.Classes.Game.CollisionDetection
 
         public Circle GetCircleForUnit(Unit u)
         {
-            Circle c = new Circle(u.transform.position.x, u.transform.position.y, UnitCircleRadius);
-            return c;
+            return new Circle(u.transform.position.x, u.transform.position.y, UnitCircleRadius);
         }
 
         /// <summary>
@@ -147,10 +146,10 @@ namespace Assets.Classes.Game.CollisionDetection
             float randomValue = Random.value;
 
             // Coin toss over which unit goes first. Random.value is in [0, 1].
-            Unit victim = randomValue > 0.5f ? u1 : u2;
-            Unit killer = randomValue > 0.5f ? u2 : u1;
+            Unit killer = randomValue > 0.5f ? u1 : u2;
+            Unit victim = randomValue > 0.5f ? u2 : u1;
 
-            SolveUnitsHeadsCollision(victim, killer);
+            SolveUnitsHeadsCollision(killer, victim);
         }
 
         private void SolveUnitsHeadsCollision(Unit k, Unit v)
@@ -225,11 +224,11 @@ namespace Assets.Classes.Game.CollisionDetection
                 else
                 {
                     //some unsafe
-                    Unit victim = u1SafeMove ? u1 : u2;
-                    Unit killer = u1SafeMove ? u2 : u1;
+                    Unit killer = u1SafeMove ? u1 : u2;
+                    Unit victim = u1SafeMove ? u2 : u1;
 
                     // The unit on its own territory is passed first, so it is recorded as Killer.
-                    SolveUnitsHeadsCollision(victim, killer);
+                    SolveUnitsHeadsCollision(killer, victim);
                 }
 
                 // True means the pair was resolved, and the caller skips the trail check.

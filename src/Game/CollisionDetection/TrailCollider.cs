@@ -30,8 +30,8 @@ namespace Assets.Classes.Game.CollisionDetection
         {
             if (lastCircle == null) return true;
 
-            float dis = (lastLinePoint - new Vector3(lastCircle.X, lastCircle.Y, lastLinePoint.z)).sqrMagnitude;
-            return dis > (CirclesSequence.CircleRadius * CirclesSequence.CircleRadius)*1.7f;
+            float sqrDistance = (lastLinePoint - new Vector3(lastCircle.X, lastCircle.Y, lastLinePoint.z)).sqrMagnitude;
+            return sqrDistance > (CirclesSequence.CircleRadius * CirclesSequence.CircleRadius)*1.7f;
         }
 
         private void AddNewCircle(Vector3 lastLinePoint)
