@@ -139,9 +139,9 @@ namespace Assets.Classes.Game.Units
             {
                 var elements = u.GetTerritoryElements();
 
-                foreach (var v in elements)
+                foreach (var element in elements)
                 {
-                    var data = SingletonEntity<GameGrid>.Instance.GetElementData(v);
+                    var data = SingletonEntity<GameGrid>.Instance.GetElementData(element);
 
                     if (renderer.IsGridElementVisible(data))
                     {
@@ -174,9 +174,9 @@ namespace Assets.Classes.Game.Units
             {
                 var elements = u.GetTerritoryElements();
 
-                foreach (var v in elements)
+                foreach (var element in elements)
                 {
-                    var data = grid.GetElementData(v);
+                    var data = grid.GetElementData(element);
 
                     if (renderer.IsGridElementVisible(data))
                     {

@@ -241,11 +241,7 @@ namespace Assets.Classes.Game.Units
 		{
 			UnitCollisionCalculationResult result = new UnitCollisionCalculationResult(this);
 			
-			GameGrid grid = GameGrid.Instance;
-			
-			var position = transform.position;
-			
-			result.Center = GridCollisionProbe.Create(position);
+			result.Center = GridCollisionProbe.Create(transform.position);
 			
 			return result;
 		}
@@ -329,11 +325,11 @@ namespace Assets.Classes.Game.Units
 			
 			transform.localScale = initialScale;
 			
-			float var = 1.25f;
+			float scaleMultiplier = 1.25f;
 			
 			// The unit grows to 1.25 times its initial scale over 0.1 s and returns, yoyo over 2
 			// loops, for 0.2 s in total.
-			Vector3 targetScale = transform.localScale * var;
+			Vector3 targetScale = transform.localScale * scaleMultiplier;
 			var t = transform.DOScale(targetScale, 0.1f);
 			t.SetEase(Ease.InSine);
 			
@@ -497,9 +493,9 @@ namespace Assets.Classes.Game.Units
 		
 		void CaptureNewTerritory()
 		{
-			GameGrid g = GameGrid.Instance;
+			GameGrid grid = GameGrid.Instance;
 			
-			IEnumerable<IGridElement> semiTerritoryElements = g
+			IEnumerable<IGridElement> semiTerritoryElements = grid
 				.GetElemetsCreatedByUnit(this, new GridElementType[] { GridElementType.UnitSemiTerritory, GridElementType.UnitTerritory });
 			
 			UnitOutlineFixer.FixUnitOutlineIfNeeded(this);
@@ -520,8 +516,7 @@ namespace Assets.Classes.Game.Units
 			
 			for (int i = 0; i < capturedPoints.Count; i++)
 			{
-				var index = capturedPoints[i];
-				AddTerritoryElement(index);
+				AddTerritoryElement(capturedPoints[i]);
 			}
 			
 			GameState<Gameplay>.Instance.ResolveUnitTerritoryCapture(this);
@@ -668,15 +663,13 @@ namespace Assets.Classes.Game.Units
 			}
 			
 			var angleValue = Mathf.Atan2(p1.y - p2.y, p1.x - p2.x);
-			var angle = angleValue * Mathf.Rad2Deg;
-			
-			return angle;
+			return angleValue * Mathf.Rad2Deg;
 		}
 		
 		public Vector2 CalculateDirectionByMovementAngle(float angle)
 		{
 			// This is a degrees-to-radians conversion. For example, 90 gives (0, 1).
-			var angleValue = (float)(angle * Mathf.PI) / 180f;
+			var angleValue = angle * Mathf.PI / 180f;
 			
 			return new Vector2(Mathf.Cos(angleValue), Mathf.Sin(angleValue));
 		}
@@ -695,22 +688,22 @@ namespace Assets.Classes.Game.Units
 				return;
 			}
 			
-			Vector2 prevFrameDirection = Controller.CurrentDirection;
+			Vector2 targetDirection = Controller.CurrentDirection;
 			
-			float prevFrameAngle = CalculateMovementAngleByDirection(prevFrameDirection);
+			float targetAngle = CalculateMovementAngleByDirection(targetDirection);
 			
 			// When movement resumes, the angle snaps to the input direction. It does not swing
 			// around from the last stored heading.
 			if (!prevFrameIsInMovement)
 			{
-				CurrentMovementAngle = prevFrameAngle;
-				CurrentMovementDirection = prevFrameDirection;
+				CurrentMovementAngle = targetAngle;
+				CurrentMovementDirection = targetDirection;
 			}
 			
 			// The smoothing time is RotationTime scaled by deltaTime. At 60 fps that is 0.2 *
 			// 0.0167, about 0.0033 s, so the turn follows the input almost at once. At a lower
 			// frame rate the turn lags more.
-			CurrentMovementAngle = Mathf.SmoothDampAngle(CurrentMovementAngle, prevFrameAngle, ref rotationVelocity, RotationTime * Time.deltaTime);
+			CurrentMovementAngle = Mathf.SmoothDampAngle(CurrentMovementAngle, targetAngle, ref rotationVelocity, RotationTime * Time.deltaTime);
 			
 			CurrentMovementDirection = CalculateDirectionByMovementAngle(CurrentMovementAngle);
 			
@@ -1239,9 +1232,7 @@ namespace Assets.Classes.Game.Units
 				// this frame, index 3 waits three end-of-frame yields. This spreads bot grid work
 				// across frames. The player always runs at once. A unit missing from the list gets
 				// -1, so the loop does not run and it updates at once too.
-				int myIndex = GameState<Gameplay>.Instance.CurrentUnits.IndexOf(this);
-				
-				int framesDelay = myIndex;
+				int framesDelay = GameState<Gameplay>.Instance.CurrentUnits.IndexOf(this);
 				
 				WaitForEndOfFrame delay = new WaitForEndOfFrame();
 				

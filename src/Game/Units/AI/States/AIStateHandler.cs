@@ -151,9 +151,9 @@ namespace Assets.Classes.Game.Units.AI.States
                 }
             }
 
-            var visibleFlag = this.AIContoller.IsPointVisible(u.transform.position, unitAdvancedVisibilityEffectDistance);
+            var isHeadVisible = this.AIContoller.IsPointVisible(u.transform.position, unitAdvancedVisibilityEffectDistance);
 
-            if (visibleFlag)
+            if (isHeadVisible)
                 return UnitInivisibleFactor(u);
 
             if (onlyHead)
@@ -296,8 +296,7 @@ namespace Assets.Classes.Game.Units.AI.States
             {
                 // Waypoints arrive as grid indices and are converted to world positions before
                 // movement starts.
-                var w = SingletonEntity<GameGrid>.Instance.CalculateGridElementWorldPosition(p);
-                list.Add(w);
+                list.Add(SingletonEntity<GameGrid>.Instance.CalculateGridElementWorldPosition(p));
             }
 
             this.StartMovementByPath(list);
