@@ -49,8 +49,7 @@ namespace Assets.Classes.Game.GameStates
 
         private void ProcessWinEffectsIfNeeded()
         {
-            bool is100 = GameState<Gameplay>.Instance.Is100PerentageTerrioty;
-            if (is100) GameEffectsImplementationBase<IOGameEffects>.ImplementationInstance.GameOverWinEffect();
+            if (GameState<Gameplay>.Instance.Is100PerentageTerrioty) GameEffectsImplementationBase<IOGameEffects>.ImplementationInstance.GameOverWinEffect();
         }
 
         public GameOverAdsScheme AdsScheme { get; private set; }
@@ -90,7 +89,7 @@ namespace Assets.Classes.Game.GameStates
                 {
                     SetupAdsAndNoAds();
                 });
-            GameMessenger.AddListener("InterstitalCompleted", OnIntersitialCompleted);
+            GameMessenger.AddListener(AdsController.InterstitalCompletedEN, OnIntersitialCompleted);
         }
 
         public void OnPlayClick(float blinkInTime)
@@ -118,7 +117,7 @@ namespace Assets.Classes.Game.GameStates
             PlayHideAnimation();
         }
 
-        private void OnBlinkFadeInComplete(object sender, EventArgs a)
+        private void OnBlinkFadeInComplete(object sender, EventArgs e)
         {
             System.GC.Collect();
             var blink = sender as BlinkEffect;
@@ -316,15 +315,14 @@ namespace Assets.Classes.Game.GameStates
                 offser.Show(currentDelay, i);
                 currentDelay += OfferShowMidDelay;
             }
-            float result = currentDelay;
-            return result;
+            return currentDelay;
         }
         
         private void HideAllOffsersWithoutAnimation()
         {
-            foreach (UIGameOverOffserBase overOffserBase in Offsers)
+            foreach (UIGameOverOffserBase offser in Offsers)
             {
-                overOffserBase.HideWithoutAnimation();
+                offser.HideWithoutAnimation();
             }
         }
 
@@ -393,8 +391,7 @@ namespace Assets.Classes.Game.GameStates
 
         protected override void OnShowAnimationComplete()
         {
-            float play = SetupOffsersAndGetOffsersShowDuration();
-            ShowPlayButton(play);
+            ShowPlayButton(SetupOffsersAndGetOffsersShowDuration());
 
             base.OnShowAnimationComplete();
         }

@@ -23,11 +23,11 @@ namespace Assets.Classes.Game.External.Social
             yield return new WaitForEndOfFrame();
 
             // Rounds down to two decimals: 12.3456 gives 12.34 and -1.234 gives -1.24.
-            double t = System.Math.Floor(score * 100) / 100;
+            double roundedScore = System.Math.Floor(score * 100) / 100;
             string gameName = LocalizationManager.GetTermTranslation("#GameName");
             string link = SingletonEntity<SocialRedirect>.Instance.GetAppStoreUrlForCurrentPlatform();
             Texture2D texture = MobileNativeShare.CaptureScreenshot();
-            string message = LocalizationManager.GetTermTranslation(ShareMessageLocalizationKey, t, gameName, link);
+            string message = LocalizationManager.GetTermTranslation(ShareMessageLocalizationKey, roundedScore, gameName, link);
             MobileNativeShare.ShareTexture2D(texture, "screenshot", message); 
         }
     }
