@@ -95,13 +95,13 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 			// Rotation is cleared while the bars are laid out and restored afterwards, and while
 			// waiting for the next frame.
-			var oldr = transform.rotation;
+			var oldRotation = transform.rotation;
 			transform.rotation = Quaternion.identity;
 
 			int lenght = ImagesCount;
 			float x = 0f;
-			int someVariable = 0;
-			int someVariable2 = 0;
+			int failedSpawns = 0;
+			int passes = 0;
 			this.Images = new List<Image>();
 
 			PositionateImage(this.TemplateImage, 0, w);
@@ -109,7 +109,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 			for (int i = 1; i < lenght; i++)
 			{
-				someVariable2++;
+				passes++;
 
 				// Bar i sits at i times (width + gap) from the left edge.
 				Image img = CreateImage((x + ImagesOffset + w) * i, w);
@@ -121,10 +121,10 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 					// A failed spawn repeats the same index in the next frame, so the bars stay
 					// contiguous.
 					i--;
-					someVariable++;
-					transform.rotation = oldr;
+					failedSpawns++;
+					transform.rotation = oldRotation;
 					yield return null;
-					oldr = transform.rotation;
+					oldRotation = transform.rotation;
 					transform.rotation = Quaternion.identity;
 				}
 				else
@@ -132,7 +132,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 					Images.Add(img);
 
 					// More than 90 failed spawns stop generation, leaving fewer bars than bands.
-					if (someVariable > 90)
+					if (failedSpawns > 90)
 					{
 						Debug.Log("Failed to create an image in 90 frames. skipped");
 						break;
@@ -141,7 +141,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 				// Caps the loop at about 300 passes, so generation ends even if the pool keeps
 				// failing.
-				if (someVariable2 > 300)
+				if (passes > 300)
 				{
 					Debug.Log("Too many loops detected!");
 					break;
@@ -150,7 +150,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 			isAllImagesSpawned = true;
 			float calcTime = Time.realtimeSinceStartup - awakeTime;
-			transform.rotation = oldr;
+			transform.rotation = oldRotation;
 
 			if (this.InitialyDisabled)
 			{

@@ -19,9 +19,8 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
 
 			for (int i = 0; i < data.Length; i++)
 			{
-				float v = data[i];
 				// The smoothed values become the base for next frame's damping.
-				oldData[i] = v;
+				oldData[i] = data[i];
 			}
 
 
