@@ -14,7 +14,7 @@ namespace EasyMobile
             return new Texture2D(Screen.width, Screen.height);
         }
 
-        public static void ShareTexture2D(Texture2D tt, string filename, string message, string subject = "")
+        public static void ShareTexture2D(Texture2D texture, string filename, string message, string subject = "")
         {
             Debug.Log("MobileNativeShare: shared " + filename + ".png with \"" + message + "\"");
             SharedMessages.Add(message);

@@ -114,8 +114,8 @@ namespace UnityEngine
 
         public static int Range(int minInclusive, int maxExclusive)
         {
-            if (minInclusive < maxExclusive) return (int)(minInclusive + Next() % (long)(maxExclusive - (long)minInclusive));
-            if (minInclusive > maxExclusive) return (int)(minInclusive - Next() % (long)(minInclusive - (long)maxExclusive));
+            if (minInclusive < maxExclusive) return (int)(minInclusive + Next() % (maxExclusive - (long)minInclusive));
+            if (minInclusive > maxExclusive) return (int)(minInclusive - Next() % (minInclusive - (long)maxExclusive));
             return minInclusive;
         }
     }
