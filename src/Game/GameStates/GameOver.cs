@@ -260,12 +260,8 @@ namespace Assets.Classes.Game.GameStates
             if (GameState<Gameplay>.Instance.PlayerTerritory == IOGameData.BestTerritory)
             {
                 offser = UIGameOverOfferType.Share;
-                offers.Add(UIGameOverOfferType.Share);
             }
-            else
-            {
-                offers.Add(offser);
-            }
+            offers.Add(offser);
             // A second, different small offer fills the list to three; with only RW and FreeGift
             // present, two small offers are added.
             if (offers.Count < 3)
